@@ -30,7 +30,7 @@ public class SampleMenuController : MonoBehaviour {
   private InputField inputFieldPass;
   private string passwordText;
 
-  private string email;
+  private string email = string.Empty;
 
   /// <summary>
   /// Set only by the init and auth callbacks, including on failure, so a failed call can leave it
@@ -123,7 +123,7 @@ public class SampleMenuController : MonoBehaviour {
   {
       Debug.Log("OnClickUpdateDeviceChangePassWord click!");
       updateText = "UpdateDeviceChangePassWord";
-      // email is never assigned in this class, so it is always passed as null.
+      // This screen has no e-mail field, so an empty e-mail is sent.
       TaikoAuth.UpdateDeviceChangePassWord(this.onCompleteUpdateDeviceChangePassWord, _sessionId, passwordText, email);
   }
 

@@ -1,0 +1,48 @@
+// The scenes that the host can start: what a Unity scene would hold, built as objects.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static class Scenes
+	{
+		/// <summary>Points every LorvariaHttp URL, and the fixed hosts, at the server.</summary>
+		public static void UseServer( string url )
+		{
+			LorvariaHttp.SetHostUrl( url );
+			LorvariaHttp.SetTaiokoAuthUrl( url );
+			LorvariaHttp.SetAWSUrl( url );
+			LorvariaHttp.SetWebViewUrl( url );
+			LorvariaHttp.SetNoticeUrl( url );
+		}
+
+		/// <summary>
+		/// The auth test screen: the objects SampleMenuController finds by name, with each input
+		/// field's end-of-edit wired to its handler as the scene does.
+		/// </summary>
+		public static SampleMenuController Auth()
+		{
+			new GameObject( "SampleMenuText", typeof(Text) );
+			GameObject menu = new GameObject( "SampleMenu" );
+			SampleMenuController controller = menu.AddComponent<SampleMenuController>();
+			Field( "InputEndpoint" ).onEndEdit.AddListener( s => controller.OnInputEndpoint() );
+			Field( "InputFieldCode" ).onEndEdit.AddListener( s => controller.OnInputCode() );
+			Field( "InputFieldPass" ).onEndEdit.AddListener( s => controller.OnInputPassWord() );
+			return controller;
+		}
+
+		private static InputField Field( string name )
+		{
+			return new GameObject( name ).AddComponent<InputField>();
+		}
+
+		public static MonoBehaviour Start( string scene )
+		{
+			switch( scene ){
+				case "auth": return Auth();
+				default: throw new ArgumentException( "unknown scene: " + scene + " (auth)" );
+			}
+		}
+	}
+}

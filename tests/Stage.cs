@@ -1,0 +1,33 @@
+// The shared frame for the tests: a fresh player, a fresh device folder and the server stand-in.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior( DisableTestParallelization = true )]
+
+namespace Tests
+{
+	public abstract class Stage : IDisposable
+	{
+		protected readonly StubServer.StandInServer Server;
+
+		protected Stage()
+		{
+			StandInPlayer.Reset();
+			StandInSettings.DataPath = Path.Combine( Path.GetTempPath(), "standin-tests", Guid.NewGuid().ToString( "N" ) );
+			Server = StubServer.StandInServer.Start();
+			Host.Scenes.UseServer( Server.Url );
+		}
+
+		/// <summary>Runs frames until no request is in flight, as the host does after a command.</summary>
+		protected static void Settle(){ Host.Program.Settle(); }
+
+		public virtual void Dispose()
+		{
+			Assert.Empty( StandInPlayer.Exceptions );
+			StandInPlayer.Reset();
+			Server.Dispose();
+		}
+	}
+}
