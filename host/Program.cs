@@ -17,7 +17,7 @@ namespace Host
 		public static int Main( string[] args )
 		{
 			if( args.Length < 1 ){
-				Console.WriteLine( "usage: dotnet run --project host -- <auth>" );
+				Console.WriteLine( "usage: dotnet run --project host -- <auth|https>" );
 				return 2;
 			}
 			StandInSettings.DataPath = Environment.GetEnvironmentVariable( "STANDIN_DATA" ) ?? System.IO.Path.Combine( System.IO.Path.GetTempPath(), "standin-host" );

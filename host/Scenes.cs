@@ -15,6 +15,8 @@ namespace Host
 			LorvariaHttp.SetAWSUrl( url );
 			LorvariaHttp.SetWebViewUrl( url );
 			LorvariaHttp.SetNoticeUrl( url );
+			// The storage host that HttpsTest's DownloadBundle names.
+			UnityEngine.Networking.StandInWeb.Hosts[ "storage.example" ] = url;
 		}
 
 		/// <summary>
@@ -37,11 +39,25 @@ namespace Host
 			return new GameObject( name ).AddComponent<InputField>();
 		}
 
+		/// <summary>The API test screen: HttpsTest with its button label.</summary>
+		public static HttpsTest Https()
+		{
+			GameObject screen = new GameObject( "HttpsTest" );
+			screen.SetActive( false );
+			GameObject label = new GameObject( "ButtonText", typeof(Text) );
+			label.transform.SetParent( screen.transform, false );
+			HttpsTest test = screen.AddComponent<HttpsTest>();
+			test.m_ButtonText = label.GetComponent<Text>();
+			screen.SetActive( true );
+			return test;
+		}
+
 		public static MonoBehaviour Start( string scene )
 		{
 			switch( scene ){
 				case "auth": return Auth();
-				default: throw new ArgumentException( "unknown scene: " + scene + " (auth)" );
+				case "https": return Https();
+				default: throw new ArgumentException( "unknown scene: " + scene + " (auth, https)" );
 			}
 		}
 	}

@@ -289,7 +289,7 @@ public class CitemBoxFlow : CflowBase
 
 				// Gift and orb lists come from the last server response. They are null until
 				// RequestServer has answered for this category.
-				List<skysea.entity.GiftData> data = Cserver.studentResponse.giftData;
+				List<elrinex.entity.GiftData> data = Cserver.studentResponse.giftData;
 				if ( data != null )
 				{
 					for ( int i = 0; i < data.Count; i++ )
@@ -306,7 +306,7 @@ public class CitemBoxFlow : CflowBase
 			{
 				SetContainTexture( CguiCoCont.eTexture.item_orb );
 
-				List<skysea.entity.OrbData> orb = Cserver.godResponse.orbData;
+				List<elrinex.entity.OrbData> orb = Cserver.godResponse.orbData;
 				if ( orb != null )
 				{
 					// Orbs are listed without a quantity check, unlike items and gifts.
@@ -334,14 +334,14 @@ public class CitemBoxFlow : CflowBase
 			{
 				case 2:	// gift
 				{
-					List<skysea.entity.GiftData> data = Cserver.studentResponse.giftData;
+					List<elrinex.entity.GiftData> data = Cserver.studentResponse.giftData;
 					if ( data != null )
 					{
-						skysea.entity.GiftMasterData param = Cserver.GetMasterGift( _itemID[i] );
+						elrinex.entity.GiftMasterData param = Cserver.GetMasterGift( _itemID[i] );
 
 						// Looks up the held gift by id. The quantity is read without a null check,
 						// so it relies on the id having come from this same list.
-						skysea.entity.GiftData tmp = data.Find( a => a.giftId == _itemID[i] );
+						elrinex.entity.GiftData tmp = data.Find( a => a.giftId == _itemID[i] );
 
 						itemBox.SetItemInfo( i,
 											 tmp.quantity,
@@ -361,16 +361,16 @@ public class CitemBoxFlow : CflowBase
 				{
 					// data[i] is read by position. This lines up with _itemID[i] because both were
 					// filled from the same orbData list in the same order.
-					List<skysea.entity.OrbData> data = Cserver.godResponse.orbData;
+					List<elrinex.entity.OrbData> data = Cserver.godResponse.orbData;
 					if ( data != null )
 					{
-						skysea.entity.OrbMasterData param = Cserver.GetMasterOrb( _itemID[i] );
+						elrinex.entity.OrbMasterData param = Cserver.GetMasterOrb( _itemID[i] );
 
 						// A missing master entry leaves this slot unfilled, though it still counts
 						// toward the box size.
 						if ( param == null ) break;
 
-						skysea.entity.AbilityMasterData abilParam = Cserver.GetMasterAbility( param.abilityId );
+						elrinex.entity.AbilityMasterData abilParam = Cserver.GetMasterAbility( param.abilityId );
 
 						if ( abilParam == null ) break;
 
@@ -389,7 +389,7 @@ public class CitemBoxFlow : CflowBase
 				}
 				default:
 				{
-					skysea.entity.ItemMasterData param = Cserver.GetMasterItem( _itemID[i] );
+					elrinex.entity.ItemMasterData param = Cserver.GetMasterItem( _itemID[i] );
 
 					if ( param != null )
 					{
@@ -454,7 +454,7 @@ public class CitemBoxFlow : CflowBase
 
 			for ( int i = 0; i < _itemID.Count; ++i )
 			{
-				skysea.entity.OrbMasterData param = Cserver.GetMasterOrb( itemBox.GetId( i ) );
+				elrinex.entity.OrbMasterData param = Cserver.GetMasterOrb( itemBox.GetId( i ) );
 
 				if ( param.iconFileId.Length > 0 ) CloadManager.Instance.AddFileID( new int[] { (int)param.iconFileId[0] } );
 			}
@@ -596,11 +596,11 @@ public class CitemBoxFlow : CflowBase
 
 					if ( idx != -1 )
 					{
-						List<skysea.entity.OrbData> orb = Cserver.godResponse.orbData;
+						List<elrinex.entity.OrbData> orb = Cserver.godResponse.orbData;
 
 						if ( orb != null )
 						{
-							skysea.entity.OrbMasterData param = Cserver.GetMasterOrb( itemBox.GetId(idx) );
+							elrinex.entity.OrbMasterData param = Cserver.GetMasterOrb( itemBox.GetId(idx) );
 
 							ClearDialogInfo();
 
@@ -612,7 +612,7 @@ public class CitemBoxFlow : CflowBase
 								// in the menu. It stays 0 when no rarity entry exists.
 								CgodParam godParam = CgodBox.Instance.GetParam( CmenuStatus.SelectGodBoxUniqueID );
 
-								skysea.entity.RarityMasterData rare = Cserver.GetMasterRarity( godParam.godRarityID );
+								elrinex.entity.RarityMasterData rare = Cserver.GetMasterRarity( godParam.godRarityID );
 
 								int price = 0;
 
@@ -715,14 +715,14 @@ public class CitemBoxFlow : CflowBase
 
 							string msg = string.Empty;
 
-							skysea.entity.OrbMasterData orbParam = Cserver.GetMasterOrb( _selectOrbId );
-							skysea.entity.OrbMasterData godOrbParam = Cserver.GetMasterOrb( param.gemID[CmenuStatus.SelectSlotNo] );
+							elrinex.entity.OrbMasterData orbParam = Cserver.GetMasterOrb( _selectOrbId );
+							elrinex.entity.OrbMasterData godOrbParam = Cserver.GetMasterOrb( param.gemID[CmenuStatus.SelectSlotNo] );
 
 							if ( orbParam != null &&
 								 godOrbParam != null )
 							{
-								skysea.entity.AbilityMasterData ability = Cserver.GetMasterAbility( orbParam.abilityId );
-								skysea.entity.AbilityMasterData godAbility = Cserver.GetMasterAbility( godOrbParam.abilityId );
+								elrinex.entity.AbilityMasterData ability = Cserver.GetMasterAbility( orbParam.abilityId );
+								elrinex.entity.AbilityMasterData godAbility = Cserver.GetMasterAbility( godOrbParam.abilityId );
 
 								if ( ability != null && godAbility != null )
 								{
@@ -801,7 +801,7 @@ public class CitemBoxFlow : CflowBase
 					}
 					case 0:
 					{
-						skysea.entity.OrbMasterData param = Cserver.GetMasterOrb( _selectOrbId );
+						elrinex.entity.OrbMasterData param = Cserver.GetMasterOrb( _selectOrbId );
 
 						string msg = string.Empty;
 

@@ -214,7 +214,7 @@ public class CitemMenu : CflowBase
 		List<int> tmpList = new List<int>();
 		for( int i = 0; i < _itemID.Count; i++ )
         {
-			skysea.entity.ItemMasterData data = Cserver.GetMasterItem(_itemID[i]);
+			elrinex.entity.ItemMasterData data = Cserver.GetMasterItem(_itemID[i]);
 			if(data != null && data.listupFlag == false)
             {
 				tmpList.Add(_itemID[i]);
@@ -242,7 +242,7 @@ public class CitemMenu : CflowBase
 		//---------------------------------
 		for( int i = 0; i < _itemID.Count; i++ )
         {
-			skysea.entity.ItemMasterData data = Cserver.GetMasterItem(_itemID[i]);
+			elrinex.entity.ItemMasterData data = Cserver.GetMasterItem(_itemID[i]);
 
 			if(data != null)
             {

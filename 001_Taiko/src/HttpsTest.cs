@@ -3,9 +3,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using LorvariaWeb;
-using skysea.response;
-using skysea.entity;
-using skysea.define;
+using elrinex.response;
+using elrinex.entity;
 using UnityEngine.UI;
 using Taiko;
 

@@ -45,6 +45,7 @@ namespace UnityEngine
 			}
 			object obj = Activator.CreateInstance( type, true );
 			Fields.Fill( obj, root, null );
+			Fields.FillDefaults( obj, 0 );
 			return obj;
 		}
 		public static void FromJsonOverwrite( string json, object objectToOverwrite )
@@ -96,10 +97,21 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static void FillDefaults( object obj )
+		/// <summary>Unity's serializer leaves no null string, array, list or plain object, to a depth of 7.</summary>
+		public static void FillDefaults( object obj, int depth = 6 )
 		{
 			foreach( FieldInfo f in Serialized( obj.GetType() ) ){
-				if( f.GetValue( obj ) == null ) f.SetValue( obj, EmptyOf( f.FieldType ) );
+				object v = f.GetValue( obj );
+				if( v == null ){
+					v = EmptyOf( f.FieldType );
+					f.SetValue( obj, v );
+				}
+				if( depth >= 6 || v == null || v is string || v is Object || f.FieldType.IsPrimitive || f.FieldType.IsEnum ) continue;
+				if( v is IList ){
+					foreach( object item in (IList)v ) if( item != null && !(item is string) && !(item is Object) && !item.GetType().IsPrimitive && !item.GetType().IsEnum && !item.GetType().IsValueType ) FillDefaults( item, depth + 1 );
+				}else if( !f.FieldType.IsValueType ){
+					FillDefaults( v, depth + 1 );
+				}
 			}
 		}
 

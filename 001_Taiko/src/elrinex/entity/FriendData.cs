@@ -1,0 +1,13 @@
+using System;
+
+namespace elrinex.entity
+{
+	/// <summary>
+	/// One friend of the player.
+	/// </summary>
+	[Serializable]
+	public class FriendData
+	{
+		public DetailFriendData detailFriendData;
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace elrinex.entity
+{
+	/// <summary>
+	/// The player's profile and currencies.
+	/// </summary>
+	[Serializable]
+	public class PlayerData
+	{
+		public long userId;
+		public string name;
+		public int level;
+		public int money;
+		public int diamond;
+		public int freeDiamond;
+		public int stamina;
+		public int staminaMax;
+	}
+}

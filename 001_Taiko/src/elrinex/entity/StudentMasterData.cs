@@ -1,0 +1,15 @@
+using System;
+
+namespace elrinex.entity
+{
+	/// <summary>
+	/// One student (chara) (master table).
+	/// </summary>
+	[Serializable]
+	public class StudentMasterData
+	{
+		public int id;
+		public int profileId;		// StudentProfileMasterData id
+		public int levelGroupId;	// StudentLevelMasterData group
+	}
+}
