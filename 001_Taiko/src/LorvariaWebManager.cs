@@ -395,10 +395,10 @@ public class LorvariaWebManager : MonoBehaviour
 		Post<DeckResponse>( LorvariaHttp.PATH_DECK_LIST, Param(), ( r, c ) => callback( r, c ) );
 	}
 
-	public void RequestSetDeck( RequestDeckDelegate callback, int deckNo, long godId1, long godId2, long godId3, long charaId1, long charaId2, long charaId3 )
+	public void RequestSetDeck( RequestDeckDelegate callback, int deckNo, long charaId1, long charaId2, long charaId3, long godId1, long godId2, long godId3 )
 	{
-		Post<DeckResponse>( LorvariaHttp.PATH_DECK_SET, Param( "deckNo", deckNo, "userGodIds", new long[] { godId1, godId2, godId3 },
-			"userStudentIds", new long[] { charaId1, charaId2, charaId3 } ), ( r, c ) => callback( r, c ) );
+		Post<DeckResponse>( LorvariaHttp.PATH_DECK_SET, Param( "deckNo", deckNo, "userStudentIds", new long[] { charaId1, charaId2, charaId3 },
+			"userGodIds", new long[] { godId1, godId2, godId3 } ), ( r, c ) => callback( r, c ) );
 	}
 
 	public void RequestSetDeckName( RequestDeckDelegate callback, int deckNo, string name )
@@ -673,10 +673,10 @@ public class LorvariaWebManager : MonoBehaviour
 		Post<OptionResponse>( LorvariaHttp.PATH_OPTION_INFO, Param(), ( r, c ) => callback( r, c ) );
 	}
 
-	public void RequestSetOption( RequestOptionDelegate callback, bool vibration, bool pushAp, bool pushBp, bool pushEvent, bool pushWork, bool pushFriend, bool pushOther, int[] gameSpeeds, int[] gameSpeedsModeId )
+	public void RequestSetOption( RequestOptionDelegate callback, bool vibration, bool pushAp, bool pushBp, bool pushLimited, bool pushSchedule, bool pushInfo, bool rejectTimeEnable, int[] rejectStart, int[] rejectEnd )
 	{
-		Post<OptionResponse>( LorvariaHttp.PATH_OPTION_SET, Param( "vibration", vibration, "pushAp", pushAp, "pushBp", pushBp, "pushEvent", pushEvent, "pushWork", pushWork,
-			"pushFriend", pushFriend, "pushOther", pushOther, "gameSpeeds", gameSpeeds, "gameSpeedsModeId", gameSpeedsModeId ), ( r, c ) => callback( r, c ) );
+		Post<OptionResponse>( LorvariaHttp.PATH_OPTION_SET, Param( "vibration", vibration, "pushAp", pushAp, "pushBp", pushBp, "pushLimited", pushLimited, "pushSchedule", pushSchedule,
+			"pushInfo", pushInfo, "rejectTimeEnable", rejectTimeEnable, "rejectStart", rejectStart, "rejectEnd", rejectEnd ), ( r, c ) => callback( r, c ) );
 	}
 
 	public void RequestWorkList( RequestWorkDelegate callback, int workType )
@@ -889,7 +889,7 @@ public class LorvariaWebManager : MonoBehaviour
 			response.error.code = (int)www.responseCode;
 			response.error.message = www.isError ? www.error : resultCode.ToString();
 		}
-		Debug.Log( "LorvariaWebManager: " + url + " " + resultCode );
+		Debug.Log( "LorvariaWebManager: " + url + " " + resultCode + " " + text );
 		done( response, text, resultCode );
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's auth server (not rebuilt), answering on 127.0.0.1.
+// Stand-in for the game's server and auth server (not rebuilt), answering on 127.0.0.1.
 // Every call is an HTTP POST with a JSON object body; replies are JSON.
 
 using System;
@@ -60,6 +60,9 @@ namespace StubServer
 		/// <summary>Handlers keyed by request path, e.g. "/user/register". Add routes here.</summary>
 		internal readonly Dictionary<string, Func<JsonObject, Reply>> Routes = new Dictionary<string, Func<JsonObject, Reply>>();
 
+		/// <summary>Asked with the path when no route matches (under <see cref="Gate"/>); null leaves the plain 404.</summary>
+		internal Func<string, JsonObject, Reply> Fallback;
+
 		/// <summary>The one lock around all state; every handler runs while holding it.</summary>
 		internal readonly object Gate = new object();
 
@@ -73,7 +76,7 @@ namespace StubServer
 		{
 			this.port = port;
 			AddAuthRoutes();
-			// Further parts (e.g. the game API) add their routes here.
+			AddGameRoutes();
 			listener = new HttpListener();
 			listener.Prefixes.Add(Url + "/");
 		}
@@ -176,10 +179,12 @@ namespace StubServer
 			}
 
 			Func<JsonObject, Reply> route;
-			if (!Routes.TryGetValue(request.Url.AbsolutePath, out route))
-				return Reply.Error(404, "E1006", "not found");
 			lock (Gate)
-				return route(body);
+			{
+				if (Routes.TryGetValue(request.Url.AbsolutePath, out route))
+					return route(body);
+				return Fallback?.Invoke(request.Url.AbsolutePath, body) ?? Reply.Error(404, "E1006", "not found");
+			}
 		}
 
 		/// <summary>Reads a field as a string, whether it came as a JSON string, number or bool; null if missing.</summary>

@@ -11,11 +11,11 @@ namespace elrinex.entity
 		public bool vibration;
 		public bool pushAp;
 		public bool pushBp;
-		public bool pushEvent;
-		public bool pushWork;
-		public bool pushFriend;
-		public bool pushOther;
-		public int[] gameSpeeds;
-		public int[] gameSpeedsModeId;
+		public bool pushLimited;
+		public bool pushSchedule;
+		public bool pushInfo;
+		public bool rejectTimeEnable;
+		public int[] rejectStart;
+		public int[] rejectEnd;
 	}
 }
