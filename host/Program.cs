@@ -86,9 +86,16 @@ namespace Host
 			}
 		}
 
-		/// <summary>"type &lt;field&gt; &lt;text&gt;": sets the input field, then ends the edit as the user would.</summary>
+		/// <summary>
+		/// "type &lt;text&gt;" while the on-screen keyboard is open types into it and presses done;
+		/// otherwise "type &lt;field&gt; &lt;text&gt;" sets the input field, then ends the edit as the user would.
+		/// </summary>
 		private static void Type( string rest )
 		{
+			if( TouchScreenKeyboard.visible ){
+				TouchScreenKeyboard.StandInType( rest );
+				return;
+			}
 			string[] p = rest.Split( new[] { ' ' }, 2 );
 			InputField field = Object( p[ 0 ] ).GetComponent<InputField>();
 			if( field == null ) throw new ArgumentException( p[ 0 ] + " is not an input field" );

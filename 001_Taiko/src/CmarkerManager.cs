@@ -141,7 +141,7 @@ public class CmarkerManager : CguiPool
 		if( obj == null || obj.IsEnd() || obj.GetHp( regno+1 ) == 0 )
 		{
 			Close( guiNo, false );
-			if( _gui[guiNo].GetState() == CguiManager.eState.None )
+			if( _gui[guiNo].GetState() == eGuiState.non )
 			{
 				InactiveObject( guiNo );
 			}

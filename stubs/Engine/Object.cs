@@ -201,6 +201,12 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		internal GameObject _gameObject;
+		/// <summary>As in Unity, a component's name is its object's.</summary>
+		public new string name
+		{
+			get { return _gameObject != null ? _gameObject.name : base.name; }
+			set { base.name = value; if( _gameObject != null ) _gameObject.name = value; }
+		}
 		public GameObject gameObject { get { return _gameObject; } }
 		public Transform transform { get { return _gameObject.transform; } }
 		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }

@@ -324,8 +324,8 @@ namespace StubServer
 		/// <summary>AreaResponse: the master area tops and banners and the player's decks (as user deck id deckNo + 1) when asked for.</summary>
 		private JsonObject AreaAnswer(Player p, bool tops, bool banners, bool decks, long playId)
 			=> Answer(
-				("areaTopData", IdRows(tops ? master["area_top"] : null, "id", "areaTopId", 0)),
-				("areaBannerData", IdRows(banners ? master["area_banner"] : null, "id", "areaBannerId", 0)),
+				("areaTopData", IdRows(tops ? master["areaTop"] : null, "id", "areaTopId", 0)),
+				("areaBannerData", IdRows(banners ? master["areaBanner"] : null, "id", "areaBannerId", 0)),
 				("userDeckData", IdRows(decks ? p.Decks : null, "deckNo", "id", 1)),
 				("userPlayId", playId));
 
@@ -556,7 +556,7 @@ namespace StubServer
 			JsonObject god = UserGod(p, b), rarity = Rarity(god);
 			long steps = Math.Max(1, Num(b, "overCount")), getOver = Num(god, "getOver"), elementNo = Num(b, "elementNo");
 			Check(getOver + steps < Nums(rarity, "levelMax").Count, ErrRequest, "limit break is at its maximum");
-			JsonObject recipe = Need(master["god_over"].OfType<JsonObject>()
+			JsonObject recipe = Need(master["godOver"].OfType<JsonObject>()
 				.FirstOrDefault(r => Num(r, "rarityId") == Num(rarity, "id") && Num(r, "elementNo") == elementNo), "limit break recipe");
 			List<long> ids = new List<long>(), counts = new List<long>();
 			foreach (string n in new[] { "1", "2" })

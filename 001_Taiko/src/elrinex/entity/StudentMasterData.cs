@@ -11,5 +11,7 @@ namespace elrinex.entity
 		public int id;
 		public int profileId;		// StudentProfileMasterData id
 		public int levelGroupId;	// StudentLevelMasterData group
+		public string name;
+		public int elementId;		// ElementMasterData id
 	}
 }

@@ -1,0 +1,8 @@
+/// <summary>
+/// Direction of CsortBox.Sort.
+/// </summary>
+public enum eSortOrder
+{
+	ascending,
+	descending,
+}

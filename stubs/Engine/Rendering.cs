@@ -1,0 +1,20 @@
+// Stand-in for Unity's sprite renderer and 32-bit colour (UnityEngine): stores what is set and
+// draws nothing.
+namespace UnityEngine
+{
+	public sealed class SpriteRenderer : Component
+	{
+		public Sprite sprite { get; set; }
+		public Color color { get; set; } = Color.white;
+	}
+
+	public struct Color32
+	{
+		public byte r;
+		public byte g;
+		public byte b;
+		public byte a;
+		public Color32( byte r, byte g, byte b, byte a ){ this.r = r; this.g = g; this.b = b; this.a = a; }
+		public static implicit operator Color( Color32 c ){ return new Color( c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f ); }
+	}
+}
