@@ -3,7 +3,6 @@ using mt.ui;
 using System.Collections.Generic;
 using elrinex.entity;
 
-using comu = elrinex.client.communication;
 
 /// <summary>
 /// ガチャ画面.
@@ -145,7 +144,7 @@ public class Cgacha : CflowBase
 		// 設定.
 		_guiMenu.SetEventSystem( _inputTable[(int)eInput.main] );
 
-		SetTelopID(comu.Cserver.eTelopDisplayID.gacha);
+		SetTelopID(Cserver.eTelopDisplayID.gacha);
 
 		_stateMgr[0].SetState( (int)eStateType.main, false );
 
@@ -514,24 +513,24 @@ public class Cgacha : CflowBase
 				// A zero price is always sent as FREE, whatever the button's pay type.
 				if (_price == 0) {
 					// 無料ガチャ
-					type = elrinex.client.communication.Cserver.PAY_TYPE.FREE;
+					type = Cserver.PAY_TYPE.FREE;
 
 				} else if (_payType == ePayType.dia
 				        ||
 				           _payType == ePayType.freedia) {
 					// ダイヤ
-					type = elrinex.client.communication.Cserver.PAY_TYPE.DIAMOND;
+					type = Cserver.PAY_TYPE.DIAMOND;
 
 				} else if (_payType == ePayType.money) {
 					// お金
-					type = elrinex.client.communication.Cserver.PAY_TYPE.MONEY;
+					type = Cserver.PAY_TYPE.MONEY;
 				} else if (_payType == ePayType.helpPoint) {
 					// ヘルプポイント
-					type = elrinex.client.communication.Cserver.PAY_TYPE.HELP_POINT;
+					type = Cserver.PAY_TYPE.HELP_POINT;
 
 				} else if (_payType == ePayType.item) {
 					// アイテム
-					type = elrinex.client.communication.Cserver.PAY_TYPE.ITEM;
+					type = Cserver.PAY_TYPE.ITEM;
 				}
 
 				// _nextFlow is set before the request, but it is not acted on until the server

@@ -533,7 +533,12 @@ public class Cserver
 	public static void RequestScenarioList( int scenarioType, long charaId )
 	{
 		Begin();
-		Web.RequestScenarioList( ( r, c ) => { scenarioResponse = r; End( r, c ); }, scenarioType, charaId );
+		Web.RequestScenarioList( ( r, c ) =>
+		{
+			scenarioResponse = r;
+			if( Ok( c ) ) CscenarioParam.SetFirstLoad( (int)charaId );
+			End( r, c );
+		}, scenarioType, charaId );
 	}
 	#endregion
 
@@ -712,30 +717,130 @@ public class Cserver
 	#region 箱と状態への反映
 	private static void StorePlayer( PlayerData data )
 	{
+		if( data == null ) return;
+		CuserData ud = CuserStatus.GetUserData();
+		ud.userID = data.userId;
+		ud.name = data.name;
+		ud.rank = data.level;
+		ud.money = (uint)data.money;
+		ud.payDia = data.diamond;
+		ud.freeDia = data.freeDiamond;
+		// maxAp first: the currentAp setter moves the AP timing by the change, and SetAp restarts it from now.
+		ud.maxAp = data.staminaMax;
+		ud.currentAp = data.stamina;
+		ud.nextRecoverApSec = data.nextRecoverApSec;
+		ud.allRecoverApSec = data.allRecoverApSec;
+		CuserStatus.SetAp( data.stamina, ud.nextRecoverApSec, ud.allRecoverApSec );
 	}
 
 	private static void StoreGods( GodResponse response )
 	{
+		if( response.godData == null ) return;
+		CgodBox.Instance.Clear();
+		foreach( GodData g in response.godData )
+		{
+			CgodParam gp = CreateGodParam( g.godId, g.level, g.getOver, g.abilityFlag );
+			gp.uniqueID = g.id;
+			gp.exp = (uint)g.exp;
+			gp.virtue = g.virtue;
+			gp.favo = g.favoriteFlag;
+			// The god holds orbs by unique id; gemID holds their OrbMasterData ids.
+			for( int i = 0; g.orbId != null && i < g.orbId.Length && i < gp.gemID.Length; i++ )
+			{
+				OrbData orb = response.orbData == null ? null : response.orbData.Find( o => o.id == g.orbId[ i ] );
+				gp.gemID[ i ] = orb != null ? (int)orb.orbId : 0;
+			}
+			CgodBox.Instance.AddParam( gp, g.id );
+		}
 	}
 
 	private static void StoreOrbs( GodResponse response )
 	{
+		if( response.orbData == null ) return;
+		CorbBox.Instance.Clear();
+		foreach( OrbData o in response.orbData )
+		{
+			CorbParam param = new CorbParam();
+			param.uniqueID = o.id;
+			param.orbID = o.orbId;
+			CorbBox.Instance.AddParam( param, o.id );
+		}
 	}
 
 	private static void StoreStudents( StudentResponse response )
 	{
+		if( response.studentData == null ) return;
+		CcharaBox.Instance.Clear();
+		CcostumeBox.Instance.Clear();
+		foreach( StudentData s in response.studentData )
+		{
+			CcharaParam cp = CreateCharaParam( s.studentId, s.level, s.exp );
+			cp.uniqueID = s.id;
+			cp.favorite = s.favoriteFlag;
+			cp.costumeID = (int)s.costumeId;
+			cp.userCostumeID = s.costumeId;
+			CcharaBox.Instance.AddParam( cp, s.id );
+
+			CostumeMasterData cMd = GetMasterCostume( s.costumeId );
+			if( cMd != null )
+			{
+				CcostumeParam cos = new CcostumeParam();
+				cos.uniqueID = cMd.id;
+				cos.costumeID = (int)cMd.id;
+				cos.charaID = (int)cMd.studentId;
+				cos.abilityID = Array.ConvertAll( cMd.abilityId ?? new long[ 0 ], id => (int)id );
+				cos.res_icon = cMd.resourceId != null && cMd.resourceId.Length > 3 ? (int)cMd.resourceId[ 3 ] : 0;
+				CcostumeBox.Instance.AddParam( cos, cos.uniqueID );
+			}
+		}
 	}
 
 	private static void StoreGifts( StudentResponse response )
 	{
+		if( response.giftData == null ) return;
+		CgiftBox.Instance.Clear();
+		foreach( GiftData g in response.giftData )
+		{
+			CgiftParam param = new CgiftParam();
+			param.uniqueID = g.giftId;
+			param.giftID = (int)g.giftId;
+			param.count = g.quantity;
+			CgiftBox.Instance.AddParam( param, g.giftId );
+		}
 	}
 
 	private static void StoreDecks( DeckResponse response )
 	{
+		if( response.deckData == null ) return;
+		CdeckStatus.Initialize( response.deckData.Count );
+		foreach( DeckData d in response.deckData )
+		{
+			Cdeck deck = CdeckStatus.GetDeck( d.deckNo );
+			deck.uniqueID = d.deckNo + 1;
+			deck.teamName = d.name;
+			for( int i = 0; i < 3; i++ )
+			{
+				deck.units[ i ].godNo = d.userGodIds != null && i < d.userGodIds.Length ? d.userGodIds[ i ] : 0;
+				deck.units[ i ].charaNo = d.userStudentIds != null && i < d.userStudentIds.Length ? d.userStudentIds[ i ] : 0;
+			}
+			if( d.mainFlag )
+			{
+				CuserStatus.GetUserData().mainDeck = d.deckNo;
+			}
+		}
 	}
 
 	private static void StoreItems( ItemResponse response )
 	{
+		if( response.itemData == null ) return;
+		CitemBox.Instance.Clear();
+		foreach( ItemData i in response.itemData )
+		{
+			CitemParam param = new CitemParam();
+			param.itemID = i.itemId;
+			param.count = i.quantity;
+			CitemBox.Instance.AddParam( param );
+		}
 	}
 	#endregion
 }

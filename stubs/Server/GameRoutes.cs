@@ -311,7 +311,19 @@ namespace StubServer
 
 		// ---- Answers ----
 
-		private static JsonObject PlayerAnswer(Player p) => Answer(("playerData", Copy(p.Data)), ("birthday", p.Birthday));
+		private static JsonObject PlayerAnswer(Player p) => Answer(("playerData", WithRecovery(p.Data)), ("birthday", p.Birthday));
+
+		/// <summary>The player data with its stamina recovery times: one point every ApRecoverSec.</summary>
+		private static JsonNode WithRecovery(JsonObject data)
+		{
+			JsonObject copy = (JsonObject)Copy(data);
+			long missing = Math.Max(0, Num(data, "staminaMax") - Num(data, "stamina"));
+			copy["nextRecoverApSec"] = missing > 0 ? ApRecoverSec : 0;
+			copy["allRecoverApSec"] = missing * ApRecoverSec;
+			return copy;
+		}
+
+		private const int ApRecoverSec = 300;
 		private static JsonObject GodAnswer(Player p) => Answer(("godData", Copy(p.Gods)), ("orbData", Copy(p.Orbs)));
 		private static JsonObject StudentAnswer(Player p, JsonArray students) => Answer(("studentData", Copy(students)), ("giftData", Copy(p.Gifts)));
 		private static JsonObject DeckAnswer(Player p) => Answer(("deckData", Copy(p.Decks)));
@@ -341,7 +353,7 @@ namespace StubServer
 				long id = Num(row, "id"), times = Num(row, "times"), bought = p.ShopBought.GetValueOrDefault(id);
 				rows.Add(new JsonObject { ["shopId"] = id, ["count"] = bought, ["buyState"] = times > 0 && bought >= times ? 1 : 0 });
 			}
-			return Answer(("playerData", Copy(p.Data)), ("shopData", rows));
+			return Answer(("playerData", WithRecovery(p.Data)), ("shopData", rows));
 		}
 
 		/// <summary>GachaResponse: every master gacha as GachaRecieveData, plus a line-up and draws when given.</summary>

@@ -16,5 +16,7 @@ namespace elrinex.entity
 		public int freeDiamond;
 		public int stamina;
 		public int staminaMax;
+		public int nextRecoverApSec;	// seconds to the next stamina point
+		public int allRecoverApSec;		// seconds to full stamina
 	}
 }
