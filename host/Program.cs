@@ -17,7 +17,7 @@ namespace Host
 		public static int Main( string[] args )
 		{
 			if( args.Length < 1 ){
-				Console.WriteLine( "usage: dotnet run --project host -- <auth|https>" );
+				Console.WriteLine( "usage: dotnet run --project host -- <game|auth|https>" );
 				return 2;
 			}
 			StandInSettings.DataPath = Environment.GetEnvironmentVariable( "STANDIN_DATA" ) ?? System.IO.Path.Combine( System.IO.Path.GetTempPath(), "standin-host" );
@@ -77,6 +77,9 @@ namespace Host
 					StandInPlayer.Frames( 45 );
 					StandInPlayer.PointerUp( Object( rest ) );
 					break;
+				case "flow":
+					Flow( rest );
+					break;
 				case "key":
 					Input.StandInPress( (KeyCode)Enum.Parse( typeof(KeyCode), rest ) );
 					StandInPlayer.Frame();
@@ -101,6 +104,21 @@ namespace Host
 			if( field == null ) throw new ArgumentException( p[ 0 ] + " is not an input field" );
 			field.text = p.Length > 1 ? p[ 1 ] : "";
 			field.onEndEdit.Invoke( field.text );
+		}
+
+		/// <summary>
+		/// "flow &lt;name&gt;" loads a flow through the flow manager, as the editor opens a scene,
+		/// and runs frames until the running flow has gone.
+		/// </summary>
+		private static void Flow( string name )
+		{
+			eFlowList flow;
+			if( !Enum.TryParse( name, out flow ) || !Enum.IsDefined( typeof(eFlowList), flow ) ) throw new ArgumentException( "no flow " + name );
+			if( CflowManager.Instance == null ) throw new ArgumentException( "no flow manager (the game scene has one)" );
+			CflowBase running = UnityEngine.Object.FindObjectOfType<CflowBase>();
+			if( CflowManager.Instance.ChangeFlow( flow ) && running != null ){
+				StandInPlayer.RunUntil( () => running == null );
+			}
 		}
 
 		private static GameObject Object( string path )

@@ -52,12 +52,19 @@ namespace Host
 			return test;
 		}
 
+		/// <summary>The game: the first scene's one object, which carries the boot class.</summary>
+		public static Cboot Game()
+		{
+			return new GameObject( "boot" ).AddComponent<Cboot>();
+		}
+
 		public static MonoBehaviour Start( string scene )
 		{
 			switch( scene ){
+				case "game": return Game();
 				case "auth": return Auth();
 				case "https": return Https();
-				default: throw new ArgumentException( "unknown scene: " + scene + " (auth, https)" );
+				default: throw new ArgumentException( "unknown scene: " + scene + " (game, auth, https)" );
 			}
 		}
 	}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// The object of the first scene: it sets up what the game expects before any flow runs, then
+/// starts the flow manager at init_load. The game server's URLs are the ones that the start has
+/// given LorvariaHttp. The shop (CpurchaseView) and the billing (CiapManager) are not set up: they
+/// are not part of this build yet.
+/// </summary>
+public class Cboot : MonoBehaviour
+{
+	private void Awake()
+	{
+		DontDestroyOnLoad( gameObject );
+		CuserStatus.Initialize();
+		CgameSaveData.Load();
+		CcriApi.Initialize();
+		CeffectManager.Initialize( "system/effectManager" );
+		CmainMenu.Initialize( "system/mainMenu" );
+		CgodBox.Initialize();
+		CcharaBox.Initialize();
+		CcostumeBox.Initialize();
+		CorbBox.Initialize();
+		CgiftBox.Initialize();
+		CitemBox.Initialize();
+		Debug.Log( "Cboot: game server at " + LorvariaHttp.GetHostUrl() + " through " + LorvariaWebManager.Instance.name );
+		CflowManager.Initialize( "system/flowManager" ).ChangeFlow( eFlowList.init_load );
+	}
+}
