@@ -80,6 +80,9 @@ namespace Host
 				case "flow":
 					Flow( rest );
 					break;
+				case "aftersplash":
+					Scenes.AfterSplash();
+					break;
 				case "key":
 					Input.StandInPress( (KeyCode)Enum.Parse( typeof(KeyCode), rest ) );
 					StandInPlayer.Frame();

@@ -58,6 +58,21 @@ namespace Host
 			return new GameObject( "boot" ).AddComponent<Cboot>();
 		}
 
+		/// <summary>
+		/// Stands in for the player's way through the splash flow, which is not part of this build:
+		/// it leaves what the title needs from it, the master data received and the terms of use
+		/// (URL master row 4) agreed on the device.
+		/// </summary>
+		public static void AfterSplash()
+		{
+			Cserver.RequestCheckMasterData();
+			StandInPlayer.RunUntil( () => Cserver.IsEnd );
+			elrinex.entity.UrlMasterData terms = Cserver.GetMasterURL( 4 );
+			if( !Cserver.IsSuccess || terms == null ) throw new InvalidOperationException( "no master data: the terms of use are not known" );
+			CsaveData.AgreementVer = terms.version;
+			Console.WriteLine( "aftersplash: master data received, terms of use version " + terms.version + " agreed" );
+		}
+
 		public static MonoBehaviour Start( string scene )
 		{
 			switch( scene ){

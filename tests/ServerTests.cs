@@ -128,11 +128,11 @@ namespace Tests
 		{
 			Cserver.ReceiveGetPlayerInfo();
 			Assert.False( Done() );
-			Assert.Equal( 1001, Cserver.ErrorCode );
+			Assert.Equal( "1001", Cserver.ErrorCode );
 			Login();
 			Cserver.RequestShopBuy( 30, 1 );
 			Assert.False( Done() );
-			Assert.NotEqual( 0, Cserver.ErrorCode );
+			Assert.NotEqual( "0", Cserver.ErrorCode );
 			Cserver.RequestGachaBuy( 2, 0, 100, Cserver.PAY_TYPE.MONEY, false );
 			Assert.False( Done() );
 			Assert.Empty( Cserver.gachaResponse.gachaAppearData );

@@ -3,8 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The object of the first scene: it sets up what the game expects before any flow runs, then
 /// starts the flow manager at init_load. The game server's URLs are the ones that the start has
-/// given LorvariaHttp. The shop (CpurchaseView) and the billing (CiapManager) are not set up: they
-/// are not part of this build yet.
+/// given LorvariaHttp.
 /// </summary>
 public class Cboot : MonoBehaviour
 {
@@ -15,6 +14,8 @@ public class Cboot : MonoBehaviour
 		CgameSaveData.Load();
 		CcriApi.Initialize();
 		CeffectManager.Initialize( "system/effectManager" );
+		CiapManager.Initialize( "system/iapManager" );
+		CpurchaseView.Initialize( "system/purchaseView" );
 		CmainMenu.Initialize( "system/mainMenu" );
 		CgodBox.Initialize();
 		CcharaBox.Initialize();

@@ -37,6 +37,12 @@ public class CflowBase : CsequenceBase
 	protected CflowManager			_flowMgr = null;
 
 	/// <summary>
+	/// The shop, which opens over any flow (null until the boot has made it). It takes the input
+	/// gates of the main menu and of scrolling that the flow hands out.
+	/// </summary>
+	protected CpurchaseView			_shopMgr = null;
+
+	/// <summary>
 	/// The covers that open over this flow.
 	/// </summary>
 	[SerializeField]
@@ -195,6 +201,9 @@ public class CflowBase : CsequenceBase
 	{
 		_scrollInput = input;
 		SetDialogScrollInput( input );
+		if( _shopMgr != null ){
+			_shopMgr.SetScrollEventSystem( input );
+		}
 		for( int i=0; _coverBase != null && i<_coverBase.Length; i++ ){
 			_coverBase[ i ].SetScrollInput( input );
 			_coverBase[ i ].SetDialogScrollInput( input );
@@ -207,6 +216,9 @@ public class CflowBase : CsequenceBase
 	protected void SetMainMenuInput( CmtUIEventSystem input )
 	{
 		_mainMenuInput = input;
+		if( _shopMgr != null ){
+			_shopMgr.SetEventSystem( input );
+		}
 		CstateManager menu = CmainMenu.Instance.GetStateMgr();
 		for( int i=0; menu.GetGui( i ) != null; i++ ){
 			menu.SetGuiInput( i, input );
@@ -356,6 +368,7 @@ public class CflowBase : CsequenceBase
 	private void Awake()
 	{
 		_flowMgr = CflowManager.Instance;
+		_shopMgr = CpurchaseView.Instance;
 		CmainMenu.Instance.GetStateMgr().SetState( -1 );
 		Log( "Init" );
 		Init();

@@ -101,7 +101,7 @@ public class CsequenceBase : MonoBehaviour
 	/// <summary>
 	/// The error code of the game server's answer when currency or items are short.
 	/// </summary>
-	private const int				cNotEnoughErrorCode = 1003;
+	private const string			cNotEnoughErrorCode = "1003";
 
 	//--------------------------------------------------------------------------
 	// Hooks

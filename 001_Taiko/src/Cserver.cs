@@ -76,7 +76,7 @@ public class Cserver
 	// 通信状態
 	public static bool IsEnd = true;
 	public static bool IsSuccess = false;
-	public static int ErrorCode = 0;
+	public static string ErrorCode = "0";
 	public static bool maintenance = false;
 
 	// レスポンス（通信ごとに上書き）
@@ -114,12 +114,12 @@ public class Cserver
 	{
 		IsEnd = false;
 		IsSuccess = false;
-		ErrorCode = 0;
+		ErrorCode = "0";
 	}
 
 	private static void End( ResponseBase response, LorvariaWebResultCodeType resultCode )
 	{
-		ErrorCode = (response != null && response.error != null) ? response.error.code : 0;
+		ErrorCode = (response != null && response.error != null) ? response.error.code.ToString() : "0";
 		maintenance = resultCode == LorvariaWebResultCodeType.MAINTENANCE;
 		IsSuccess = resultCode == LorvariaWebResultCodeType.SUCCESS;
 		IsEnd = true;
@@ -174,10 +174,14 @@ public class Cserver
 		Web.RequestMaintenanceEndCheck( ( r, c ) => { authResponse = r; End( r, c ); } );
 	}
 
+	/// <summary>
+	/// The maintenance message. It is asked for during a maintenance, so its answer leaves
+	/// maintenance as the other requests have set it.
+	/// </summary>
 	public static void RequestGetMaintenanceMessage()
 	{
 		Begin();
-		Web.RequestGetMaintenanceMessage( ( r, c ) => { masterDataResponse = r; End( r, c ); } );
+		Web.RequestGetMaintenanceMessage( ( r, c ) => { bool m = maintenance; masterDataResponse = r; End( r, c ); maintenance = m; } );
 	}
 
 	public static void RequestSnsRegister( string endpointArn )
@@ -678,25 +682,35 @@ public class Cserver
 	public static void RequestPurchaseAndroid( string receipt, string signature, long purchaseId )
 	{
 		Begin();
-		Web.RequestPurchaseAndroid( ( r, c ) => { purchaseResponse = r; End( r, c ); }, receipt, signature, purchaseId );
+		Web.RequestPurchaseAndroid( Purchased, receipt, signature, purchaseId );
 	}
 
 	public static void RequestPurchaseAndroidShop( string receipt, string signature, long purchaseId, long shopId )
 	{
 		Begin();
-		Web.RequestPurchaseAndroidShop( ( r, c ) => { purchaseResponse = r; End( r, c ); }, receipt, signature, purchaseId, shopId );
+		Web.RequestPurchaseAndroidShop( Purchased, receipt, signature, purchaseId, shopId );
 	}
 
 	public static void RequestPurchaseIOS( string receipt, string transactionId, long purchaseId )
 	{
 		Begin();
-		Web.RequestPurchaseIOS( ( r, c ) => { purchaseResponse = r; End( r, c ); }, receipt, transactionId, purchaseId );
+		Web.RequestPurchaseIOS( Purchased, receipt, transactionId, purchaseId );
 	}
 
 	public static void RequestPurchaseIOSShop( string receipt, string transactionId, long purchaseId, long shopId )
 	{
 		Begin();
-		Web.RequestPurchaseIOSShop( ( r, c ) => { purchaseResponse = r; End( r, c ); }, receipt, transactionId, purchaseId, shopId );
+		Web.RequestPurchaseIOSShop( Purchased, receipt, transactionId, purchaseId, shopId );
+	}
+
+	/// <summary>
+	/// The answer to a store purchase's receipt: once it is accepted, the holdings are received again.
+	/// </summary>
+	private static void Purchased( PurchaseResponse r, LorvariaWebResultCodeType c )
+	{
+		purchaseResponse = r;
+		if( !Ok( c ) ) { End( r, c ); return; }
+		Refresh( r );
 	}
 
 	/// <summary>

@@ -365,7 +365,7 @@ public class Ctransfer : CcoverBase
 				if(btn == 0){	//コードの入力画面へ戻す
 					gui.SetType(CguiTfSet.eType.code);
 					gui.Open(0.0f);
-					SetState(eState.start);
+					SetState(eState.code);
 				}
 				else if(btn == 1){	//引継ぎを実行する
 					//引継ぎ実行リクエスト

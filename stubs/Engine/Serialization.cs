@@ -11,6 +11,8 @@
 // prefab ("" is the root; a component field takes the component of the field's type there), or
 // { "res": "Resources/path" } for an asset. "type" is a class name from any loaded assembly;
 // fields not named keep Unity's defaults: empty strings, arrays and lists, not null.
+// A node { "prefab": "Resources/path", "name": ..., "active": ..., "position": ... } is an instance
+// of another prefab (a nested prefab), whose own references stay within it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -251,7 +253,17 @@ namespace UnityEngine
 		private static GameObject Build( JsonElement node, Transform parent, List<KeyValuePair<Component, JsonElement>> pending )
 		{
 			JsonElement v;
-			GameObject go = new GameObject( node.TryGetProperty( "name", out v ) ? v.GetString() : "GameObject", true );
+			GameObject go;
+			if( node.TryGetProperty( "prefab", out v ) ){
+				// An instance of another prefab, with its own references; name and place may be given.
+				go = Load( Path.Combine( StandInSettings.ResourcesPath, v.GetString() + ".json" ) );
+				if( node.TryGetProperty( "name", out v ) ) go.name = v.GetString();
+				if( node.TryGetProperty( "active", out v ) ) go._activeSelf = v.GetBoolean();
+				if( node.TryGetProperty( "position", out v ) ) go.transform.localPosition = (Vector3)Fields.Convert( v, typeof(Vector3), null, null );
+				if( parent != null ) go.transform.SetParent( parent, false );
+				return go;
+			}
+			go = new GameObject( node.TryGetProperty( "name", out v ) ? v.GetString() : "GameObject", true );
 			if( node.TryGetProperty( "active", out v ) ) go._activeSelf = v.GetBoolean();
 			if( node.TryGetProperty( "rect", out v ) && v.GetBoolean() ) go.UseRectTransform();
 			if( node.TryGetProperty( "position", out v ) ) go.transform.localPosition = (Vector3)Fields.Convert( v, typeof(Vector3), null, null );

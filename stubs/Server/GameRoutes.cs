@@ -9,6 +9,7 @@
 //   1002 invalid request (HTTP 400): a bad or missing parameter, or a step the player's state does not allow
 //   1003 not enough currency or items (HTTP 400)
 //   1004 not found (HTTP 400 for an unknown id; 404 for an unknown master file or path)
+//   1005 maintenance (HTTP 503, with the maintenance text in "message"): every game path but the maintenance message while Maintenance is set
 // Reward types (seed presents, shops, works): 1 money, 2 free diamond, 3 item, 4 god, 5 orb, 6 gift.
 // Pay types (gacha buy, seed shops): 0 free, 1 diamond (free diamonds first), 2 money, 3 help point, 4 item.
 
@@ -23,7 +24,7 @@ namespace StubServer
 {
 	public sealed partial class StandInServer
 	{
-		private const int ErrSession = 1001, ErrRequest = 1002, ErrShort = 1003, ErrNotFound = 1004;
+		private const int ErrSession = 1001, ErrRequest = 1002, ErrShort = 1003, ErrNotFound = 1004, ErrMaintenance = 1005;
 
 		/// <summary>One player's game state.</summary>
 		internal sealed class Player
@@ -35,6 +36,7 @@ namespace StubServer
 			public readonly List<long> Titles = new List<long>();
 			public readonly Dictionary<long, long> ShopBought = new Dictionary<long, long>();
 			public readonly Dictionary<long, long> GachaDrawn = new Dictionary<long, long>();
+			public long MonthlyCharge;	// what this month's store purchases cost
 		}
 
 		/// <summary>A refused request; the route wrapper turns it into the error answer.</summary>
@@ -49,8 +51,26 @@ namespace StubServer
 		private readonly Dictionary<string, JsonArray> master = new Dictionary<string, JsonArray>();
 		private readonly Dictionary<ulong, Player> players = new Dictionary<ulong, Player>();
 		private readonly Random rng = new Random();
+		private readonly HashSet<string> storeTransactions = new HashSet<string>();
 		private JsonObject seed;
 		private long nextPlayId = 1, nextRoomId = 1;
+
+		/// <summary>
+		/// While set, the game server is in maintenance: every game path (/api, /master and the connect
+		/// calls) answers 503 with this text, but the maintenance message answers it; the auth server's
+		/// paths stay open. Null when it is not.
+		/// </summary>
+		public string Maintenance { get; set; }
+
+		/// <summary>The maintenance answer for a game path, or null when the server is not in maintenance.</summary>
+		private Reply MaintenanceReply(string path)
+		{
+			if (Maintenance == null || path == "/fwskyseanetwork-connect/maintenance_message" || !(path.StartsWith("/api/", StringComparison.Ordinal) || path.StartsWith("/master/", StringComparison.Ordinal)
+				|| path.StartsWith("/fwskyseanetwork-connect/", StringComparison.Ordinal)))
+				return null;
+			JsonObject body = new JsonObject { ["error"] = new JsonObject { ["code"] = ErrMaintenance, ["message"] = "maintenance" }, ["message"] = Maintenance };
+			return new Reply(503, body.ToJsonString());
+		}
 
 		private void AddGameRoutes()
 		{
@@ -68,7 +88,7 @@ namespace StubServer
 
 			// Connect calls.
 			Open("/fwskyseanetwork-connect/maintenance_end", b => AuthAnswer(Field(b, "sessionId"), null));
-			Open("/fwskyseanetwork-connect/maintenance_message", b => Answer(("message", "No maintenance is scheduled.")));
+			Open("/fwskyseanetwork-connect/maintenance_message", b => Answer(("message", Maintenance ?? "No maintenance is scheduled.")));
 			Open("/fwskyseanetwork-connect/url", b => Answer(("url", Url)));
 
 			// Player.
@@ -158,8 +178,10 @@ namespace StubServer
 			Api("/work/get", (p, b) => WorkAnswer(p, Num(b, "workType")));
 			Api("/work/start", StartWork);
 			Api("/work/receive", ReceiveWorks);
-			foreach (string path in new[] { "/purchase/list", "/purchase/history", "/purchase/android", "/purchase/ios", "/purchase/shopandroid", "/purchase/shopios" })
-				Api(path, (p, b) => Answer(("purchaseData", Copy(master["purchase"])), ("monthlyCharge", 0)));
+			foreach (string path in new[] { "/purchase/list", "/purchase/history" })
+				Api(path, (p, b) => PurchaseAnswer(p));
+			foreach (string path in new[] { "/purchase/android", "/purchase/ios", "/purchase/shopandroid", "/purchase/shopios" })
+				Api(path, Purchase);
 
 			// Debug grants.
 			Api("/debug/add_yen", DebugAddYen);
@@ -728,6 +750,36 @@ namespace StubServer
 		}
 
 		// ---- Shop, gacha and works ----
+
+		private JsonObject PurchaseAnswer(Player p) => Answer(("purchaseData", Copy(master["purchase"])), ("monthlyCharge", p.MonthlyCharge));
+
+		/// <summary>
+		/// A store purchase that the client confirms with its receipt: the pack's pieces become paid diamonds and its price
+		/// counts towards the month's charge; with a shopId, that shop row counts as bought once. The stand-in cannot check a
+		/// store's signature; it refuses an unknown pack, a Google receipt for another product, and a transaction it has seen.
+		/// </summary>
+		private JsonObject Purchase(Player p, JsonObject b)
+		{
+			JsonObject pack = Need(Row("purchase", Num(b, "purchaseId")), "purchase row");
+			string transaction = Field(b, "transactionId");
+			if (b.ContainsKey("signature"))
+			{
+				JsonObject receipt = null;
+				try { receipt = JsonNode.Parse(Field(b, "receipt")) as JsonObject; } catch (System.Text.Json.JsonException) { }
+				Check(receipt != null && Field(receipt, "productId") == Field(pack, "productId"), ErrRequest, "the receipt is not for this pack");
+				transaction = Field(receipt, "orderId");
+			}
+			Check(!string.IsNullOrEmpty(transaction) && storeTransactions.Add(transaction), ErrRequest, "the receipt has no transaction or was used before");
+			long shopId = Num(b, "shopId");
+			if (shopId > 0)
+			{
+				Need(Row("shop", shopId), "shop row");
+				p.ShopBought[shopId] = p.ShopBought.GetValueOrDefault(shopId) + 1;
+			}
+			Add(p.Data, "diamond", Num(pack, "pieces"));
+			p.MonthlyCharge += Num(pack, "price");
+			return PurchaseAnswer(p);
+		}
 
 		private JsonObject BuyShop(Player p, JsonObject b)
 		{

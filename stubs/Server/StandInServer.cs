@@ -181,6 +181,9 @@ namespace StubServer
 			Func<JsonObject, Reply> route;
 			lock (Gate)
 			{
+				Reply down = MaintenanceReply(request.Url.AbsolutePath);
+				if (down != null)
+					return down;
 				if (Routes.TryGetValue(request.Url.AbsolutePath, out route))
 					return route(body);
 				return Fallback?.Invoke(request.Url.AbsolutePath, body) ?? Reply.Error(404, "E1006", "not found");
