@@ -15,6 +15,13 @@ namespace Tests
 		protected Stage()
 		{
 			StandInPlayer.Reset();
+			// Each test starts as a fresh process would: no box is left from another test.
+			CgodBox.Terminate();
+			CcharaBox.Terminate();
+			CcostumeBox.Terminate();
+			CorbBox.Terminate();
+			CgiftBox.Terminate();
+			CitemBox.Terminate();
 			StandInSettings.DataPath = Path.Combine( Path.GetTempPath(), "standin-tests", Guid.NewGuid().ToString( "N" ) );
 			Server = StubServer.StandInServer.Start();
 			Host.Scenes.UseServer( Server.Url );
