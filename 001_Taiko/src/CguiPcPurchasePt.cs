@@ -317,7 +317,7 @@ public class CguiPcPurchasePt : CguiScrollBase {
 			// This guard skips slots that have no child, so a LiBao list built with fewer children
 			// does not index past the end.
 			if(i < _childInfo.Length - (int)eChild.pur){
-				CguiPcPurInfo child = (CguiPcPurInfo)_childInfo[i + (int)eChild.pur].gui;
+				CguiPcPurInfo child = _childInfo[i + (int)eChild.pur].gui as CguiPcPurInfo;
 				if(child != null){
 					child.SetBacktype(type);
 				}

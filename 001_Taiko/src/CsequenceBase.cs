@@ -270,7 +270,8 @@ public class CsequenceBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The id of the button pushed on a dialog, from the push until the dialog has closed; -1
+	/// The id of the button pushed on a dialog, from the push until the next dialog starts, so that
+	/// it can still be read once the dialog has closed (CtrainingLimit waits for IsEndDialog); -1
 	/// before.
 	/// </summary>
 	protected int GetDlgPushBtn( int dlgNo )
@@ -351,7 +352,6 @@ public class CsequenceBase : MonoBehaviour
 			sDlg dlg = _dlg[ i ];
 			if( dlg.state == eDlgState.close && _dlgConv[ i ].GetState() == eGuiState.non ){
 				dlg.state = eDlgState.non;
-				dlg.push = -1;
 				if( _dispDlg == i ){
 					_dispDlg = -1;
 				}

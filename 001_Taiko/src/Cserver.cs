@@ -622,10 +622,18 @@ public class Cserver
 		Web.RequestGodOrbSell( ( r, c ) => { godResponse = r; if( Ok( c ) ) StoreOrbs( r ); End( r, c ); }, orbIds );
 	}
 
+	/// <summary>
+	/// A limit break: it spends materials and money, so once it succeeds the holdings are received again.
+	/// </summary>
 	public static void RequestGodCompOver( long userGodId, int overCount, int elementNo )
 	{
 		Begin();
-		Web.RequestGodCompOver( ( r, c ) => { godResponse = r; if( Ok( c ) ) { StoreGods( r ); StoreOrbs( r ); } End( r, c ); }, userGodId, overCount, elementNo );
+		Web.RequestGodCompOver( ( r, c ) =>
+		{
+			godResponse = r;
+			if( !Ok( c ) ) { End( r, c ); return; }
+			Refresh( r );
+		}, userGodId, overCount, elementNo );
 	}
 
 	public static void RequestGiftList()

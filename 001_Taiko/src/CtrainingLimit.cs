@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using elrinex.command;
 using elrinex.entity;
 
 public class CtrainingLimit : CflowBase {

@@ -631,7 +631,8 @@ public class Cwork : CcoverBase {
 					set.SetIcon( i, CresourceManager.Instance.GetAsset( _chara[i].res_icon ) as Sprite );
 				} else if( work != null ) {
 					if( work.studentId != 0L ) {
-						int charaIdx = _chara.FindIndex( (CcharaParam a)=> { return a.charaID == work.studentId; } );
+						// Only the training screen loads the characters; here _chara is null.
+						int charaIdx = _chara == null ? -1 : _chara.FindIndex( (CcharaParam a)=> { return a.charaID == work.studentId; } );
 						if( charaIdx >= 0 ) {
 							set.SetIcon( i, CresourceManager.Instance.GetAsset( _chara[charaIdx].res_icon ) as Sprite );
 						}

@@ -1,0 +1,152 @@
+// The item menu (CitemMenu) and its usable-item dialog, opened as the host's `flow` does, with the
+// player logged in as the title does.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class MenuTests : Stage
+	{
+		private readonly StringWriter _log = new StringWriter();
+		private readonly TextWriter _stdout = Console.Out;
+
+		public MenuTests()
+		{
+			Console.SetOut( _log );
+			Host.Scenes.Game();
+			Settle();
+			Cserver.RequestInitialize();
+			Settle();
+			Cserver.RequestCheckMasterData();
+			Settle();
+			Cserver.ReceiveGetPlayerInfo();
+			Settle();
+		}
+
+		public override void Dispose()
+		{
+			Console.SetOut( _stdout );
+			CitemBox.Terminate();
+			// The box flow keeps its category in a static until its Term; no later test inherits it.
+			CitemBoxFlow.SetCategory( -1 );
+			base.Dispose();
+		}
+
+		private string Log(){ string log = _log.ToString(); _log.GetStringBuilder().Clear(); return log; }
+
+		private static void Flow( string name ){ Host.Program.Run( "flow " + name, null ); Settle(); }
+
+		private static void Tap( GameObject button )
+		{
+			StandInPlayer.PointerDown( button );
+			StandInPlayer.Frame();
+			StandInPlayer.PointerUp( button );
+			Settle();
+			StandInPlayer.Frames( 5 );
+			Settle();
+		}
+
+		private static string Text( Transform t, string font ){ return t.Find( font ).GetComponentInChildren<UnityEngine.UI.Text>().text; }
+
+		private static Transform[] MenuRows()
+		{
+			return GameObject.Find( "item_menu/menu/rows" ).GetComponentsInChildren<CguiChangeSprite>().Select( r => r.transform ).ToArray();
+		}
+
+		private static Transform[] ItemRows()
+		{
+			return GameObject.Find( "item_menu/dlg/list/rows" ).GetComponentsInChildren<CguiImInfo>().Select( r => r.transform ).ToArray();
+		}
+
+		[Fact]
+		public void TheFirstRowOpensTheUsableItemsAndUsingOneSpendsItOnTheServer()
+		{
+			Flow( "item_menu" );
+			Assert.Equal( new[] { "消耗道具", "輔助道具", "禮物", "訓練素材", "寶珠" }, MenuRows().Take( 5 ).Select( r => Text( r, "title" ) ) );
+
+			Tap( MenuRows()[ 0 ].gameObject );
+			// The usable kinds the box holds, in the menu's order; only the drink may be used.
+			Transform[] rows = ItemRows();
+			Assert.Equal( new[] { "Summon Ticket", "Old Key", "Stamina Drink" }, rows.Select( r => Text( r, "name" ) ) );
+			Assert.False( rows[ 0 ].Find( "use" ).gameObject.activeSelf );
+			Assert.Equal( "2", Text( rows[ 2 ], "icon/item_set/num" ) );
+
+			Log();
+			Tap( rows[ 2 ].Find( "use/button" ).gameObject );
+			Assert.Contains( "Stamina Drink\n使用しますか？", Host.Program.Dump() );
+			Tap( GameObject.Find( "item_menu/dlg_conv/btn1/btn_dlg" ) );
+			StandInPlayer.Frames( 30 );
+			Settle();
+			string log = Log();
+			Assert.Contains( "/api/item/use_item", log );
+			// Items such as this one change stamina, so it is fetched again.
+			Assert.Contains( "/api/stamina/detail", log );
+			Assert.Equal( 1, CitemBox.Instance.GetItemNum( 80001 ) );
+			Assert.Equal( "1", Text( ItemRows()[ 2 ], "icon/item_set/num" ) );
+		}
+
+		[Fact]
+		public void DecliningTheUseSendsNothingAndTheCloseButtonGoesBackToTheMenu()
+		{
+			Flow( "item_menu" );
+			Tap( MenuRows()[ 0 ].gameObject );
+			Tap( ItemRows()[ 2 ].Find( "use/button" ).gameObject );
+			Log();
+			Tap( GameObject.Find( "item_menu/dlg_conv/btn0/btn_dlg" ) );
+			StandInPlayer.Frames( 30 );
+			Settle();
+			Assert.DoesNotContain( "/api/item/use_item", Log() );
+			Assert.Equal( 2, CitemBox.Instance.GetItemNum( 80001 ) );
+
+			Tap( GameObject.Find( "item_menu/dlg/list/under/end" ) );
+			StandInPlayer.Frames( 30 );
+			Assert.Null( GameObject.Find( "item_menu/dlg/list/rows" ) );
+			Assert.NotNull( GameObject.Find( "item_menu/menu/rows" ) );
+			// The menu takes presses again: the next row goes to the box.
+			Tap( MenuRows()[ 1 ].gameObject );
+			StandInPlayer.Frames( 60 );
+			Settle();
+			Assert.Contains( "CitemMenu: EndProc item_box", Log() );
+		}
+
+		[Fact]
+		public void TheOtherRowsHandTheirCategoryToTheItemBox()
+		{
+			Flow( "item_menu" );
+			Tap( MenuRows()[ 3 ].gameObject );
+			StandInPlayer.Frames( 60 );
+			Settle();
+			string log = Log();
+			Assert.Contains( "CitemMenu: EndProc item_box", log );
+			Assert.Contains( "CitemBoxFlow: Begin", log );
+			// Category 3 is the training materials: the stones, the crystals and the shards.
+			Assert.Equal( new[] { "10", "3", "2" }, Host.Program.Dump().Split( '\n' )
+				.Where( l => l.StartsWith( "item_box/box/items/item_set/num/" ) ).Select( l => l.Substring( l.IndexOf( ": " ) + 2 ).Trim() ) );
+		}
+
+		[Fact]
+		public void TheWorkCoverListsTheJobsOfTheFirstTab()
+		{
+			Cwork work = UnityEngine.Object.Instantiate( Resources.Load<GameObject>( "cover/work" ) ).GetComponent<Cwork>();
+			StandInPlayer.Frame();
+			Log();
+			work.SetType( Cwork.eType.work );
+			work.Open();
+			Settle();
+			StandInPlayer.Frames( 10 );
+			// The first tab holds the yard and garden jobs, not started yet.
+			Transform rows = GameObject.Find( "work(Clone)/work_set/list/rows" ).transform;
+			Assert.Equal( new[] { "Sweep the Yard", "Water the Garden" }, rows.GetComponentsInChildren<CguiWoWaku>().Take( 2 ).Select( r => Text( r.transform, "name" ) ) );
+			Assert.Equal( "0", Text( rows.GetChild( 1 ), "progress" ) );
+			Assert.False( work.IsEnd() );
+
+			// The close button ends the cover after its fade, even with jobs that name a student.
+			Tap( GameObject.Find( "work(Clone)/work_set/list/lower/end" ) );
+			Assert.True( StandInPlayer.RunUntil( () => work.IsEnd(), 2f ) );
+			Assert.Empty( rows.GetComponentsInChildren<CguiWoWaku>() );
+		}
+	}
+}
