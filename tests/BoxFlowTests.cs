@@ -16,8 +16,6 @@ namespace Tests
 		public BoxFlowTests()
 		{
 			Console.SetOut( _log );
-			// The list screen's sort and filter choices start as in a fresh process.
-			( (System.Collections.IDictionary)typeof( CsortState ).GetField( "_params", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static ).GetValue( null ) ).Clear();
 			Host.Scenes.Game();
 			Settle();
 			Cserver.RequestInitialize();

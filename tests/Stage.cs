@@ -22,6 +22,8 @@ namespace Tests
 			CorbBox.Terminate();
 			CgiftBox.Terminate();
 			CitemBox.Terminate();
+			// The list screens' sort and filter choices too (static, as in the game).
+			( (System.Collections.IDictionary)typeof( CsortState ).GetField( "_params", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static ).GetValue( null ) ).Clear();
 			StandInSettings.DataPath = Path.Combine( Path.GetTempPath(), "standin-tests", Guid.NewGuid().ToString( "N" ) );
 			Server = StubServer.StandInServer.Start();
 			Host.Scenes.UseServer( Server.Url );

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
+using elrinex.command;
 using elrinex.entity;
 
 public class CtrainingLimit : CflowBase {
