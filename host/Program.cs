@@ -20,7 +20,8 @@ namespace Host
 				Console.WriteLine( "usage: dotnet run --project host -- <game|auth|https>" );
 				return 2;
 			}
-			StandInSettings.DataPath = Environment.GetEnvironmentVariable( "STANDIN_DATA" ) ?? System.IO.Path.Combine( System.IO.Path.GetTempPath(), "standin-host" );
+			// The in-process server starts empty each run, so by default the device starts empty too.
+			StandInSettings.DataPath = Environment.GetEnvironmentVariable( "STANDIN_DATA" ) ?? System.IO.Path.Combine( System.IO.Path.GetTempPath(), "standin-host", Guid.NewGuid().ToString( "N" ) );
 			string url = Environment.GetEnvironmentVariable( "STANDIN_SERVER_URL" );
 			StubServer.StandInServer server = null;
 			if( string.IsNullOrEmpty( url ) ){

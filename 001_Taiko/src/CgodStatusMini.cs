@@ -41,6 +41,15 @@ public class CgodStatusMini : CcoverBase
 	}
 
 	/// <summary>
+	/// Opened from the deck edit, whose god is already in a deck: the button back to the deck
+	/// (which opens the god box for that slot) is shown there only.
+	/// </summary>
+	public void SetDeckEdit( bool deckEdit )
+	{
+		_stateMgr[ 0 ].GetGui( (int)eGui.deck ).gameObject.SetActive( deckEdit );
+	}
+
+	/// <summary>
 	/// In the tutorial only the button back to the deck answers.
 	/// </summary>
 	public void SetBtnTutorial()

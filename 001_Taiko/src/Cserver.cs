@@ -426,6 +426,8 @@ public class Cserver
 		param.charaID = (int)charaId;
 		param.lv = level;
 		param.exp = (uint)exp;
+		// The master rows carry no stats: shot and coop strength start at 0.
+		param.str = new int[ 2 ];
 		if( master != null )
 		{
 			param.name = master.name;
