@@ -69,9 +69,9 @@ namespace Tests
 			Assert.Contains( "CflowManager: splash is not part of this build", Log() );
 
 			Flow( "home" );
-			Flow( "ikesu_top" );
+			Flow( "ikesu" );
 			StandInPlayer.Frames( 30 );
-			Assert.Equal( new[] { "CflowManager: home is not part of this build", "Error: CflowManager: there is no prefab flow/ikesu_top" }, Log() );
+			Assert.Equal( new[] { "CflowManager: home is not part of this build", "CflowManager: ikesu is not part of this build" }, Log() );
 			Assert.Same( running, UnityEngine.Object.FindObjectOfType<CinitLoad>() );
 			Assert.Equal( eFlowList.non, CflowManager.Instance.GetPrev() );
 		}

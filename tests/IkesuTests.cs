@@ -1,0 +1,83 @@
+// The summon area top (ikesu_top), opened with the flow manager as the host's `flow` does, over the
+// server stand-in, after a login as the title does.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class IkesuTests : Stage
+	{
+		private readonly StringWriter _log = new StringWriter();
+		private readonly TextWriter _stdout = Console.Out;
+
+		public IkesuTests()
+		{
+			Console.SetOut( _log );
+			Host.Scenes.Game();
+			Settle();
+			Cserver.RequestInitialize();
+			Settle();
+			Cserver.RequestCheckMasterData();
+			Settle();
+			Cserver.ReceiveGetPlayerInfo();
+			Settle();
+			CmenuStatus.ikesuTopId = 0;
+			CmenuStatus.ikesuType = 0;
+		}
+
+		public override void Dispose()
+		{
+			Console.SetOut( _stdout );
+			CmenuStatus.ikesuTopId = 0;
+			CmenuStatus.ikesuType = 0;
+			base.Dispose();
+		}
+
+		private static void Run( string command ){ Host.Program.Run( command, null ); Settle(); }
+
+		private static string Text( string path )
+		{
+			return GameObject.Find( path ).GetComponentInChildren<UnityEngine.UI.Text>().text;
+		}
+
+		[Fact]
+		public void TheAreaTopShowsTheServersAreasAndAsksForTheirBanners()
+		{
+			Run( "flow ikesu_top" );
+			StandInPlayer.Frames( 3 );
+
+			Assert.Equal( "Area 1", Text( "ikesu_top/top/list/area0" ) );
+			Assert.Equal( "Area 2", Text( "ikesu_top/top/list/area1" ) );
+			Assert.Equal( "Area 3", Text( "ikesu_top/top/list/area2" ) );
+			Assert.Null( GameObject.Find( "ikesu_top/top/list/area3" ) );
+			Assert.Contains( "/banner/ikesu_get SUCCESS", _log.ToString() );
+			Assert.True( GameObject.Find( "ikesu_top/top/banner" ).activeInHierarchy );
+		}
+
+		[Fact]
+		public void ATapOnAnAreaAsksForTheSummonWhichIsNotInThisBuild()
+		{
+			Run( "flow ikesu_top" );
+			StandInPlayer.Frames( 3 );
+
+			// The area's button and the scroll pad behind it each have their own input gate, so both
+			// see the same touch.
+			GameObject area = GameObject.Find( "ikesu_top/top/list/area1" );
+			GameObject pad = GameObject.Find( "ikesu_top/pad" );
+			StandInPlayer.PointerDown( area );
+			StandInPlayer.PointerDown( pad );
+			StandInPlayer.Frame();
+			StandInPlayer.PointerUp( area );
+			StandInPlayer.PointerUp( pad );
+			StandInPlayer.Frames( 30 );
+			Settle();
+
+			Assert.Equal( 2, CmenuStatus.ikesuType );
+			Assert.Contains( "CflowManager: ikesu is not part of this build", _log.ToString() );
+			Assert.DoesNotContain( "CikesuTop: Term", _log.ToString() );
+			Assert.Equal( "Area 2", Text( "ikesu_top/top/list/area1" ) );
+		}
+	}
+}
