@@ -10,32 +10,10 @@ namespace Tests
 {
 	public class BoxFlowTests : Stage
 	{
-		private readonly StringWriter _log = new StringWriter();
-		private readonly TextWriter _stdout = Console.Out;
 
 		public BoxFlowTests()
 		{
-			Console.SetOut( _log );
-			Host.Scenes.Game();
-			Settle();
-			Cserver.RequestInitialize();
-			Settle();
-			Cserver.RequestCheckMasterData();
-			Settle();
-			Cserver.ReceiveGetPlayerInfo();
-			Settle();
-		}
-
-		public override void Dispose()
-		{
-			Console.SetOut( _stdout );
-			CgodBox.Terminate();
-			CcharaBox.Terminate();
-			CcostumeBox.Terminate();
-			CorbBox.Terminate();
-			CgiftBox.Terminate();
-			CitemBox.Terminate();
-			base.Dispose();
+			BootAndLogIn();
 		}
 
 		private static void Run( string command ){ Host.Program.Run( command, null ); Settle(); }

@@ -9,26 +9,10 @@ namespace Tests
 {
 	public class CharaBoxTests : Stage
 	{
-		private readonly StringWriter _log = new StringWriter();
-		private readonly TextWriter _stdout = Console.Out;
 
 		public CharaBoxTests()
 		{
-			Console.SetOut( _log );
-			Host.Scenes.Game();
-			Settle();
-			Cserver.RequestInitialize();
-			Settle();
-			Cserver.RequestCheckMasterData();
-			Settle();
-			Cserver.ReceiveGetPlayerInfo();
-			Settle();
-		}
-
-		public override void Dispose()
-		{
-			Console.SetOut( _stdout );
-			base.Dispose();
+			BootAndLogIn();
 		}
 
 		private static void Run( string command ){ Host.Program.Run( command, null ); Settle(); }

@@ -9,20 +9,10 @@ namespace Tests
 {
 	public class DeckTests : Stage
 	{
-		private readonly StringWriter _log = new StringWriter();
-		private readonly TextWriter _stdout = Console.Out;
 
 		public DeckTests()
 		{
-			Console.SetOut( _log );
-			Host.Scenes.Game();
-			Settle();
-			Cserver.RequestInitialize();
-			Settle();
-			Cserver.RequestCheckMasterData();
-			Settle();
-			Cserver.ReceiveGetPlayerInfo();
-			Settle();
+			BootAndLogIn();
 			CgameStatus.deckNo = 0;
 			CmenuStatus.NextFlow = eFlowList.non;
 			CmenuStatus.SelectGodBoxUniqueID = 0;
@@ -30,16 +20,9 @@ namespace Tests
 
 		public override void Dispose()
 		{
-			Console.SetOut( _stdout );
 			CgameStatus.deckNo = 0;
 			CmenuStatus.SelectDeckGodIdx = 0;
 			CmenuStatus.SelectGodBoxUniqueID = 0;
-			CgodBox.Terminate();
-			CcharaBox.Terminate();
-			CcostumeBox.Terminate();
-			CorbBox.Terminate();
-			CgiftBox.Terminate();
-			CitemBox.Terminate();
 			base.Dispose();
 		}
 

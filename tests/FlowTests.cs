@@ -10,19 +10,6 @@ namespace Tests
 {
 	public class FlowTests : Stage
 	{
-		private readonly StringWriter _log = new StringWriter();
-		private readonly TextWriter _stdout = Console.Out;
-
-		public FlowTests()
-		{
-			Console.SetOut( _log );
-		}
-
-		public override void Dispose()
-		{
-			Console.SetOut( _stdout );
-			base.Dispose();
-		}
 
 		/// <summary>The log since the last call, one line an entry.</summary>
 		private string[] Log()

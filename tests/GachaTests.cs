@@ -10,35 +10,12 @@ namespace Tests
 {
 	public class GachaTests : Stage
 	{
-		private readonly StringWriter _log = new StringWriter();
-		private readonly TextWriter _stdout = Console.Out;
 
 		public GachaTests()
 		{
-			Console.SetOut( _log );
-			Host.Scenes.Game();
-			Settle();
-			Cserver.RequestInitialize();
-			Settle();
-			Cserver.RequestCheckMasterData();
-			Settle();
-			Cserver.ReceiveGetPlayerInfo();
-			Settle();
+			BootAndLogIn();
 		}
 
-		public override void Dispose()
-		{
-			Console.SetOut( _stdout );
-			CgodBox.Terminate();
-			CcharaBox.Terminate();
-			CcostumeBox.Terminate();
-			CorbBox.Terminate();
-			CgiftBox.Terminate();
-			CitemBox.Terminate();
-			base.Dispose();
-		}
-
-		private string Log(){ string log = _log.ToString(); _log.GetStringBuilder().Clear(); return log; }
 
 		private static void Run( string command ){ Host.Program.Run( command, null ); Settle(); StandInPlayer.Frames( 30 ); Settle(); }
 

@@ -9,27 +9,16 @@ namespace Tests
 {
 	public class IkesuTests : Stage
 	{
-		private readonly StringWriter _log = new StringWriter();
-		private readonly TextWriter _stdout = Console.Out;
 
 		public IkesuTests()
 		{
-			Console.SetOut( _log );
-			Host.Scenes.Game();
-			Settle();
-			Cserver.RequestInitialize();
-			Settle();
-			Cserver.RequestCheckMasterData();
-			Settle();
-			Cserver.ReceiveGetPlayerInfo();
-			Settle();
+			BootAndLogIn();
 			CmenuStatus.ikesuTopId = 0;
 			CmenuStatus.ikesuType = 0;
 		}
 
 		public override void Dispose()
 		{
-			Console.SetOut( _stdout );
 			CmenuStatus.ikesuTopId = 0;
 			CmenuStatus.ikesuType = 0;
 			base.Dispose();

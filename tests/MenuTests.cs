@@ -10,32 +10,20 @@ namespace Tests
 {
 	public class MenuTests : Stage
 	{
-		private readonly StringWriter _log = new StringWriter();
-		private readonly TextWriter _stdout = Console.Out;
 
 		public MenuTests()
 		{
-			Console.SetOut( _log );
-			Host.Scenes.Game();
-			Settle();
-			Cserver.RequestInitialize();
-			Settle();
-			Cserver.RequestCheckMasterData();
-			Settle();
-			Cserver.ReceiveGetPlayerInfo();
-			Settle();
+			BootAndLogIn();
 		}
 
 		public override void Dispose()
 		{
-			Console.SetOut( _stdout );
 			CitemBox.Terminate();
 			// The box flow keeps its category in a static until its Term; no later test inherits it.
 			CitemBoxFlow.SetCategory( -1 );
 			base.Dispose();
 		}
 
-		private string Log(){ string log = _log.ToString(); _log.GetStringBuilder().Clear(); return log; }
 
 		private static void Flow( string name ){ Host.Program.Run( "flow " + name, null ); Settle(); }
 

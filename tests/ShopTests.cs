@@ -14,37 +14,19 @@ namespace Tests
 {
 	public class ShopTests : Stage
 	{
-		private readonly StringWriter _log = new StringWriter();
-		private readonly TextWriter _stdout = Console.Out;
 
 		/// <summary>The game as the host starts it, with the player logged in as the title does.</summary>
 		public ShopTests()
 		{
-			Console.SetOut( _log );
-			Host.Scenes.Game();
-			Settle();
-			Cserver.RequestInitialize();
-			Settle();
-			Cserver.RequestCheckMasterData();
-			Settle();
-			Cserver.ReceiveGetPlayerInfo();
-			Settle();
+			BootAndLogIn();
 		}
 
 		public override void Dispose()
 		{
 			Application.platform = RuntimePlatform.Android;
-			Console.SetOut( _stdout );
-			CgodBox.Terminate();
-			CcharaBox.Terminate();
-			CcostumeBox.Terminate();
-			CorbBox.Terminate();
-			CgiftBox.Terminate();
-			CitemBox.Terminate();
 			base.Dispose();
 		}
 
-		private string Log(){ string log = _log.ToString(); _log.GetStringBuilder().Clear(); return log; }
 
 		private static void Open( CpurchaseView.eType type )
 		{

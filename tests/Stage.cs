@@ -11,9 +11,13 @@ namespace Tests
 	public abstract class Stage : IDisposable
 	{
 		protected readonly StubServer.StandInServer Server;
+		/// <summary>What the program logged during the test.</summary>
+		protected readonly StringWriter _log = new StringWriter();
+		private readonly TextWriter _stdout = Console.Out;
 
 		protected Stage()
 		{
+			Console.SetOut( _log );
 			StandInPlayer.Reset();
 			// Each test starts as a fresh process would: no box is left from another test.
 			CgodBox.Terminate();
@@ -32,8 +36,25 @@ namespace Tests
 		/// <summary>Runs frames until no request is in flight, as the host does after a command.</summary>
 		protected static void Settle(){ Host.Program.Settle(); }
 
+		/// <summary>The log so far, then cleared.</summary>
+		protected string Log(){ string log = _log.ToString(); _log.GetStringBuilder().Clear(); return log; }
+
+		/// <summary>Boots the game and logs in as the title does: initialize, master data, player info.</summary>
+		protected static void BootAndLogIn()
+		{
+			Host.Scenes.Game();
+			Settle();
+			Cserver.RequestInitialize();
+			Settle();
+			Cserver.RequestCheckMasterData();
+			Settle();
+			Cserver.ReceiveGetPlayerInfo();
+			Settle();
+		}
+
 		public virtual void Dispose()
 		{
+			Console.SetOut( _stdout );
 			Assert.Empty( StandInPlayer.Exceptions );
 			StandInPlayer.Reset();
 			Server.Dispose();

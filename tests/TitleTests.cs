@@ -11,17 +11,9 @@ namespace Tests
 {
 	public class TitleTests : Stage
 	{
-		private readonly StringWriter _log = new StringWriter();
-		private readonly TextWriter _stdout = Console.Out;
-
-		public TitleTests()
-		{
-			Console.SetOut( _log );
-		}
 
 		public override void Dispose()
 		{
-			Console.SetOut( _stdout );
 			AmazonSimpleNotificationServiceClient.StandInRefuse = false;
 			base.Dispose();
 		}

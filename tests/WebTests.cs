@@ -12,21 +12,12 @@ namespace Tests
 {
 	public class WebTests : Stage
 	{
-		private readonly StringWriter _log = new StringWriter();
-		private readonly TextWriter _stdout = Console.Out;
 		private readonly HttpsTest _screen;
 
 		public WebTests()
 		{
-			Console.SetOut( _log );
 			_screen = Host.Scenes.Https();
 			Settle();
-		}
-
-		public override void Dispose()
-		{
-			Console.SetOut( _stdout );
-			base.Dispose();
 		}
 
 		/// <summary>Presses a button of the screen at the given index, as its buttons do.</summary>
