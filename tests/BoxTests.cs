@@ -13,12 +13,6 @@ namespace Tests
 			CuserStatus.Initialize();
 		}
 
-		public override void Dispose()
-		{
-			CcharaBox.Terminate();
-			CgodBox.Terminate();
-			base.Dispose();
-		}
 
 		/// <summary>The master tables from the stand-in, as the title screen receives them.</summary>
 		private static void LoadMasters()
@@ -275,7 +269,6 @@ namespace Tests
 			Assert.Equal( 2, box.GetItemNum( 80001 ) );
 			Assert.Equal( 0, box.GetItemNum( 10001 ) );
 			Assert.Null( box.GetParam( 10001 ) );
-			CitemBox.Terminate();
 		}
 
 		/// <summary>maxAp 10 and the server's AP, seconds to the next point and to full.</summary>

@@ -19,16 +19,6 @@ namespace Tests
 			CuserStatus.Initialize();
 		}
 
-		public override void Dispose()
-		{
-			CgodBox.Terminate();
-			CcharaBox.Terminate();
-			CcostumeBox.Terminate();
-			CorbBox.Terminate();
-			CgiftBox.Terminate();
-			CitemBox.Terminate();
-			base.Dispose();
-		}
 
 		/// <summary>Waits for the request as IsEndServer does, and returns its IsSuccess.</summary>
 		private static bool Done()

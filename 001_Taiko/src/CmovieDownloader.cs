@@ -1,16 +1,11 @@
-using System.Collections.Generic;
-using System.IO;
-
 /// <summary>
-/// Keeps the versions of the downloaded movies on the device (the .ssm files of the cache
-/// folder): each has a version file beside it (.ssmv) that holds its version number.
+/// Keeps the versions of the downloaded movies (.ssm) on the device (version files .ssmv in the cache folder).
 /// </summary>
-public class CmovieDownloader
+public class CmovieDownloader : CcacheVersionData
 {
-	private const string			cVersionExtension = ".ssmv";
-
 	private static CmovieDownloader	_instance = null;
-	private Dictionary<string, int>	_version = new Dictionary<string, int>();
+
+	private CmovieDownloader() : base( ".ssmv" ){ }
 
 	/// <summary>
 	/// The manager, made on first use.
@@ -22,25 +17,6 @@ public class CmovieDownloader
 				_instance = new CmovieDownloader();
 			}
 			return _instance;
-		}
-	}
-
-	/// <summary>
-	/// Reads the version files on the device again, from the whole cache folder; a file whose
-	/// version cannot be read, or that has none, counts as not downloaded.
-	/// </summary>
-	public void LoadVersionData()
-	{
-		_version.Clear();
-		string folder = Cpath.GetPath( ePath.cache );
-		if( !Directory.Exists( folder ) ){
-			return;
-		}
-		foreach( string file in Directory.GetFiles( folder, "*" + cVersionExtension, SearchOption.AllDirectories ) ){
-			int version;
-			if( Path.GetExtension( file ) == cVersionExtension && int.TryParse( File.ReadAllText( file ).Trim(), out version ) ){
-				_version[ Path.GetFileNameWithoutExtension( file ) ] = version;
-			}
 		}
 	}
 }
