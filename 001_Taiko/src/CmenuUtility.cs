@@ -34,6 +34,17 @@ public class CmenuUtility
 	}
 
 	/// <summary>
+	/// Shows an item's picture on a layer, as SettingTexOffsetChara does for a character; the
+	/// picture's offset and scale in the sprite come with the art, so blank art is shown whole.
+	/// </summary>
+	public static void SettingTexOffsetItem( mt.ae.CmtAELayer layer, UnityEngine.Sprite sprite, int id, float scaleX, float scaleY )
+	{
+		if( layer != null ){
+			layer.SetSprite( sprite );
+		}
+	}
+
+	/// <summary>
 	/// The kind of a reward (CguiCoIcnAll.eIconType: god, costume or item), or -1 for none.
 	/// </summary>
 	public static int GetRewardDataType( elrinex.entity.RewardData rew )
