@@ -53,7 +53,10 @@ public class CdataTable
 	public void Load()
 	{
 		TextAsset text = Resources.Load<TextAsset>( cDataPath );
-		_data = JsonUtility.FromJson<sData>( text.text ) ?? new sData();
+		_data = JsonUtility.FromJson<sData>( text.text );
+		if( _data == null ){
+			_data = new sData();
+		}
 	}
 
 	/// <summary>

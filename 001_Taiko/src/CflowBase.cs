@@ -149,7 +149,7 @@ public class CflowBase : CsequenceBase
 	/// <summary>
 	/// Begins the end towards the next flow that the manager has taken.
 	/// </summary>
-	internal void StartEnd( eFlowList next, float wait, float fade, bool inputLock )
+	public void StartEnd( eFlowList next, float wait, float fade, bool inputLock )
 	{
 		Log( "EndProc " + next );
 		_nextFlowNo = next;

@@ -169,7 +169,7 @@ public class CflowManager : MonoBehaviour
 	/// <summary>
 	/// Takes the next flow that the running one asks for, if it can be loaded.
 	/// </summary>
-	internal bool RequestNext( eFlowList flow, bool force )
+	public bool RequestNext( eFlowList flow, bool force )
 	{
 		if( !IsLoadable( flow, force ) ){
 			return false;
@@ -181,7 +181,7 @@ public class CflowManager : MonoBehaviour
 	/// <summary>
 	/// A flow has ended (after its Term): it is destroyed and the next one is loaded.
 	/// </summary>
-	internal void EndFlow( CflowBase flowBase )
+	public void EndFlow( CflowBase flowBase )
 	{
 		_prev = _flowNo;
 		_flow = null;
@@ -192,7 +192,7 @@ public class CflowManager : MonoBehaviour
 	/// <summary>
 	/// Marks the running flow as the one a detour starts from, or clears the mark.
 	/// </summary>
-	internal void SetExceptionFlow( bool exception )
+	public void SetExceptionFlow( bool exception )
 	{
 		_exceptionPrev = exception ? _flowNo : eFlowList.non;
 	}
@@ -200,7 +200,7 @@ public class CflowManager : MonoBehaviour
 	/// <summary>
 	/// Clears the screen over time seconds.
 	/// </summary>
-	internal void FadeIn( float time )
+	public void FadeIn( float time )
 	{
 		_fade.SetMaxTime( time );
 		_fade.Close();
@@ -209,7 +209,7 @@ public class CflowManager : MonoBehaviour
 	/// <summary>
 	/// Darkens the screen over time seconds.
 	/// </summary>
-	internal void FadeOut( float time )
+	public void FadeOut( float time )
 	{
 		_fade.SetMaxTime( time );
 		_fade.Open();
@@ -218,7 +218,7 @@ public class CflowManager : MonoBehaviour
 	/// <summary>
 	/// Whether the screen has gone dark.
 	/// </summary>
-	internal bool IsEndFadeOut()
+	public bool IsEndFadeOut()
 	{
 		return _fade.GetState() == eGuiState.idle;
 	}

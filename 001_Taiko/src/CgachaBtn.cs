@@ -35,7 +35,7 @@ public class CgachaBtn
 	public static CgachaBtn[] CreateGachaBtnData( GachaRecieveData data )
 	{
 		GachaMasterData master = data.gachaMasterData;
-		int[] itemNum = master.itemNum ?? new int[ 0 ];
+		int[] itemNum = master.itemNum != null ? master.itemNum : new int[ 0 ];
 		CgachaBtn[] btn = new CgachaBtn[ itemNum.Length ];
 
 		for( int i = 0; i < itemNum.Length; i++ ){

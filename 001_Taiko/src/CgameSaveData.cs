@@ -29,7 +29,7 @@ public class CgameSaveData
 	/// <summary>
 	/// Writes CsaveData.
 	/// </summary>
-	internal static void Save()
+	public static void Save()
 	{
 		PlayerPrefs.SetString( cKey, JsonUtility.ToJson( CsaveData.Data ) );
 		PlayerPrefs.Save();
@@ -38,7 +38,7 @@ public class CgameSaveData
 	/// <summary>
 	/// Removes what is kept.
 	/// </summary>
-	internal static void Delete()
+	public static void Delete()
 	{
 		PlayerPrefs.DeleteKey( cKey );
 		PlayerPrefs.Save();

@@ -392,13 +392,13 @@ public class CguiDsDspAll : CguiChangeSprite
 			}
 			return;
 		}
-		SetText( (int)eFont.name, _deckName[ _selectIdx ] ?? string.Empty );
+		SetText( (int)eFont.name, _deckName[ _selectIdx ] != null ? _deckName[ _selectIdx ] : string.Empty );
 		SetText( (int)eFont.no, ( _selectIdx + 1 ) + "/" + _deckName.Length );
 		SetText( (int)eFont.main, _selectIdx == _mainIdx ? "MAIN" : string.Empty );
 		SetText( (int)eFont.point, _hidePoint ? string.Empty : "HP " + _deckPoint[ _selectIdx ] );
 		for( int i=0; i<cUnitNum; i++ ){
-			SetText( (int)eFont.chara + i, _charaName[ _selectIdx, i ] ?? string.Empty );
-			SetText( (int)eFont.god + i, _godName[ _selectIdx, i ] ?? string.Empty );
+			SetText( (int)eFont.chara + i, _charaName[ _selectIdx, i ] != null ? _charaName[ _selectIdx, i ] : string.Empty );
+			SetText( (int)eFont.god + i, _godName[ _selectIdx, i ] != null ? _godName[ _selectIdx, i ] : string.Empty );
 		}
 	}
 }

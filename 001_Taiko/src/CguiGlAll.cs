@@ -79,7 +79,7 @@ public class CguiGlAll : CguiScrollBase
 			return;
 		}
 		_id[ idx ] = ( type == CguiCoIcnAll.eIconType.god ) ? id : -1;
-		_rui[ idx ] = rui ?? new long[ 0 ];
+		_rui[ idx ] = rui != null ? rui : new long[ 0 ];
 		CguiChangeSprite row = Row( idx );
 		if( row == null ){
 			return;

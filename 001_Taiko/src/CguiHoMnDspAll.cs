@@ -61,7 +61,7 @@ public class CguiHoMnDspAll : CguiScrollBase
 			_menuCtrl.SetBtnInfo( i, row.GetButtonCtrl(), disp ? idx : -1 );
 			CguiChangeSprite btn = row as CguiChangeSprite;
 			if( disp && btn != null ){
-				btn.SetText( 0, _dispInfo[ idx ] ?? string.Empty );
+				btn.SetText( 0, _dispInfo[ idx ] != null ? _dispInfo[ idx ] : string.Empty );
 			}
 		}
 	}

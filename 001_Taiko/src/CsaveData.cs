@@ -17,7 +17,7 @@ public class CsaveData
 	/// The values, as they are written.
 	/// </summary>
 	[System.Serializable]
-	internal class sData
+	public class sData
 	{
 		public int			count;
 		public bool			shop;
@@ -103,7 +103,7 @@ public class CsaveData
 	/// <summary>
 	/// The values, for CgameSaveData.
 	/// </summary>
-	internal static sData Data
+	public static sData Data
 	{
 		get { return _data; }
 	}
@@ -111,7 +111,7 @@ public class CsaveData
 	/// <summary>
 	/// Takes what CgameSaveData has read.
 	/// </summary>
-	internal static void SetRead( sData data, eError error )
+	public static void SetRead( sData data, eError error )
 	{
 		_data = data;
 		_error = error;

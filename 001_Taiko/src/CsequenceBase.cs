@@ -314,7 +314,7 @@ public class CsequenceBase : MonoBehaviour
 	/// <summary>
 	/// Hands the dialogs' buttons the input gate.
 	/// </summary>
-	internal void SetDialogInput( CmtUIEventSystem input )
+	public void SetDialogInput( CmtUIEventSystem input )
 	{
 		for( int i=0; _dlgConv != null && i<_dlgConv.Length; i++ ){
 			_dlgConv[ i ].SetEventSystem( input );
@@ -324,7 +324,7 @@ public class CsequenceBase : MonoBehaviour
 	/// <summary>
 	/// Hands the pads that scroll the dialogs' texts the input gate.
 	/// </summary>
-	internal void SetDialogScrollInput( CmtUIEventSystem input )
+	public void SetDialogScrollInput( CmtUIEventSystem input )
 	{
 		for( int i=0; _dlgConv != null && i<_dlgConv.Length; i++ ){
 			_dlgConv[ i ].SetPadEventSystem( input );
@@ -399,8 +399,8 @@ public class CsequenceBase : MonoBehaviour
 		info.titleIsText = titleText != null;
 		info.title = title;
 		info.text = text;
-		info.btn = btn ?? new sDlgConvBtnInfo[ 0 ];
-		info.item = item ?? new sDlgConvItemInfo[ 0 ];
+		info.btn = btn != null ? btn : new sDlgConvBtnInfo[ 0 ];
+		info.item = item != null ? item : new sDlgConvItemInfo[ 0 ];
 		dlg.info.Add( info );
 	}
 

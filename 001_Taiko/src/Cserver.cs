@@ -812,7 +812,7 @@ public class Cserver
 				cos.uniqueID = cMd.id;
 				cos.costumeID = (int)cMd.id;
 				cos.charaID = (int)cMd.studentId;
-				cos.abilityID = Array.ConvertAll( cMd.abilityId ?? new long[ 0 ], id => (int)id );
+				cos.abilityID = Array.ConvertAll( cMd.abilityId != null ? cMd.abilityId : new long[ 0 ], id => (int)id );
 				cos.res_icon = cMd.resourceId != null && cMd.resourceId.Length > 3 ? (int)cMd.resourceId[ 3 ] : 0;
 				CcostumeBox.Instance.AddParam( cos, cos.uniqueID );
 			}
