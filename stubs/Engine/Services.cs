@@ -36,8 +36,9 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		/// <summary>The stand-in plays an Android device; a host or test may set another.</summary>
+		/// <summary>The stand-in plays an Android device. STAND-IN ONLY: the setter, which Unity has not; a test may set another.</summary>
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+		/// <summary>STAND-IN ONLY: the setter, which Unity has not.</summary>
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool isPlaying { get { return true; } }
 		public static string persistentDataPath { get { return StandInSettings.DataPath; } }

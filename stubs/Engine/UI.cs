@@ -1,5 +1,7 @@
-// Stand-in for Unity's UI and event system (UnityEngine.UI, .Events, .EventSystems): the widgets
-// store what is set and draw nothing; pointer events reach the objects through ExecuteEvents.
+// Stand-in for Unity's UI and event system (UnityEngine.UI, .Events, .EventSystems, and
+// UnityEngine.TextAnchor): the widgets store what is set and draw nothing; pointer events reach the
+// objects through ExecuteEvents. Also Unity IAP's receipt-data Obfuscator
+// (UnityEngine.Purchasing.Security), which refuses to decode.
 using System;
 using System.Collections.Generic;
 
