@@ -15,8 +15,9 @@ namespace Host
 			LorvariaHttp.SetAWSUrl( url );
 			LorvariaHttp.SetWebViewUrl( url );
 			LorvariaHttp.SetNoticeUrl( url );
-			// The storage host that HttpsTest's DownloadBundle names.
+			// The storage host that HttpsTest's DownloadBundle names, and the auth screen's default endpoint.
 			UnityEngine.Networking.StandInWeb.Hosts[ "storage.example" ] = url;
+			UnityEngine.Networking.StandInWeb.Hosts[ "dev-staging.example" ] = url;
 		}
 
 		/// <summary>

@@ -16,6 +16,13 @@ namespace Tests
 			BootAndLogIn();
 		}
 
+		public override void Dispose()
+		{
+			CmenuStatus.NextFlow = eFlowList.non;
+			CitemBoxFlow.SetCategory( -1 );
+			base.Dispose();
+		}
+
 		private static void Run( string command ){ Host.Program.Run( command, null ); Settle(); }
 
 		private static string Text( string path )
@@ -39,8 +46,7 @@ namespace Tests
 		[Fact]
 		public void GodBoxListsTheGodsAndATapChoosesTheGodForTheNextFlow()
 		{
-			CmenuStatus.NextFlow = eFlowList.training_limit;
-			Run( "flow god_box" );
+			Run( "flow god_box next training_limit" );
 			Assert.Equal( "Aurora Lv.20", Text( "god_box/box/list/row0" ) );
 			Assert.Equal( CgodBox.Instance.GetParamCount(), GameObject.Find( "god_box/box/list" ).transform.childCount );
 
@@ -57,8 +63,7 @@ namespace Tests
 				Cserver.RequestGodCompOver( 7, 1, 1 );
 				Settle();
 			}
-			CmenuStatus.NextFlow = eFlowList.training_limit;
-			Run( "flow god_box" );
+			Run( "flow god_box next training_limit" );
 			Run( "tap god_box/box/list/row0" );
 			Assert.Equal( Cserver.GetMasterTextText( 378L ), Text( "god_box/dlg/text_font" ) );
 			Assert.Equal( 0L, CmenuStatus.SelectGodBoxUniqueID );
@@ -66,14 +71,27 @@ namespace Tests
 			Run( "frames 30" );
 
 			// Without a next flow a tap shows the god's status, and its close button brings the list back.
-			CmenuStatus.NextFlow = eFlowList.non;
-			Run( "flow god_box" );
+			Run( "flow god_box next non" );
 			Run( "tap god_box/box/list/row1" );
 			Assert.Equal( CgodBox.Instance.GetParam( 1 ).name, Text( "god_box/god_status/panel/name" ) );
 			Run( "tap god_box/god_status/close" );
 			Run( "frames 30" );
 			Run( "tap god_box/box/list/row0" );
 			Assert.Equal( CgodBox.Instance.GetParam( 0 ).name, Text( "god_box/god_status/panel/name" ) );
+		}
+
+		[Fact]
+		public void AnOrbFromTheBoxEnteredFromTheOfferingIsSetOnTheGodPickedForIt()
+		{
+			Run( "flow god_box next training_offering" );
+			Run( "tap god_box/box/list/row0" );
+			Run( "frames 60" );
+			Run( "flow item_box from training_offering" );
+			Run( "tap item_box/box/items/item_set[2]" );
+			Run( "tap item_box/dlg/btn1/btn_dlg" );
+			Run( "frames 60" );
+			Assert.Contains( "/api/orb/set SUCCESS", _log.ToString() );
+			Assert.Equal( 303L, CgodBox.Instance.GetParam( 7L ).gemID[ 0 ] );
 		}
 
 		[Fact]

@@ -52,16 +52,9 @@ namespace Tests
 			StandInPlayer.Frames( 3 );
 
 			// The area's button and the scroll pad behind it each have their own input gate, so both
-			// see the same touch.
-			GameObject area = GameObject.Find( "ikesu_top/top/list/area1" );
-			GameObject pad = GameObject.Find( "ikesu_top/pad" );
-			StandInPlayer.PointerDown( area );
-			StandInPlayer.PointerDown( pad );
-			StandInPlayer.Frame();
-			StandInPlayer.PointerUp( area );
-			StandInPlayer.PointerUp( pad );
-			StandInPlayer.Frames( 30 );
-			Settle();
+			// see the same touch: one tap names both.
+			Run( "tap ikesu_top/top/list/area1 ikesu_top/pad" );
+			Run( "frames 30" );
 
 			Assert.Equal( 2, CmenuStatus.ikesuType );
 			Assert.Contains( "CflowManager: ikesu is not part of this build", _log.ToString() );

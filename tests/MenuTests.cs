@@ -104,35 +104,36 @@ namespace Tests
 		public void TheOtherRowsHandTheirCategoryToTheItemBox()
 		{
 			Flow( "item_menu" );
-			Tap( MenuRows()[ 3 ].gameObject );
+			// The host's tap path names the fourth row of the shared name.
+			Host.Program.Run( "tap item_menu/menu/rows/menu_row[3]", null );
 			StandInPlayer.Frames( 60 );
 			Settle();
 			string log = Log();
 			Assert.Contains( "CitemMenu: EndProc item_box", log );
 			Assert.Contains( "CitemBoxFlow: Begin", log );
 			// Category 3 is the training materials: the stones, the crystals and the shards.
-			Assert.Equal( new[] { "10", "3", "2" }, Host.Program.Dump().Split( '\n' )
-				.Where( l => l.StartsWith( "item_box/box/items/item_set/num/" ) ).Select( l => l.Substring( l.IndexOf( ": " ) + 2 ).Trim() ) );
+			string dump = Host.Program.Dump();
+			Assert.Contains( "item_box/box/items/item_set/num/font(Clone): 10\n", dump );
+			Assert.Contains( "item_box/box/items/item_set[1]/num/font(Clone): 3\n", dump );
+			Assert.Contains( "item_box/box/items/item_set[2]/num/font(Clone): 2\n", dump );
+			Assert.DoesNotContain( "item_set[3]", dump );
 		}
 
 		[Fact]
 		public void TheWorkCoverListsTheJobsOfTheFirstTab()
 		{
-			Cwork work = UnityEngine.Object.Instantiate( Resources.Load<GameObject>( "cover/work" ) ).GetComponent<Cwork>();
-			StandInPlayer.Frame();
-			Log();
-			work.SetType( Cwork.eType.work );
-			work.Open();
+			Host.Program.Run( "work work", null );
 			Settle();
+			Cwork work = UnityEngine.Object.FindObjectOfType<Cwork>();
 			StandInPlayer.Frames( 10 );
-			// The first tab holds the yard and garden jobs, not started yet.
-			Transform rows = GameObject.Find( "work(Clone)/work_set/list/rows" ).transform;
+			// The first tab holds the yard job, finished and first, then the garden job.
+			Transform rows = GameObject.Find( "work/work_set/list/rows" ).transform;
 			Assert.Equal( new[] { "Sweep the Yard", "Water the Garden" }, rows.GetComponentsInChildren<CguiWoWaku>().Take( 2 ).Select( r => Text( r.transform, "name" ) ) );
 			Assert.Equal( "0", Text( rows.GetChild( 1 ), "progress" ) );
 			Assert.False( work.IsEnd() );
 
 			// The close button ends the cover after its fade, even with jobs that name a student.
-			Tap( GameObject.Find( "work(Clone)/work_set/list/lower/end" ) );
+			Tap( GameObject.Find( "work/work_set/list/lower/end" ) );
 			Assert.True( StandInPlayer.RunUntil( () => work.IsEnd(), 2f ) );
 			Assert.Empty( rows.GetComponentsInChildren<CguiWoWaku>() );
 		}

@@ -69,7 +69,7 @@ namespace Tests
 		{
 			Open( CpurchaseView.eType.purchase );
 			Assert.Equal( new[] { "Gem Pouch", "Gem Sack", "Gem Chest" }, Names() );
-			Assert.Contains( "purchaseView/waku/list/rows/pur_info/val/font(Clone): 150", Host.Program.Dump() );
+			Assert.Contains( "purchaseView/waku/list/rows/pur_info[2]/val/font(Clone): 150", Host.Program.Dump() );
 			Assert.True( CiapManager.Instance.IsSuccessSetup() );
 			Assert.Equal( 4, StandInStore.Current.products.all.Length );
 		}
@@ -96,8 +96,8 @@ namespace Tests
 		[Fact]
 		public void AShopBuyWithGameCurrencyGoesThroughRequestShopBuyAndSpendsIt()
 		{
-			CpurchaseView.Instance.SetShopData( Owned() );
-			Open( CpurchaseView.eType.fishing );
+			Host.Program.Run( "shop fishing", null );
+			Settle();
 			Assert.Equal( new[] { "Training Stone x5", "Limit Crystal" }, Names() );
 
 			Buy( 1 );

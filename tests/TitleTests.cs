@@ -176,24 +176,23 @@ namespace Tests
 		{
 			Title();
 			Start();
-			CcodePublish form = UnityEngine.Object.Instantiate( Resources.Load<GameObject>( "flow/code_publish" ) ).GetComponent<CcodePublish>();
-			Settle();
-			Assert.Equal( "Keep this e-mail and password: another device takes your data over with them.", Shown( "code_publish(Clone)/waku/pub/caution" ) );
+			Cmd( "codepublish" );
+			Assert.Equal( "Keep this e-mail and password: another device takes your data over with them.", Shown( "code_publish/waku/pub/caution" ) );
 
-			Cmd( "tap code_publish(Clone)/waku/pub/id/button" );
+			Cmd( "tap code_publish/waku/pub/id/button" );
 			Cmd( "type me@mail.example" );
-			Cmd( "tap code_publish(Clone)/waku/pub/pw/button" );
+			Cmd( "tap code_publish/waku/pub/pw/button" );
 			Cmd( "type pass77" );
-			Cmd( "tap code_publish(Clone)/waku/pub/check/button" );
+			Cmd( "tap code_publish/waku/pub/check/button" );
 			Cmd( "type pass78" );
-			Assert.Equal( "兩次輸入密碼不符，請重新確認。", Shown( "code_publish(Clone)/dlg/text_font" ) );
-			Cmd( "tap code_publish(Clone)/dlg/btn0/btn_dlg" );
+			Assert.Equal( "兩次輸入密碼不符，請重新確認。", Shown( "code_publish/dlg/text_font" ) );
+			Cmd( "tap code_publish/dlg/btn0/btn_dlg" );
 
-			Cmd( "tap code_publish(Clone)/waku/pub/check/button" );
+			Cmd( "tap code_publish/waku/pub/check/button" );
 			Cmd( "type pass77" );
-			Assert.Equal( "******", Shown( "code_publish(Clone)/waku/pub/check_text" ) );
-			Cmd( "tap code_publish(Clone)/waku/code" );
-			Assert.Equal( "The code was issued.", Shown( "code_publish(Clone)/dlg/text_font" ) );
+			Assert.Equal( "******", Shown( "code_publish/waku/pub/check_text" ) );
+			Cmd( "tap code_publish/waku/code" );
+			Assert.Equal( "The code was issued.", Shown( "code_publish/dlg/text_font" ) );
 			Assert.Equal( "me@mail.example", Taiko.TaikoAuth.GetUserEmail() );
 		}
 

@@ -48,6 +48,7 @@ public class CflowManager : MonoBehaviour
 	private eFlowList				_next = eFlowList.non;
 	private eFlowList				_prev = eFlowList.non;
 	private eFlowList				_exceptionPrev = eFlowList.non;
+	private eFlowList				_enteredFrom = eFlowList.non;
 	private CguiAe					_bg = null;
 
 	/// <summary>
@@ -77,9 +78,10 @@ public class CflowManager : MonoBehaviour
 	/// <summary>
 	/// Loads a flow, as the editor opens a scene: at once when no flow runs, otherwise once the
 	/// running flow has ended as its EndProc would end it. A flow that cannot be loaded is
-	/// refused and the running one stays; answers whether the flow is on its way.
+	/// refused and the running one stays; answers whether the flow is on its way. A prev other
+	/// than non becomes the previous flow, as if the flow were entered from it.
 	/// </summary>
-	public bool ChangeFlow( eFlowList flow )
+	public bool ChangeFlow( eFlowList flow, eFlowList prev = eFlowList.non )
 	{
 		if( !IsLoadable( flow, true ) ){
 			return false;
@@ -89,6 +91,7 @@ public class CflowManager : MonoBehaviour
 			return false;
 		}
 		_next = flow;
+		_enteredFrom = prev;
 		if( _flow == null ){
 			Load();
 		}else{
@@ -253,6 +256,10 @@ public class CflowManager : MonoBehaviour
 		eFlowList flow = _next;
 		_next = eFlowList.non;
 		_flowNo = flow;
+		if( _enteredFrom != eFlowList.non ){
+			_prev = _enteredFrom;
+			_enteredFrom = eFlowList.non;
+		}
 		Debug.Log( "CflowManager: " + flow );
 		GameObject obj = Instantiate( Resources.Load<GameObject>( cFlowPath + flow ) );
 		obj.name = flow.ToString();

@@ -285,7 +285,7 @@ namespace StubServer
 					["userStudentIds"] = Ids3(i == 0 ? p.Students.Select(st => Num(st, "id")) : null),
 				});
 			foreach (JsonObject work in master["work"].OfType<JsonObject>())
-				p.Works.Add(new JsonObject { ["workId"] = Num(work, "id"), ["workState"] = 0, ["achievementLevel"] = 0 });
+				p.Works.Add(new JsonObject { ["workId"] = Num(work, "id"), ["workState"] = Num(Find((JsonArray)seed["works"], "workId", Num(work, "id")), "workState"), ["achievementLevel"] = 0 });
 			return p;
 		}
 
