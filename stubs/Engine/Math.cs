@@ -59,16 +59,6 @@ namespace UnityEngine
 	}
 
 	[Serializable]
-	public struct Vector4
-	{
-		public float x;
-		public float y;
-		public float z;
-		public float w;
-		public Vector4( float x, float y, float z, float w ){ this.x = x; this.y = y; this.z = z; this.w = w; }
-	}
-
-	[Serializable]
 	public struct Quaternion
 	{
 		public float x;
@@ -197,13 +187,10 @@ namespace UnityEngine
 		public static int Max( int a, int b ){ return Math.Max( a, b ); }
 		public static float Sin( float f ){ return (float)Math.Sin( f ); }
 		public static float Cos( float f ){ return (float)Math.Cos( f ); }
-		public static float Sqrt( float f ){ return (float)Math.Sqrt( f ); }
 		public static float Pow( float f, float p ){ return (float)Math.Pow( f, p ); }
 		public static float Floor( float f ){ return (float)Math.Floor( f ); }
 		public static float Round( float f ){ return (float)Math.Round( f ); }
-		public static float Ceil( float f ){ return (float)Math.Ceiling( f ); }
 		public static int FloorToInt( float f ){ return (int)Math.Floor( f ); }
 		public static int CeilToInt( float f ){ return (int)Math.Ceiling( f ); }
-		public static int RoundToInt( float f ){ return (int)Math.Round( f, MidpointRounding.ToEven ); }
 	}
 }

@@ -75,7 +75,6 @@ namespace UnityEngine.Networking
 			} );
 			return _operation;
 		}
-		public AsyncOperation SendWebRequest(){ return Send(); }
 
 		public void Abort()
 		{

@@ -36,7 +36,6 @@ namespace UnityEngine
 
 		/// <summary>Destroys at the end of the frame, as Unity does.</summary>
 		public static void Destroy( Object obj, float t = 0f ){ StandInPlayer.QueueDestroy( obj ); }
-		public static void DestroyImmediate( Object obj ){ StandInPlayer.DestroyNow( obj ); }
 		public static void DontDestroyOnLoad( Object target ){ }
 
 		public static T Instantiate<T>( T original ) where T : Object { return (T)Prefabs.Clone( original, null ); }
@@ -161,14 +160,6 @@ namespace UnityEngine
 			list.AddRange( go.GetComponents<T>() );
 			foreach( Transform child in go.transform ){ Collect( child.gameObject, includeInactive, list ); }
 		}
-		public T GetComponentInParent<T>()
-		{
-			for( Transform t = _transform; t != null; t = t.parent ){
-				T c = t.gameObject.GetComponent<T>();
-				if( c != null ) return c;
-			}
-			return default(T);
-		}
 
 		/// <summary>Finds an active object by name, or by path from a root ("a/b/c").</summary>
 		public static GameObject Find( string name )
@@ -188,14 +179,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public void SendMessage( string methodName )
-		{
-			foreach( Component c in _components.ToArray() ){
-				MethodInfo m = c.GetType().GetMethod( methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null );
-				if( m != null ) m.Invoke( c, null );
-			}
-		}
 	}
 
 	public class Component : Object
@@ -212,11 +195,8 @@ namespace UnityEngine
 		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
 		public T GetComponent<T>(){ return _gameObject.GetComponent<T>(); }
 		public Component GetComponent( Type type ){ return _gameObject.GetComponent( type ); }
-		public T[] GetComponents<T>(){ return _gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>( bool includeInactive = false ){ return _gameObject.GetComponentInChildren<T>( includeInactive ); }
 		public T[] GetComponentsInChildren<T>( bool includeInactive = false ){ return _gameObject.GetComponentsInChildren<T>( includeInactive ); }
-		public T GetComponentInParent<T>(){ return _gameObject.GetComponentInParent<T>(); }
-		public void SendMessage( string methodName ){ _gameObject.SendMessage( methodName ); }
 	}
 
 	public class Behaviour : Component
@@ -238,10 +218,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine( IEnumerator routine ){ return StandInPlayer.StartCoroutine( this, routine ); }
-		public void StopCoroutine( Coroutine routine ){ StandInPlayer.StopCoroutine( routine ); }
-		public void StopCoroutine( IEnumerator routine ){ StandInPlayer.StopCoroutine( this, routine ); }
-		public void StopAllCoroutines(){ StandInPlayer.StopAllCoroutines( this ); }
-		public static void print( object message ){ Debug.Log( message ); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -280,16 +256,6 @@ namespace UnityEngine
 			StandInPlayer.ParentChanged( gameObject, wasActive );
 		}
 
-		public int GetSiblingIndex(){ return _parent == null ? 0 : _parent._children.IndexOf( this ); }
-		public void SetSiblingIndex( int index )
-		{
-			if( _parent == null ) return;
-			_parent._children.Remove( this );
-			_parent._children.Insert( Math.Max( 0, Math.Min( index, _parent._children.Count ) ), this );
-		}
-		public void SetAsLastSibling(){ SetSiblingIndex( int.MaxValue ); }
-		public void SetAsFirstSibling(){ SetSiblingIndex( 0 ); }
-
 		/// <summary>Finds a descendant by name or by path ("a/b").</summary>
 		public Transform Find( string path )
 		{
@@ -305,7 +271,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild( string path ){ return Find( path ); }
 
 		public Vector3 position
 		{
@@ -334,7 +299,6 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta { get; set; } = new Vector2( 100f, 100f );
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3( value.x, value.y, localPosition.z ); } }
 
 		/// <summary>Bottom-left, top-left, top-right, bottom-right, in world space.</summary>
 		public void GetWorldCorners( Vector3[] corners )

@@ -455,6 +455,5 @@ namespace UnityEngine
 			foreach( string key in _cache.Where( p => p.Value == (object)asset ).Select( p => p.Key ).ToList() ) _cache.Remove( key );
 		}
 
-		public static AsyncOperation UnloadUnusedAssets(){ return new AsyncOperation { isDone = true }; }
 	}
 }

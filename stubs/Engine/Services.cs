@@ -15,7 +15,6 @@ namespace UnityEngine
 		public const float StandInStep = 1f / 30f;
 		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get { return StandInStep * timeScale; } }
-		public static float unscaledDeltaTime { get { return StandInStep; } }
 		public static float time { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float realtimeSinceStartup { get { return (float)_clock.Elapsed.TotalSeconds; } }
@@ -25,7 +24,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log( object message ){ Console.WriteLine( message ); }
-		public static void LogFormat( string format, params object[] args ){ Console.WriteLine( format, args ); }
 		public static void LogWarning( object message ){ Console.WriteLine( "Warning: " + message ); }
 		public static void LogError( object message ){ Console.WriteLine( "Error: " + message ); }
 		public static void LogException( Exception e ){ Console.WriteLine( "Exception: " + e ); }
@@ -42,9 +40,7 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool isPlaying { get { return true; } }
 		public static string persistentDataPath { get { return StandInSettings.DataPath; } }
-		public static int targetFrameRate { get; set; }
 		public static void OpenURL( string url ){ Console.WriteLine( "OpenURL: " + url ); }
-		public static void Quit(){ Console.WriteLine( "Application.Quit" ); }
 	}
 
 	/// <summary>
@@ -100,26 +96,12 @@ namespace UnityEngine
 			Save();
 		}
 		public static void Save(){ File.WriteAllText( FilePath, JsonSerializer.Serialize( Prefs ) ); }
-		public static bool HasKey( string key ){ return Prefs.ContainsKey( key ); }
 		public static void DeleteKey( string key ){ if( Prefs.Remove( key ) ) Save(); }
-		public static void DeleteAll(){ Prefs.Clear(); Save(); }
 		public static void SetString( string key, string value ){ Set( key, value ?? "" ); }
-		public static void SetInt( string key, int value ){ Set( key, value ); }
-		public static void SetFloat( string key, float value ){ Set( key, value ); }
 		public static string GetString( string key, string defaultValue = "" )
 		{
 			JsonElement e;
 			return Prefs.TryGetValue( key, out e ) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
-		}
-		public static int GetInt( string key, int defaultValue = 0 )
-		{
-			JsonElement e;
-			return Prefs.TryGetValue( key, out e ) && e.ValueKind == JsonValueKind.Number ? (int)e.GetDouble() : defaultValue;
-		}
-		public static float GetFloat( string key, float defaultValue = 0f )
-		{
-			JsonElement e;
-			return Prefs.TryGetValue( key, out e ) && e.ValueKind == JsonValueKind.Number ? (float)e.GetDouble() : defaultValue;
 		}
 	}
 
@@ -147,9 +129,7 @@ namespace UnityEngine
 		private static readonly HashSet<KeyCode> _down = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> _up = new HashSet<KeyCode>();
 		public static Gyroscope gyro { get; } = new Gyroscope();
-		public static Vector3 mousePosition { get; set; }
 		public static bool GetKeyDown( KeyCode key ){ return _down.Contains( key ); }
-		public static bool GetKey( KeyCode key ){ return _down.Contains( key ); }
 		public static bool GetKeyUp( KeyCode key ){ return _up.Contains( key ); }
 
 		/// <summary>STAND-IN ONLY: presses a key during the next frame.</summary>
@@ -242,6 +222,5 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceModel { get { return "StandIn Device"; } }
-		public static string operatingSystem { get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription; } }
 	}
 }

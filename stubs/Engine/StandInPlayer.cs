@@ -247,15 +247,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutine( Coroutine co ){ if( co != null ) co._done = true; }
-		internal static void StopCoroutine( MonoBehaviour owner, IEnumerator routine )
-		{
-			foreach( Coroutine co in _coroutines ){ if( co._owner == (object)owner && co._root == routine ) co._done = true; }
-		}
-		internal static void StopAllCoroutines( MonoBehaviour owner )
-		{
-			foreach( Coroutine co in _coroutines ){ if( co._owner == (object)owner ) co._done = true; }
-		}
 
 		private static void Step( Coroutine co )
 		{
@@ -323,7 +314,7 @@ namespace UnityEngine
 		private static EventSystems.PointerEventData PointerData( GameObject target )
 		{
 			Vector3 p = target.transform.position;
-			return new EventSystems.PointerEventData( null ) { position = new Vector2( p.x, p.y ), pressPosition = new Vector2( p.x, p.y ), pointerPress = target };
+			return new EventSystems.PointerEventData( null ) { position = new Vector2( p.x, p.y ) };
 		}
 	}
 }

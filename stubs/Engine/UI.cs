@@ -14,8 +14,6 @@ namespace UnityEngine.Events
 	{
 		private readonly List<UnityAction> _listeners = new List<UnityAction>();
 		public void AddListener( UnityAction call ){ _listeners.Add( call ); }
-		public void RemoveListener( UnityAction call ){ _listeners.Remove( call ); }
-		public void RemoveAllListeners(){ _listeners.Clear(); }
 		public void Invoke(){ foreach( UnityAction a in _listeners.ToArray() ) a(); }
 	}
 
@@ -23,8 +21,6 @@ namespace UnityEngine.Events
 	{
 		private readonly List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
 		public void AddListener( UnityAction<T0> call ){ _listeners.Add( call ); }
-		public void RemoveListener( UnityAction<T0> call ){ _listeners.Remove( call ); }
-		public void RemoveAllListeners(){ _listeners.Clear(); }
 		public void Invoke( T0 arg ){ foreach( UnityAction<T0> a in _listeners.ToArray() ) a( arg ); }
 	}
 }
@@ -44,18 +40,12 @@ namespace UnityEngine.EventSystems
 	public class BaseEventData
 	{
 		public BaseEventData( EventSystem eventSystem ){ }
-		public bool used { get; private set; }
-		public void Use(){ used = true; }
 	}
 
 	public class PointerEventData : BaseEventData
 	{
 		public PointerEventData( EventSystem eventSystem ) : base( eventSystem ){ }
 		public Vector2 position { get; set; }
-		public Vector2 pressPosition { get; set; }
-		public Vector2 delta { get; set; }
-		public int pointerId { get; set; }
-		public GameObject pointerPress { get; set; }
 	}
 
 	public static class ExecuteEvents

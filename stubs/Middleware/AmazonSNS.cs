@@ -21,9 +21,7 @@ namespace Amazon.CognitoIdentity
 {
 	public class CognitoAWSCredentials
 	{
-		public string IdentityPoolId { get; private set; }
-
-		public CognitoAWSCredentials( string identityPoolId, RegionEndpoint region ){ IdentityPoolId = identityPoolId; }
+		public CognitoAWSCredentials( string identityPoolId, RegionEndpoint region ){ }
 	}
 }
 
