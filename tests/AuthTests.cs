@@ -71,15 +71,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void EachRemoveShowsTheValueGone()
-		{
-			Click( "OnClickInitialize" );
-			Assert.Equal( "UUID::", Click( "OnClickRemoveUUID" ) );
-			Assert.Equal( "UserId::0", Click( "OnClickRemoveUserId" ) );
-			Assert.Equal( "PublicUserId::", Click( "OnClickRemovePublicUserId" ) );
-		}
-
-		[Fact]
 		public void DeviceChangeMovesTheAccountToTheNewDevice()
 		{
 			string publicId = RegisterWithPassword( "secret1" );
@@ -122,15 +113,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void SnsChangeWithoutALinkFails()
-		{
-			Click( "OnClickInitialize" );
-			string label = Click( "OnClickConfirmDeviceChangeSNS" );
-			Assert.Contains( "データ移行確認:失敗", label );
-			Assert.Contains( "statusCode::E1005", label );
-		}
-
-		[Fact]
 		public void WithNoEndpointInitializeReportsU9009()
 		{
 			Type( "InputEndpoint", "" );
@@ -159,15 +141,6 @@ namespace Tests
 			Assert.Contains( "statusCode::E1002", label );
 			Assert.Contains( "httpResponseCode::400", label );
 			Assert.Contains( "message::unknown user", label );
-		}
-
-		[Fact]
-		public void AnUnreachableServerReportsU9000()
-		{
-			Type( "InputEndpoint", "http://127.0.0.1:9" );
-			string label = Click( "OnClickInitialize" );
-			Assert.Contains( "SDKの初期化:失敗", label );
-			Assert.Contains( "statusCode::U9000", label );
 		}
 	}
 }

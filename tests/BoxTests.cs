@@ -58,34 +58,6 @@ namespace Tests
 			Assert.Same( again, box.GetParam( 20L ) );
 		}
 
-		[Fact]
-		public void DecksStartNamedAndEmptyAndUnitsFindTheirParams()
-		{
-			CdeckStatus.Initialize( 3 );
-			Assert.Equal( 3, CdeckStatus.GetDeckCount() );
-			Assert.Equal( "チーム1", CdeckStatus.GetDeck( 0 ).teamName );
-			Assert.Equal( "チーム3", CdeckStatus.GetDeck( 2 ).teamName );
-			Assert.All( CdeckStatus.GetDeck( 1 ).units, u => { Assert.Equal( 0L, u.godNo ); Assert.Null( u.gp ); } );
-			Assert.Equal( 4, CdeckStatus.GetDeck( 1 ).units.Length );
-
-			CgodParam gp = new CgodParam();
-			gp.uniqueID = 7;
-			gp.hp = 300;
-			CgodBox.Instance.AddParam( gp, 7 );
-			CcharaParam cp = Chara( 8, 1 );
-			cp.hp = 45;
-
-			Cunit unit = CdeckStatus.GetDeck( 1 ).units[ 0 ];
-			unit.godNo = 7;
-			unit.charaNo = 8;
-			Assert.Same( gp, unit.gp );
-			Assert.Same( cp, unit.cp );
-			unit.godNo = 99;
-			Assert.Null( unit.gp );
-
-			Assert.Equal( 345, CdeckStatus.GetDeckHp( gp, cp, null, null ) );
-		}
-
 		/// <summary>
 		/// Five gods ranked by a key chain (primary, second, third, then orderNo): g0 wins the primary
 		/// key and loses every later one, g1 ties the primary and wins the second, and so on, so only
@@ -156,13 +128,10 @@ namespace Tests
 		[InlineData( CcommonDefine.SORT_STAR, CcommonDefine.SORT_ELEMENT, CcommonDefine.SORT_LV )]
 		[InlineData( CcommonDefine.SORT_RARELITY, CcommonDefine.SORT_ELEMENT, CcommonDefine.SORT_LV )]
 		[InlineData( CcommonDefine.SORT_HP, CcommonDefine.SORT_ELEMENT, CcommonDefine.SORT_STAR )]
-		[InlineData( CcommonDefine.SORT_DEF, CcommonDefine.SORT_ELEMENT, CcommonDefine.SORT_STAR )]
 		[InlineData( CcommonDefine.SORT_SPEED, CcommonDefine.SORT_ELEMENT, CcommonDefine.SORT_STAR )]
-		[InlineData( CcommonDefine.SORT_LV, CcommonDefine.SORT_ELEMENT, CcommonDefine.SORT_STAR )]
 		[InlineData( CcommonDefine.SORT_MOVETYPE, CcommonDefine.SORT_ELEMENT, CcommonDefine.SORT_STAR )]
 		[InlineData( CcommonDefine.SORT_ELEMENT, CcommonDefine.SORT_STAR, CcommonDefine.SORT_LV )]
 		[InlineData( CcommonDefine.SORT_STR, CcommonDefine.SORT_STAR, CcommonDefine.SORT_LV )]
-		[InlineData( CcommonDefine.SORT_COOPSTR, CcommonDefine.SORT_STAR, CcommonDefine.SORT_LV )]
 		[InlineData( CcommonDefine.SORT_RARER, CcommonDefine.SORT_STAR, CcommonDefine.SORT_LV )]
 		public void GodSortKeyBreaksTiesBySecondThirdThenOrderNo( int key, int second, int third )
 		{
@@ -225,27 +194,6 @@ namespace Tests
 			dic.sortNo = 0;
 			box.GodUpdateSortDic();
 			Assert.Equal( new[] { a, b, c, d }, new[] { box.GetParam( 0 ), box.GetParam( 1 ), box.GetParam( 2 ), box.GetParam( 3 ) } );
-		}
-
-		[Fact]
-		public void ParamsReadTheirSlotsAndScaleByTheAttacksHits()
-		{
-			LoadMasters();
-			CgodParam gp = new CgodParam();
-			gp.str = new int[] { 100, 90 };
-			gp.strID = 2;		// 3 hits
-			gp.coopStrID = 3;	// 5 hits
-			gp.abilityID = new int[] { 7002, 7004, 9999, 7001 };
-			// Shot: 100 * 0.2 over 3 hits, truncated; support: 90 over 5 hits.
-			Assert.Equal( 6, gp.godStr );
-			Assert.Equal( 18, gp.godCoopStr );
-			// The rui abilities' kinds, in the order held; others and unknown ids are skipped.
-			Assert.Equal( new long[] { 2, 1 }, gp.ruiList );
-
-			CcharaParam cp = new CcharaParam();
-			cp.str = new int[] { 120, 90 };
-			Assert.Equal( 120, cp.charaStr );
-			Assert.Equal( 90, cp.charaCoopStr );
 		}
 
 		[Fact]

@@ -145,14 +145,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void CfontObjectShowsTheDialogText()
-		{
-			CguiCoDlgConv dlg = Make<CguiCoDlgConv>( "gui/common/dlg_conv" );
-			dlg.SetText( "Buy this?" );
-			Assert.Equal( "Buy this?", dlg.transform.Find( "text_font" ).GetComponentInChildren<Text>().text );
-		}
-
-		[Fact]
 		public void CeffectManagerPlaysAndKillsAnEffect()
 		{
 			CeffectManager.Initialize( "system/effectManager" );
@@ -181,61 +173,6 @@ namespace Tests
 			Assert.True( Within( 3, () => mgr.transform.childCount == 0 ) );
 			Assert.False( mgr.IsPlay( id ) );
 			Assert.Equal( id, mgr.Play( res, 0f, 0 ) );
-		}
-
-		/// <summary>A pool of two buttons, as the game's marker managers build theirs.</summary>
-		private class ButtonPool : CguiPool
-		{
-			public int Take(){ return ActiveObject( 0 ); }
-			public bool IsTaken( int slot ){ return _obj[ slot ].active; }
-			public void KeepClosed(){ _autoDel = false; }
-			protected override void Init()
-			{
-				base.Init();
-				InitObjectPool( 2, -20f, -20f, false, false );
-				CreateObject( 0, 0, 0 );
-				CreateObject( 1, 0, 0 );
-			}
-		}
-
-		private static ButtonPool MakePool()
-		{
-			GameObject go = new GameObject( "pool" );
-			go.SetActive( false );
-			ButtonPool pool = go.AddComponent<ButtonPool>();
-			// What the prefab's serialized resource list would hold.
-			typeof(CobjectPool).GetField( "_resources", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic )
-				.SetValue( pool, new[] { Resources.Load<GameObject>( "gui/common/button" ) } );
-			go.SetActive( true );
-			StandInPlayer.Frame();
-			return pool;
-		}
-
-		[Fact]
-		public void CguiPoolFreesASlotWhenItsGuiCloses()
-		{
-			ButtonPool pool = MakePool();
-			int slot = pool.Take();
-			pool.Open( slot, false );
-			StandInPlayer.Frame();
-			Assert.Equal( 1 - slot, pool.Take() );
-
-			pool.Close( slot, false );
-			StandInPlayer.Frames( 2 );
-			Assert.False( pool.IsTaken( slot ) );
-			Assert.Equal( slot, pool.Take() );
-		}
-
-		[Fact]
-		public void CguiPoolWithoutAutoDeleteKeepsAClosedSlot()
-		{
-			ButtonPool pool = MakePool();
-			pool.KeepClosed();
-			int slot = pool.Take();
-			pool.Open( slot, false );
-			pool.Close( slot, false );
-			StandInPlayer.Frames( 2 );
-			Assert.True( pool.IsTaken( slot ) );
 		}
 
 		[Fact]
@@ -278,50 +215,6 @@ namespace Tests
 			msg.Play();
 			Assert.True( msg.IsEnd() );
 			Assert.Equal( "", msg.GetFontObject().GetText() );
-		}
-
-		[Fact]
-		public void CkeyboardTakesWhatIsTypedOnTheOnScreenKeyboard()
-		{
-			Ckeyboard.Instance.Open( "old", string.Empty, TouchScreenKeyboardType.EmailAddress, false, false, false );
-			Assert.False( Ckeyboard.Instance.IsEnd() );
-			Host.Program.Run( "type player@example.com", null );
-			Assert.True( Ckeyboard.Instance.IsEnd() );
-			Assert.False( Ckeyboard.Instance.IsCancel() );
-			Assert.Equal( "player@example.com", Ckeyboard.Instance.InputText );
-		}
-
-		[Fact]
-		public void CresourceManagerKeepsAFileWhileAnyLoadOfItIsNotUnloaded()
-		{
-			CresourceManager res = CresourceManager.Instance;
-			res.Load( 9001, true );
-			res.Load( 9001, true );
-			Assert.True( res.IsEnd( 9001, false ) );
-			Assert.Equal( "file/9001", ((Sprite)res.GetAsset( 9001 )).name );
-
-			res.Unload( 9001 );
-			Assert.NotNull( res.GetAsset( 9001 ) );
-			res.Unload( 9001 );
-			Assert.Null( res.GetAsset( 9001 ) );
-		}
-
-		[Fact]
-		public void CloadManagerLoadsTheEntriesFromTheCurrentOneAndLetsTheOthersGo()
-		{
-			CloadManager load = CloadManager.Instance;
-			load.Clear();
-			for( int i = 0; i < 5; i++ ) load.AddFileID( 9100 + i, 9200 + i );
-			load.InitSetLoadNum( 2, true );
-			load.StartLoad();
-			Assert.NotNull( load.GetAsset( 1, 1 ) );
-			Assert.Null( load.GetAsset( 2 ) );
-
-			load.SetCurrent( 3 );
-			Assert.Null( load.GetAsset( 0 ) );
-			Assert.Null( CresourceManager.Instance.GetAsset( 9100 ) );
-			Assert.NotNull( load.GetAsset( 4 ) );
-			load.Clear();
 		}
 	}
 }

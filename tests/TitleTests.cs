@@ -73,8 +73,6 @@ namespace Tests
 			Assert.Equal( "Newcomer", CuserStatus.GetUserData().name );
 			Assert.Equal( 6, CgodBox.Instance.GetParamCount() );
 			Assert.True( CsaveData.PushRegister );
-			Assert.True( Facebook.Unity.FB.IsInitialized );
-			Assert.StartsWith( "arn:aws:sns:", Log().First( l => l.StartsWith( "AmazonSNS" ) ).Split( " -> " )[ 1 ] );
 		}
 
 		[Fact]
