@@ -26,6 +26,7 @@ namespace Host
 			StubServer.StandInServer server = null;
 			if( string.IsNullOrEmpty( url ) ){
 				server = StubServer.StandInServer.Start();
+				server.StoreDelivered = UnityEngine.Purchasing.StandInStore.Delivered;
 				url = server.Url;
 			}
 			Console.WriteLine( "server: " + url );
@@ -125,9 +126,14 @@ namespace Host
 			}
 		}
 
+		/// <summary>An active object by path; "row#2" names the third active child called row.</summary>
 		private static GameObject Object( string path )
 		{
-			GameObject go = GameObject.Find( path );
+			string[] p = path.Split( '#' );
+			GameObject go = GameObject.Find( p[ 0 ] );
+			if( go != null && p.Length > 1 ){
+				go = go.transform.parent.Cast<Transform>().Where( t => t.name == go.name && t.gameObject.activeInHierarchy ).Select( t => t.gameObject ).ElementAtOrDefault( int.Parse( p[ 1 ] ) );
+			}
 			if( go == null ) throw new ArgumentException( "no active object " + path );
 			return go;
 		}

@@ -13,6 +13,8 @@ namespace Tests
 
 		public GachaTests()
 		{
+			// The gacha screen keeps the gacha last on show in a static, as the game does: each test starts at the first.
+			typeof( Cgacha ).GetField( "_prevGachaIdx", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static ).SetValue( null, 0 );
 			BootAndLogIn();
 		}
 
@@ -92,9 +94,38 @@ namespace Tests
 		{
 			Run( "flow gacha" );
 			Run( "tap gacha/list/button" );
-			Assert.Equal( new[] { "30%", "20%", "10%", "3%", "37%" },
+			// God 101 is on the line-up twice, at 30 and 7: its row shows its first entry's rate.
+			Assert.Equal( new[] { "30%", "20%", "10%", "3%", "30%" },
 				Enumerable.Range( 0, 5 ).Select( i => Shown( "gacha_list/list/rows/r" + i + "/lineup_row/rate" ) ) );
 			Assert.Equal( "****", Shown( "gacha_list/list/rows/r3/lineup_row/star" ) );
+		}
+
+		[Fact]
+		public void TheLongLineUpScrollsAndEachRowShowsItsOwnPrizesKindIcons()
+		{
+			Run( "flow gacha" );
+			Run( "tap gacha/menu/arrow_left/button" );
+			Run( "tap gacha/list/button" );
+			GameObject.Find( "gacha_list/list" ).GetComponent<CguiGlAll>().Offset = 160f;
+			StandInPlayer.Frames( 2 );
+			// Two rows down, the last row shows the tenth prize: god 106, of kind 1.
+			Assert.Equal( "1", Shown( "gacha_list/list/rows/r7/lineup_row/lv" ) );
+			Sprite rui = (Sprite)typeof( mt.ae.CmtAELayer ).GetField( "_sprite", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance )
+				.GetValue( GameObject.Find( "gacha_list/list/rows/r7/lineup_row/rui0" ).GetComponent<mt.ae.CmtAELayer>() );
+			Assert.Equal( "file/6101", rui?.name );
+		}
+
+		[Fact]
+		public void AnItemPrizeTileShowsTheQuantityTheServerGave()
+		{
+			int[] ids = { 130001, 130002, 80001 };
+			int[] before = ids.Select( id => CitemBox.Instance.GetItemNum( id ) ).ToArray();
+			Cserver.RequestGachaBuy( 2, 0, 1, Cserver.PAY_TYPE.MONEY, false );
+			Settle();
+			int gained = ids.Select( ( id, i ) => CitemBox.Instance.GetItemNum( id ) - before[ i ] ).Sum();
+			Run( "flow gacha_result" );
+			Assert.True( gained > 1 );
+			Assert.Equal( "x" + gained, Shown( "gacha_result/result/tiles/t0/reward_tile/count" ) );
 		}
 
 		[Fact]

@@ -58,7 +58,7 @@ namespace Tests
 			Tap( MenuRows()[ 0 ].gameObject );
 			// The usable kinds the box holds, in the menu's order; only the drink may be used.
 			Transform[] rows = ItemRows();
-			Assert.Equal( new[] { "Summon Ticket", "Old Key", "Stamina Drink" }, rows.Select( r => Text( r, "name" ) ) );
+			Assert.Equal( new[] { "Summon Ticket", "Old Key", "Stamina Drink" }, rows.Take( 3 ).Select( r => Text( r, "name" ) ) );
 			Assert.False( rows[ 0 ].Find( "use" ).gameObject.activeSelf );
 			Assert.Equal( "2", Text( rows[ 2 ], "icon/item_set/num" ) );
 
@@ -74,6 +74,21 @@ namespace Tests
 			Assert.Contains( "/api/stamina/detail", log );
 			Assert.Equal( 1, CitemBox.Instance.GetItemNum( 80001 ) );
 			Assert.Equal( "1", Text( ItemRows()[ 2 ], "icon/item_set/num" ) );
+		}
+
+		[Fact]
+		public void TwentyUsableItemsMakeTwoPagesAndPagingOnComesBackToTheFirst()
+		{
+			Flow( "item_menu" );
+			Tap( MenuRows()[ 0 ].gameObject );
+			// The player holds twenty usable kinds.
+			Transform under = GameObject.Find( "item_menu/dlg/list/under" ).transform;
+			Assert.Equal( "1 / 2", Text( under, "page" ) );
+			Tap( under.Find( "right/button" ).gameObject );
+			Assert.Equal( "2 / 2", Text( under, "page" ) );
+			Tap( under.Find( "right/button" ).gameObject );
+			Assert.Equal( "1 / 2", Text( under, "page" ) );
+			Assert.Equal( "Summon Ticket", Text( ItemRows()[ 0 ], "name" ) );
 		}
 
 		[Fact]
@@ -115,16 +130,65 @@ namespace Tests
 				.Where( l => l.StartsWith( "item_box/box/items/item_set/num/" ) ).Select( l => l.Substring( l.IndexOf( ": " ) + 2 ).Trim() ) );
 		}
 
+		/// <summary>The orb box, as the menu's orb row opens it.</summary>
+		private static Transform OrbBox()
+		{
+			Flow( "item_menu" );
+			Tap( MenuRows()[ 4 ].gameObject );
+			StandInPlayer.Frames( 60 );
+			Settle();
+			return GameObject.Find( "item_box" ).transform;
+		}
+
 		[Fact]
-		public void TheWorkCoverListsTheJobsOfTheFirstTab()
+		public void TheOrbBoxCountsTheOrbsAgainstThePlayersMaximum()
+		{
+			Transform box = OrbBox();
+			Assert.Equal( new[] { "4", "50" }, new[] { "num", "max" }.Select( f => Text( box.Find( "offering/count" ), f ) ) );
+		}
+
+		[Fact]
+		public void SellingOneOfTwoOrbsPaysThePriceAskedAndTheMoneyShows()
+		{
+			Transform box = OrbBox();
+			uint money = CuserStatus.GetUserData().money;
+			Transform green = box.Find( "box/items" ).Cast<Transform>().Where( t => t.gameObject.activeSelf ).ElementAt( 2 );
+			Assert.Equal( "2", Text( green, "num" ) );
+			Tap( green.gameObject );
+			Tap( box.Find( "dlg/btn1/btn_dlg" ).gameObject );
+			StandInPlayer.Frames( 30 );
+			Assert.Equal( "Sell Green Orb for 300 money?", Text( box.Find( "dlg" ), "text_font" ) );
+			Tap( box.Find( "dlg/btn1/btn_dlg" ).gameObject );
+			StandInPlayer.Frames( 60 );
+			Settle();
+			Assert.Equal( money + 300, CuserStatus.GetUserData().money );
+			Assert.Equal( "1", Text( green, "num" ) );
+		}
+
+		private static Cwork OpenWork()
 		{
 			Cwork work = UnityEngine.Object.Instantiate( Resources.Load<GameObject>( "cover/work" ) ).GetComponent<Cwork>();
 			StandInPlayer.Frame();
-			Log();
 			work.SetType( Cwork.eType.work );
 			work.Open();
 			Settle();
 			StandInPlayer.Frames( 10 );
+			return work;
+		}
+
+		[Fact]
+		public void TheWorkCoverGetsEverySideJobSoItsOtherTabsList()
+		{
+			OpenWork();
+			Tap( GameObject.Find( "work(Clone)/work_set/list/upper/tab1" ) );
+			Transform rows = GameObject.Find( "work(Clone)/work_set/list/rows" ).transform;
+			Assert.Equal( "Sort the Library", Text( rows.GetComponentInChildren<CguiWoWaku>().transform, "name" ) );
+		}
+
+		[Fact]
+		public void TheWorkCoverListsTheJobsOfTheFirstTab()
+		{
+			Cwork work = OpenWork();
 			// The first tab holds the yard and garden jobs, not started yet.
 			Transform rows = GameObject.Find( "work(Clone)/work_set/list/rows" ).transform;
 			Assert.Equal( new[] { "Sweep the Yard", "Water the Garden" }, rows.GetComponentsInChildren<CguiWoWaku>().Take( 2 ).Select( r => Text( r.transform, "name" ) ) );

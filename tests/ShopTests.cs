@@ -131,6 +131,18 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AReceiptTheStoreDidNotDeliverIsRefusedOnEitherPlatform()
+		{
+			Cserver.RequestPurchaseIOS( "test", "test", 1 );
+			Settle();
+			Assert.False( Cserver.IsSuccess );
+			Cserver.RequestPurchaseAndroid( "{\"orderId\":\"test\",\"productId\":\"com.example.standin.gems60\"}", "test", 1 );
+			Settle();
+			Assert.False( Cserver.IsSuccess );
+			Assert.Equal( 300, CuserStatus.GetUserData().payDia );
+		}
+
+		[Fact]
 		public void AReceiptThatDidNotReachTheServerStaysWithTheStoreAndResumeCheckResubmitsIt()
 		{
 			Open( CpurchaseView.eType.purchase );

@@ -30,6 +30,7 @@ namespace Tests
 			( (System.Collections.IDictionary)typeof( CsortState ).GetField( "_params", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static ).GetValue( null ) ).Clear();
 			StandInSettings.DataPath = Path.Combine( Path.GetTempPath(), "standin-tests", Guid.NewGuid().ToString( "N" ) );
 			Server = StubServer.StandInServer.Start();
+			Server.StoreDelivered = UnityEngine.Purchasing.StandInStore.Delivered;
 			Host.Scenes.UseServer( Server.Url );
 		}
 

@@ -184,11 +184,8 @@ public class CgachaList : CflowBase
 		for(int one = 0;one < _gachaDetail.Count;++one)
 		{
 			GachaDetailData data = _gachaDetail[one].GetDetailData();
-			// Both rate and newFlag read detailData by the group index, not the group's own row.
-			// They agree only when no rows were merged, because merging makes the two lists differ
-			// in length and order.
-			bool newFlag = (detailData[one].rate <= 0);
-			double rate = detailData[one].rate;
+			bool newFlag = (data.rate <= 0);
+			double rate = data.rate;
 			
 			// ボックスは排出率を隠す
 			if (_gachaType == CgachaData.eGachaType.box)
@@ -468,15 +465,13 @@ public class CgachaList : CflowBase
 				Sprite element = CloadManager.Instance.GetAsset(one + startIdx, 1) as Sprite;
 				glAll.SetIcon(one + startIdx,icon);
 				glAll.SetElement(one + startIdx,element);
-				// Rui ids and icons are read by the loop offset, not by the absolute index that
-				// the icon and element calls use.
-				long[] rui = glAll.GetRuiId(one);
+				long[] rui = glAll.GetRuiId(one + startIdx);
 				for(int two = 0;two < rui.Length;++two)
 				{
 					KindMasterData km = Cserver.GetMasterKind(rui[two]);
 					if(km != null && km.iconFileId.Length >= 2)
 					{
-						glAll.SetRuiIcon(one,two,CresourceManager.Instance.GetAsset((int)km.iconFileId[1]) as Sprite);
+						glAll.SetRuiIcon(one + startIdx,two,CresourceManager.Instance.GetAsset((int)km.iconFileId[1]) as Sprite);
 					}
 				}
 			}

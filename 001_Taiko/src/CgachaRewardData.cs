@@ -57,6 +57,7 @@ public class CgachaRewardData
 			_type = eRewType.other;
 			return;
 		}
+		_quantity = rew.quantity;
 
 		if (rew.godId != 0) {
 			_type = eRewType.god;

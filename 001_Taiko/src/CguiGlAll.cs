@@ -3,16 +3,32 @@ using UnityEngine;
 /// <summary>
 /// The line-up list of a gacha (flow gacha_list): one row per prize, with its icon, element,
 /// level or stars, rate, box stock and kind icons. Its children are the rows (CguiChangeSprite
-/// with a button); row i shows prize i. Row fonts: 0 level, 1 stars, 2 rate, 3 box stock; row
-/// layers: 0 icon, 1 element, 2 new mark, 3 bonus mark, 4 on the kind icons. Own fonts: 0 box
-/// stock of the whole gacha; own layers: 0 gacha type (a change sprite per CgachaData.eGachaType).
+/// with a button), recycled as the list scrolls: row i shows the prize GetDispInfoStartIdx() + i.
+/// Row fonts: 0 level, 1 stars, 2 rate, 3 box stock; row layers: 0 icon, 1 element, 2 new mark,
+/// 3 bonus mark, 4 on the kind icons. Own fonts: 0 box stock of the whole gacha; own layers: 0
+/// gacha type (a change sprite per CgachaData.eGachaType).
 /// </summary>
 public class CguiGlAll : CguiScrollBase
 {
 	private const int cRuiLayer = 4;
+	private const float cRowHeight = 80f;
 
-	private int[]		_id = new int[ 0 ];
-	private long[][]	_rui = new long[ 0 ][];
+	/// <summary>
+	/// What a prize's row shows, kept so that the row that shows the prize after a scroll shows it.
+	/// </summary>
+	private struct sInfo
+	{
+		public int		id;
+		public string	lv;
+		public string	star;
+		public string	rate;
+		public string	box;
+		public bool		newFlag;
+		public bool		bonus;
+		public long[]	rui;
+	}
+
+	private sInfo[]		_info = new sInfo[ 0 ];
 
 	/// <summary>
 	/// Shows the gacha's type.
@@ -38,18 +54,18 @@ public class CguiGlAll : CguiScrollBase
 	public override void InitSetObjectNum( int num )
 	{
 		base.InitSetObjectNum( num );
-		_id = new int[ num ];
-		_rui = new long[ num ][];
+		_info = new sInfo[ num ];
 		for( int i = 0; i < num; i++ ){
-			_id[ i ] = -1;
-			_rui[ i ] = new long[ 0 ];
+			_info[ i ].id = -1;
+			_info[ i ].lv = _info[ i ].star = _info[ i ].rate = _info[ i ].box = "";
+			_info[ i ].rui = new long[ 0 ];
 		}
-		// The menu reports the prize number of the row pushed.
+		// The menu reports the row pushed; IdOf turns it into the prize on that row.
 		_menuCtrl.InitSetBtnNum( _childInfo.Length );
 		for( int i = 0; i < _childInfo.Length; i++ ){
 			_menuCtrl.SetBtnInfo( i, _childInfo[ i ].gui.GetComponent<CbuttonCtrl>(), i );
-			UpdateChildDisp( i, i < num );
 		}
+		UpdateSetInfo();
 	}
 
 	/// <summary>
@@ -57,17 +73,15 @@ public class CguiGlAll : CguiScrollBase
 	/// </summary>
 	public void SetGodInfo( int idx, int lv, int rarity, Sprite icon, Sprite element, int id )
 	{
-		CguiChangeSprite row = Row( idx );
-		if( idx >= 0 && idx < _id.Length ){
-			_id[ idx ] = id;
-		}
-		if( row == null ){
+		if( idx < 0 || idx >= _info.Length ){
 			return;
 		}
-		row.SetText( 0, lv > 0 ? lv.ToString() : "" );
-		row.SetText( 1, rarity > 0 ? new string( '*', rarity ) : "" );
-		row.SetSprite( 0, icon );
-		row.SetSprite( 1, element );
+		_info[ idx ].id = id;
+		_info[ idx ].lv = lv > 0 ? lv.ToString() : "";
+		_info[ idx ].star = rarity > 0 ? new string( '*', rarity ) : "";
+		ShowInfo( idx );
+		SetIcon( idx, icon );
+		SetElement( idx, element );
 	}
 
 	/// <summary>
@@ -75,19 +89,16 @@ public class CguiGlAll : CguiScrollBase
 	/// </summary>
 	public void SetInfo( int idx, int id, double rate, CguiCoIcnAll.eIconType type, bool newFlag, long[] rui, bool bonus, int boxNum, int boxMax )
 	{
-		if( idx < 0 || idx >= _id.Length ){
+		if( idx < 0 || idx >= _info.Length ){
 			return;
 		}
-		_id[ idx ] = ( type == CguiCoIcnAll.eIconType.god ) ? id : -1;
-		_rui[ idx ] = rui ?? new long[ 0 ];
-		CguiChangeSprite row = Row( idx );
-		if( row == null ){
-			return;
-		}
-		row.SetText( 2, rate > 0 ? rate.ToString( "0.##" ) + "%" : "" );
-		row.SetText( 3, boxMax > 0 ? boxNum + "/" + boxMax : "" );
-		row.SetLayerActive( 2, newFlag );
-		row.SetLayerActive( 3, bonus );
+		_info[ idx ].id = ( type == CguiCoIcnAll.eIconType.god ) ? id : -1;
+		_info[ idx ].rui = rui != null ? rui : new long[ 0 ];
+		_info[ idx ].rate = rate > 0 ? rate.ToString( "0.##" ) + "%" : "";
+		_info[ idx ].box = boxMax > 0 ? boxNum + "/" + boxMax : "";
+		_info[ idx ].newFlag = newFlag;
+		_info[ idx ].bonus = bonus;
+		ShowInfo( idx );
 	}
 
 	/// <summary>
@@ -99,7 +110,7 @@ public class CguiGlAll : CguiScrollBase
 	}
 
 	/// <summary>
-	/// Shows a prize's icon.
+	/// Shows a prize's icon, if the prize is on show.
 	/// </summary>
 	public void SetIcon( int idx, Sprite icon )
 	{
@@ -110,7 +121,7 @@ public class CguiGlAll : CguiScrollBase
 	}
 
 	/// <summary>
-	/// Shows a prize's element.
+	/// Shows a prize's element, if the prize is on show.
 	/// </summary>
 	public void SetElement( int idx, Sprite element )
 	{
@@ -125,11 +136,11 @@ public class CguiGlAll : CguiScrollBase
 	/// </summary>
 	public long[] GetRuiId( int idx )
 	{
-		return ( idx >= 0 && idx < _rui.Length ) ? _rui[ idx ] : new long[ 0 ];
+		return ( idx >= 0 && idx < _info.Length ) ? _info[ idx ].rui : new long[ 0 ];
 	}
 
 	/// <summary>
-	/// Shows one kind icon of a prize.
+	/// Shows one kind icon of a prize, if the prize is on show.
 	/// </summary>
 	public void SetRuiIcon( int idx, int no, Sprite icon )
 	{
@@ -155,16 +166,53 @@ public class CguiGlAll : CguiScrollBase
 		return IdOf( _menuCtrl.GetPushBtn() );
 	}
 
-	private int IdOf( int idx )
+	protected override void Init()
 	{
-		return ( idx >= 0 && idx < _id.Length ) ? _id[ idx ] : -1;
+		base.Init();
+		m_dispObjRow = _childInfo.Length;
+		m_endScrChildIdx = _childInfo.Length - 1;
+		m_objSize = new Vector2( 0f, cRowHeight );
 	}
 
+	/// <summary>
+	/// The rows now show the prizes from a new first one.
+	/// </summary>
+	protected override void UpdateMenuIdx()
+	{
+		for( int i = 0; i < _childInfo.Length; i++ ){
+			ShowInfo( GetDispInfoStartIdx() + i );
+		}
+	}
+
+	private void ShowInfo( int idx )
+	{
+		CguiChangeSprite row = Row( idx );
+		if( row == null || idx >= _info.Length ){
+			return;
+		}
+		row.SetText( 0, _info[ idx ].lv );
+		row.SetText( 1, _info[ idx ].star );
+		row.SetText( 2, _info[ idx ].rate );
+		row.SetText( 3, _info[ idx ].box );
+		row.SetLayerActive( 2, _info[ idx ].newFlag );
+		row.SetLayerActive( 3, _info[ idx ].bonus );
+	}
+
+	private int IdOf( int row )
+	{
+		int idx = row < 0 ? -1 : GetDispInfoStartIdx() + row;
+		return ( idx >= 0 && idx < _info.Length ) ? _info[ idx ].id : -1;
+	}
+
+	/// <summary>
+	/// The row that shows a prize, or null when the prize is not on show.
+	/// </summary>
 	private CguiChangeSprite Row( int idx )
 	{
-		if( idx < 0 || idx >= _childInfo.Length ){
+		int row = idx - GetDispInfoStartIdx();
+		if( idx < 0 || row < 0 || row >= _childInfo.Length ){
 			return null;
 		}
-		return _childInfo[ idx ].gui as CguiChangeSprite;
+		return _childInfo[ row ].gui as CguiChangeSprite;
 	}
 }

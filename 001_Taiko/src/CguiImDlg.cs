@@ -232,15 +232,15 @@ public class CguiImDlg : CguiScrollBase
 		CguiImUnder cguiImUnder = this._childInfo[2].gui as CguiImUnder;
 		int num = this._current;
 		int num2 = this._infoMax;
-        // A value that is an exact multiple of 10 (including 0) is nudged up by 1 so that the
-        // ceiling still counts it as a page. For example, a _current of 0 shows page 1, and an
-        // _infoMax of 20 gives 3.
+        // A _current that is an exact multiple of 10 (including 0) is nudged up by 1 so that the
+        // ceiling still counts it as a page, and an empty list counts as one page. For example, a
+        // _current of 0 shows page 1, and an _infoMax of 20 gives 2.
         if (num % 10 == 0)
 		{
 			num++;
 		}
 	
-        if (num2 % 10 == 0)
+        if (num2 == 0)
 		{
 			num2++;
 		}
@@ -350,10 +350,8 @@ public class CguiImDlg : CguiScrollBase
 					break;
 				case 1:
 	                this._current += 10;
-	                // Paging forward wraps to 0 only when _current goes past _infoMax. If _infoMax
-	                // is an exact multiple of 10, _current can equal _infoMax, which leaves a page
-	                // with 0 objects.
-	                if (this._current > this._infoMax)
+	                // Paging forward wraps to 0 when _current reaches _infoMax.
+	                if (this._current >= this._infoMax)
 					{
 						this._current = 0;
 					}

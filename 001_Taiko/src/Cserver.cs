@@ -618,10 +618,13 @@ public class Cserver
 		Web.RequestGodSetOrb( ( r, c ) => { godResponse = r; if( Ok( c ) ) { StoreGods( r ); StoreOrbs( r ); } End( r, c ); }, userGodId, orbIds, slotNos );
 	}
 
+	/// <summary>
+	/// A sale pays money, so once it succeeds the holdings are received again.
+	/// </summary>
 	public static void RequestGodOrbSell( long[] orbIds )
 	{
 		Begin();
-		Web.RequestGodOrbSell( ( r, c ) => { godResponse = r; if( Ok( c ) ) StoreOrbs( r ); End( r, c ); }, orbIds );
+		Web.RequestGodOrbSell( ( r, c ) => { godResponse = r; if( !Ok( c ) ) { End( r, c ); return; } Refresh( r ); }, orbIds );
 	}
 
 	/// <summary>
@@ -754,6 +757,7 @@ public class Cserver
 		ud.currentAp = data.stamina;
 		ud.nextRecoverApSec = data.nextRecoverApSec;
 		ud.allRecoverApSec = data.allRecoverApSec;
+		ud.maxOrbCount = data.maxOrbCount;
 		CuserStatus.SetAp( data.stamina, ud.nextRecoverApSec, ud.allRecoverApSec );
 	}
 

@@ -177,6 +177,18 @@ namespace UnityEngine.Purchasing
 		}
 
 		/// <summary>
+		/// STAND-IN ONLY: whether a store of this process delivered this transaction of this product,
+		/// as a game server asks the store about a receipt.
+		/// </summary>
+		public static bool Delivered( string transactionId, string productId )
+		{
+			string product;
+			lock( _delivered ) return transactionId != null && _delivered.TryGetValue( transactionId, out product ) && product == productId;
+		}
+
+		private static readonly Dictionary<string, string> _delivered = new Dictionary<string, string>();
+
+		/// <summary>
 		/// STAND-IN ONLY, for tests: the next purchase the game starts is delivered (once).
 		/// </summary>
 		public void DeliverNext()
@@ -203,6 +215,7 @@ namespace UnityEngine.Purchasing
 			}
 			_deliveries--;
 			product.transactionID = "STANDIN." + Guid.NewGuid().ToString( "N" );
+			lock( _delivered ) _delivered[ product.transactionID ] = product.definition.id;
 			product.receipt = Receipt( product, payload );
 			if( _listener.ProcessPurchase( new PurchaseEventArgs( product ) ) == PurchaseProcessingResult.Complete ){
 				ConfirmPendingPurchase( product );

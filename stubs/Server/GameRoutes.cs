@@ -385,9 +385,9 @@ namespace StubServer
 			return Answer(("data", new JsonArray(list)), ("detailData", detail), ("gachaAppearData", appear));
 		}
 
-		/// <summary>The player's works of one master type (0: all).</summary>
+		/// <summary>The player's works of one screen, as the seed's works name it (1 side jobs, 2 trainings; 0: all).</summary>
 		private JsonObject WorkAnswer(Player p, long workType)
-			=> Answer(("workData", new JsonArray(p.Works.Where(w => workType == 0 || Num(Row("work", Num(w, "workId")), "type") == workType).Select(Copy).ToArray())));
+			=> Answer(("workData", new JsonArray(p.Works.Where(w => workType == 0 || Num(Find((JsonArray)seed["works"], "workId", Num(w, "workId")), "workType") == workType).Select(Copy).ToArray())));
 
 		private JsonObject AuthAnswer(string sessionId, string password)
 		{
@@ -660,7 +660,7 @@ namespace StubServer
 			return GodAnswer(p);
 		}
 
-		/// <summary>Sells orbs by unique id for their master sellPrice a piece, and takes them off every god.</summary>
+		/// <summary>Sells one orb of each unique id for its master sellPrice; a row sold out goes, and off every god.</summary>
 		private JsonObject SellOrb(Player p, JsonObject b)
 		{
 			List<long> ids = Nums(b, "orbIds").Distinct().ToList();
@@ -668,12 +668,14 @@ namespace StubServer
 			List<JsonObject> rows = ids.Select(id => Need(Find(p.Orbs, "id", id), "orb " + id)).ToList();
 			foreach (JsonObject row in rows)
 			{
-				Add(p.Data, "money", Num(Row("orb", Num(row, "orbId")), "sellPrice") * Math.Max(1, Num(row, "quantity")));
-				p.Orbs.Remove(row);
+				Add(p.Data, "money", Num(Row("orb", Num(row, "orbId")), "sellPrice"));
+				Add(row, "quantity", -1);
+				if (Num(row, "quantity") <= 0)
+					p.Orbs.Remove(row);
 			}
 			foreach (JsonArray held in p.Gods.Select(g => (JsonArray)g["orbId"]))
 				for (int i = 0; i < held.Count; i++)
-					if (ids.Contains(Val(held[i])))
+					if (ids.Contains(Val(held[i])) && Find(p.Orbs, "id", Val(held[i])) == null)
 						held[i] = 0;
 			return GodAnswer(p);
 		}
@@ -754,9 +756,16 @@ namespace StubServer
 		private JsonObject PurchaseAnswer(Player p) => Answer(("purchaseData", Copy(master["purchase"])), ("monthlyCharge", p.MonthlyCharge));
 
 		/// <summary>
+		/// Asks the store whether it delivered a transaction (id, product id), as a game server asks the store about a receipt.
+		/// The host and the tests point it at the store stand-in; unset, every receipt is refused.
+		/// </summary>
+		public Func<string, string, bool> StoreDelivered { get; set; }
+
+		/// <summary>
 		/// A store purchase that the client confirms with its receipt: the pack's pieces become paid diamonds and its price
 		/// counts towards the month's charge; with a shopId, that shop row counts as bought once. The stand-in cannot check a
-		/// store's signature; it refuses an unknown pack, a Google receipt for another product, and a transaction it has seen.
+		/// store's signature; it refuses an unknown pack, a Google receipt for another product, a transaction that the store
+		/// did not deliver for this pack, and a transaction it has seen.
 		/// </summary>
 		private JsonObject Purchase(Player p, JsonObject b)
 		{
@@ -769,6 +778,7 @@ namespace StubServer
 				Check(receipt != null && Field(receipt, "productId") == Field(pack, "productId"), ErrRequest, "the receipt is not for this pack");
 				transaction = Field(receipt, "orderId");
 			}
+			Check(StoreDelivered != null && StoreDelivered(transaction, Field(pack, "productId")), ErrRequest, "the store did not deliver this receipt");
 			Check(!string.IsNullOrEmpty(transaction) && storeTransactions.Add(transaction), ErrRequest, "the receipt has no transaction or was used before");
 			long shopId = Num(b, "shopId");
 			if (shopId > 0)
@@ -803,7 +813,7 @@ namespace StubServer
 			return Need(Find((JsonArray)seed["gachas"], "gachaId", gachaId), "gacha line-up");
 		}
 
-		/// <summary>RewardData of a line-up row: a god (id 0) or an item (id = the row's orderNo).</summary>
+		/// <summary>RewardData of a line-up row: a god (id 0) or an item (id = the row's orderNo), with what a draw of it gives.</summary>
 		private static JsonObject RewardOf(JsonObject row)
 		{
 			bool god = Num(row, "godId") != 0;
@@ -811,6 +821,7 @@ namespace StubServer
 			{
 				["id"] = god ? 0 : Num(row, "orderNo"), ["godId"] = Num(row, "godId"), ["level"] = god ? Math.Max(1, Num(row, "level")) : 0, ["getOver"] = 0,
 				["abilityFlag"] = god ? new JsonArray(false, false, false) : new JsonArray(), ["costumeId"] = 0, ["itemId"] = Num(row, "itemId"),
+				["quantity"] = god ? 1 : Math.Max(1, Num(row, "quantity")),
 			};
 		}
 

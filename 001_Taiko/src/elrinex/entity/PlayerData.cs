@@ -18,5 +18,6 @@ namespace elrinex.entity
 		public int staminaMax;
 		public int nextRecoverApSec;	// seconds to the next stamina point
 		public int allRecoverApSec;		// seconds to full stamina
+		public int maxOrbCount;			// how many orbs the player may hold
 	}
 }

@@ -15,5 +15,6 @@ namespace elrinex.entity
 		public bool[] abilityFlag;	// which abilities are unlocked
 		public long costumeId;		// CostumeMasterData id
 		public long itemId;			// ItemMasterData id
+		public int quantity;		// how many were given
 	}
 }
