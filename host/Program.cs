@@ -28,6 +28,7 @@ namespace Host
 			string url = Environment.GetEnvironmentVariable( "STANDIN_SERVER_URL" );
 			if( string.IsNullOrEmpty( url ) ){
 				Server = StubServer.StandInServer.Start();
+				Server.StoreDelivered = UnityEngine.Purchasing.StandInStore.Delivered;
 				url = Server.Url;
 			}
 			Console.WriteLine( "server: " + url );
