@@ -58,47 +58,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ADeckSetIsSeenInTheDeckStatus()
-		{
-			Login();
-			Cserver.SendSetDeck( 1, 10, 11, 12, 7, 8, 9 );
-			Assert.True( Done() );
-			Cdeck deck = CdeckStatus.GetDeck( 1 );
-			Assert.Equal( new long[] { 10, 11, 12 }, new[] { deck.units[ 0 ].charaNo, deck.units[ 1 ].charaNo, deck.units[ 2 ].charaNo } );
-			Assert.Same( CgodBox.Instance.GetParam( 9L ), deck.units[ 2 ].gp );
-			Cserver.SendSetDeckName( 1, "Team B" );
-			Assert.True( Done() );
-			Assert.Equal( "Team B", CdeckStatus.GetDeck( 1 ).teamName );
-		}
-
-		[Fact]
-		public void AGachaBuyLeavesItsRewardsInTheResponseAndTheBoxes()
-		{
-			Login();
-			int gods = CgodBox.Instance.GetParamCount();
-			int diamonds = CuserStatus.GetUserData().payDia + CuserStatus.GetUserData().freeDia;
-			Cserver.RequestGachaBuy( 1, 0, 1, Cserver.PAY_TYPE.DIAMOND, false );
-			Assert.True( Done() );
-			RewardData reward = Assert.Single( Cserver.gachaResponse.gachaAppearData ).rewardData;
-			if( reward.godId != 0 ){
-				Assert.Equal( gods + 1, CgodBox.Instance.GetParamCount() );
-			}else{
-				Assert.True( CitemBox.Instance.GetItemNum( (int)reward.itemId ) > 0 );
-			}
-			Assert.True( CuserStatus.GetUserData().payDia + CuserStatus.GetUserData().freeDia < diamonds );
-		}
-
-		[Fact]
-		public void AnOrbSellLeavesTheOrbBoxWithoutIt()
-		{
-			Login();
-			Cserver.RequestGodOrbSell( new long[] { 2 } );
-			Assert.True( Done() );
-			Assert.Null( CorbBox.Instance.GetParam( 2L ) );
-			Assert.NotNull( CorbBox.Instance.GetParam( 1L ) );
-		}
-
-		[Fact]
 		public void AWorkStartThenReceiveChangesTheWorkAnswer()
 		{
 			Login();

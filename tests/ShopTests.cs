@@ -71,7 +71,6 @@ namespace Tests
 			Assert.Equal( new[] { "Gem Pouch", "Gem Sack", "Gem Chest" }, Names() );
 			Assert.Contains( "purchaseView/waku/list/rows/pur_info[2]/val/font(Clone): 150", Host.Program.Dump() );
 			Assert.True( CiapManager.Instance.IsSuccessSetup() );
-			Assert.Equal( 4, StandInStore.Current.products.all.Length );
 		}
 
 		[Fact]

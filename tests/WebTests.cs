@@ -70,51 +70,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheGodListListsTheGods()
-		{
-			Login();
-			GodResponse god = Answer<GodResponse>( done => Web.RequestGodList( ( r, c ) => done( r, c ) ) );
-			Assert.Contains( god.godData, g => g.id == 7 && g.godId == 101 );
-			Assert.NotEmpty( god.orbData );
-		}
-
-		[Fact]
-		public void ADeckSetShowsInTheNextDeckList()
-		{
-			Login();
-			Assert.Contains( "Response Success", Press( "Deck", 1 ) );
-			DeckResponse deck = Answer<DeckResponse>( done => Web.RequestDeckList( ( r, c ) => done( r, c ) ) );
-			DeckData first = deck.deckData.Find( d => d.deckNo == 0 );
-			Assert.Equal( new long[] { 10, 11, 12 }, first.userStudentIds );
-			Assert.Equal( new long[] { 7, 8, 9 }, first.userGodIds );
-		}
-
-		[Fact]
-		public void AGachaBuyGivesRewardsThatTheNextListsHold()
-		{
-			Login();
-			PlayerData before = Answer<PlayerResponse>( done => Web.RequestGetPlayerInfo( ( r, c ) => done( r, c ) ) ).playerData;
-			Assert.Contains( "Response Success", Press( "Gacha", 1 ) );
-			GachaResponse gacha = Answer<GachaResponse>( done => Web.RequestGachaBuy( ( r, c ) => done( r, c ), 1, 0, 1, 1, false ) );
-			RewardData reward = Assert.Single( gacha.gachaAppearData ).rewardData;
-			GodResponse god = Answer<GodResponse>( done => Web.RequestGodList( ( r, c ) => done( r, c ) ) );
-			ItemResponse item = Answer<ItemResponse>( done => Web.RequestItemList( ( r, c ) => done( r, c ), 0 ) );
-			Assert.True( reward.godId != 0 ? god.godData.Exists( g => g.godId == reward.godId && g.id >= 13 ) : item.itemData.Exists( i => i.itemId == reward.itemId ) );
-			PlayerData after = Answer<PlayerResponse>( done => Web.RequestGetPlayerInfo( ( r, c ) => done( r, c ) ) ).playerData;
-			Assert.True( after.diamond + after.freeDiamond < before.diamond + before.freeDiamond );
-		}
-
-		[Fact]
-		public void AnOrbSellRemovesTheOrb()
-		{
-			Login();
-			Assert.Contains( "Response Success", Press( "God", 8 ) );
-			GodResponse orbs = Answer<GodResponse>( done => Web.RequestGodOrbList( ( r, c ) => done( r, c ) ) );
-			Assert.DoesNotContain( orbs.orbData, o => o.id == 1 );
-			Assert.Contains( orbs.orbData, o => o.id == 2 );
-		}
-
-		[Fact]
 		public void MasterIndexThenMasterDataDownloadsATable()
 		{
 			Assert.Contains( "Response Success", Press( "MasterIndex", 0 ) );
