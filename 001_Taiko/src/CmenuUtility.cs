@@ -76,11 +76,11 @@ public class CmenuUtility
 	}
 
 	/// <summary>
-	/// How many of a reward are given: one a reward.
+	/// How many of a reward are given.
 	/// </summary>
 	public static int GetRewardDataNum( elrinex.entity.RewardData rew )
 	{
-		return 1;
+		return rew.quantity;
 	}
 
 	/// <summary>
