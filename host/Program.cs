@@ -142,8 +142,6 @@ namespace Host
 					CmenuStatus.NextFlow = named;
 				}else if( p[ i ] == "from" ){
 					prev = named;
-					// The offering flow opens the item box on the orbs.
-					if( prev == eFlowList.training_offering ) CitemBoxFlow.SetCategory( 4 );
 				}else{
 					throw new ArgumentException( "flow takes from or next, not " + p[ i ] );
 				}
@@ -153,6 +151,8 @@ namespace Host
 			if( CflowManager.Instance.ChangeFlow( flow, prev ) && running != null ){
 				StandInPlayer.RunUntil( () => running == null );
 			}
+			// The offering flow opens the item box on the orbs (after the running flow's Term, which resets it).
+			if( prev == eFlowList.training_offering ) CitemBoxFlow.SetCategory( 4 );
 		}
 
 		private static eFlowList FlowName( string name )

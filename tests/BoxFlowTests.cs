@@ -87,6 +87,8 @@ namespace Tests
 			Run( "tap god_box/box/list/row0" );
 			Run( "frames 60" );
 			Run( "flow item_box from training_offering" );
+			// Opened again over itself, the box still lists the orbs.
+			Run( "flow item_box from training_offering" );
 			Run( "tap item_box/box/items/item_set[2]" );
 			Run( "tap item_box/dlg/btn1/btn_dlg" );
 			Run( "frames 60" );
@@ -107,6 +109,23 @@ namespace Tests
 			Assert.Equal( new[] { "Limit Crystal", "2", "1", "1000", "20", "25", "1", "3" }, Limit() );
 			Assert.Equal( money - 500, CuserStatus.GetUserData().money );
 			Assert.Equal( 2, CitemBox.Instance.GetItemNum( 130002 ) );
+		}
+
+		[Fact]
+		public void EachLimitBreakTakesOnlyThePressedRowsMaterialsAndThatBreaksCost()
+		{
+			// Blaze breaks with Limit Crystal x2 (row 0) or Training Stone x2 (row 1).
+			CmenuStatus.SelectGodBoxUniqueID = 8;
+			uint money = CuserStatus.GetUserData().money;
+			Run( "flow training_limit" );
+			BreakLimit();
+			Assert.Equal( new[] { 1, 10 }, new[] { CitemBox.Instance.GetItemNum( 130002 ), CitemBox.Instance.GetItemNum( 130001 ) } );
+			Run( "tap training_limit/under/btn1/button" );
+			Run( "tap training_limit/dlg/btn0/btn_dlg" );
+			Run( "frames 120" );
+			Assert.Equal( new[] { 1, 8 }, new[] { CitemBox.Instance.GetItemNum( 130002 ), CitemBox.Instance.GetItemNum( 130001 ) } );
+			Assert.Equal( 2, CgodBox.Instance.GetParam( 8L ).over );
+			Assert.Equal( money - 3000, CuserStatus.GetUserData().money );
 		}
 
 		[Fact]

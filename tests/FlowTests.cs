@@ -11,13 +11,6 @@ namespace Tests
 	public class FlowTests : Stage
 	{
 
-		/// <summary>The log since the last call, one line an entry.</summary>
-		private string[] Log()
-		{
-			string[] lines = _log.ToString().Split( '\n', StringSplitOptions.RemoveEmptyEntries ).Select( l => l.TrimEnd( '\r' ) ).ToArray();
-			_log.GetStringBuilder().Clear();
-			return lines;
-		}
 
 		/// <summary>The game as the host starts it: the boot object, then frames.</summary>
 		private static CinitLoad Boot()
@@ -36,14 +29,14 @@ namespace Tests
 			Assert.NotNull( first );
 			Assert.Equal( new[] {
 				"CflowManager: init_load", "CinitLoad: Init", "CinitLoad: RequestServer 0", "CinitLoad: LoadFile", "CinitLoad: Begin",
-				"CflowManager: splash is not part of this build" }, Log().Where( l => l.StartsWith( "C" ) && !l.StartsWith( "Cboot" ) ) );
+				"CflowManager: splash is not part of this build" }, LogLines().Where( l => l.StartsWith( "C" ) && !l.StartsWith( "Cboot" ) ) );
 
 			// The editor's way in loads the same flow again: the running one ends first.
 			Flow( "init_load" );
 			Assert.Equal( new[] {
 				"CinitLoad: EndProc init_load", "CinitLoad: EndFlowProc", "CinitLoad: UnloadFile", "CinitLoad: Term",
 				"CflowManager: init_load", "CinitLoad: Init", "CinitLoad: RequestServer 0", "CinitLoad: LoadFile", "CinitLoad: Begin",
-				"CflowManager: splash is not part of this build" }, Log() );
+				"CflowManager: splash is not part of this build" }, LogLines() );
 			Assert.True( first == null );
 			Assert.NotNull( UnityEngine.Object.FindObjectOfType<CinitLoad>() );
 			Assert.Equal( eFlowList.init_load, CflowManager.Instance.GetPrev() );
@@ -53,12 +46,12 @@ namespace Tests
 		public void AFlowThatCannotBeLoadedIsRefusedAndTheRunningFlowStays()
 		{
 			CinitLoad running = Boot();
-			Assert.Contains( "CflowManager: splash is not part of this build", Log() );
+			Assert.Contains( "CflowManager: splash is not part of this build", LogLines() );
 
 			Flow( "home" );
 			Flow( "ikesu" );
 			StandInPlayer.Frames( 30 );
-			Assert.Equal( new[] { "CflowManager: home is not part of this build", "CflowManager: ikesu is not part of this build" }, Log() );
+			Assert.Equal( new[] { "CflowManager: home is not part of this build", "CflowManager: ikesu is not part of this build" }, LogLines() );
 			Assert.Same( running, UnityEngine.Object.FindObjectOfType<CinitLoad>() );
 			Assert.Equal( eFlowList.non, CflowManager.Instance.GetPrev() );
 		}
@@ -71,13 +64,13 @@ namespace Tests
 			CitemBoxFlow box = UnityEngine.Object.FindObjectOfType<CitemBoxFlow>();
 			Assert.NotNull( box );
 			Assert.Contains( "item_box/dlg/text_font/font(Clone): 未持有。", Host.Program.Dump() );
-			Log();
+			LogLines();
 
 			Host.Program.Run( "tap item_box/dlg/btn0/btn_dlg", null );
 			Assert.True( StandInPlayer.RunUntil( () => box == null, 2f ) );
 			Settle();
 			Assert.Equal( new[] { "CitemBoxFlow: EndProc init_load", "CitemBoxFlow: EndFlowProc", "CitemBoxFlow: UnloadFile", "CitemBoxFlow: Term", "CflowManager: init_load" },
-				Log().Where( l => l.StartsWith( "C" ) ).Take( 5 ) );
+				LogLines().Where( l => l.StartsWith( "C" ) ).Take( 5 ) );
 			Assert.Equal( eFlowList.item_box, CflowManager.Instance.GetPrev() );
 		}
 
@@ -89,12 +82,12 @@ namespace Tests
 			CwebViewManager web = UnityEngine.Object.Instantiate( Resources.Load<GameObject>( "cover/webview" ) ).GetComponent<CwebViewManager>();
 			StandInPlayer.Frame();
 			Assert.True( web.IsEnd() );
-			Log();
+			LogLines();
 
 			web.SetUrlId( 1 );
 			web.Open();
 			StandInPlayer.Frames( 5 );
-			Assert.Equal( new[] { "WebView: " + Server.Url + "/terms.html" }, Log() );
+			Assert.Equal( new[] { "WebView: " + Server.Url + "/terms.html" }, LogLines() );
 			Assert.False( web.IsEnd() );
 
 			Host.Program.Run( "tap webview(Clone)/close", null );

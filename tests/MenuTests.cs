@@ -177,6 +177,27 @@ namespace Tests
 			return UnityEngine.Object.FindObjectOfType<Cwork>();
 		}
 
+		private static void Run( string command ){ Host.Program.Run( command, null ); Settle(); }
+
+		[Fact]
+		public void ACollectedJobAndTheRunningTrainingSendNothingWhenChosenAgain()
+		{
+			OpenWork();
+			Run( "tap work/work_set/list/rows/waku[1]/btn" );
+			Assert.Contains( "work/receive SUCCESS", Log() );
+			Run( "tap work/work_set/list/rows/waku[1]/btn" );
+			Assert.DoesNotContain( "api/work", Log() );
+
+			// The first character runs Deliver Letters; Guard the Gate starts, then runs.
+			Run( "work training" );
+			Run( "tap work/training_set/list/rows/waku[1]/btn" );
+			Run( "tap work/select_set/list/rows/waku[2]/btn" );
+			Assert.Contains( "work/start SUCCESS", Log() );
+			Run( "tap work/training_set/list/rows/waku[1]/btn" );
+			Run( "tap work/select_set/list/rows/waku[2]/btn" );
+			Assert.DoesNotContain( "api/work", Log() );
+		}
+
 		[Fact]
 		public void TheWorkCoverGetsEverySideJobSoItsOtherTabsList()
 		{

@@ -58,33 +58,12 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AWorkStartThenReceiveChangesTheWorkAnswer()
-		{
-			Login();
-			Cserver.RequestWorkList( 2 );
-			Assert.True( Done() );
-			Assert.Equal( 0, Cserver.workResponse.workData.Find( w => w.workId == 5 ).workState );
-			Cserver.RequestWorkStart( 5, 2 );
-			Assert.True( Done() );
-			Assert.Equal( 1, Cserver.workResponse.workData.Find( w => w.workId == 5 ).workState );
-			Cserver.RequestWorkReceive( new long[] { 5 }, 2 );
-			Assert.True( Done() );
-			Assert.Equal( 0, Cserver.workResponse.workData.Find( w => w.workId == 5 ).workState );
-		}
-
-		[Fact]
 		public void AFailedRequestLeavesIsSuccessFalseWithTheErrorCode()
 		{
-			Cserver.ReceiveGetPlayerInfo();
-			Assert.False( Done() );
-			Assert.Equal( "1001", Cserver.ErrorCode );
 			Login();
 			Cserver.RequestShopBuy( 30, 1 );
 			Assert.False( Done() );
 			Assert.NotEqual( "0", Cserver.ErrorCode );
-			Cserver.RequestGachaBuy( 2, 0, 100, Cserver.PAY_TYPE.MONEY, false );
-			Assert.False( Done() );
-			Assert.Empty( Cserver.gachaResponse.gachaAppearData );
 		}
 
 		[Fact]

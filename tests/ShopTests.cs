@@ -111,6 +111,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AGoodsRowIsPaidInTheDiamondsItsPriceShowsAndNotInMoney()
+		{
+			Host.Program.Run( "shop fishing", null );
+			Settle();
+			uint money = CuserStatus.GetUserData().money;
+			Buy( 0 );
+			Assert.Contains( "Buy Training Stone x5 for 500 diamonds?", Host.Program.Dump() );
+			Tap( GameObject.Find( "purchaseView/dlg/btn0/btn_dlg" ) );
+			Assert.Equal( new[] { 0, 0 }, new[] { CuserStatus.GetUserData().freeDia, CuserStatus.GetUserData().payDia } );
+			Assert.Equal( money, CuserStatus.GetUserData().money );
+			Assert.Equal( 15, CitemBox.Instance.GetItemNum( 130001 ) );
+		}
+
+		[Fact]
 		public void ADeliveredPurchaseGoesToRequestPurchaseAndroidAndTheServerGrantsItsDiamonds()
 		{
 			Open( CpurchaseView.eType.purchase );

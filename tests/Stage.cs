@@ -1,6 +1,7 @@
 // The shared frame for the tests: a fresh player, a fresh device folder and the server stand-in.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -39,6 +40,9 @@ namespace Tests
 
 		/// <summary>The log so far, then cleared.</summary>
 		protected string Log(){ string log = _log.ToString(); _log.GetStringBuilder().Clear(); return log; }
+
+		/// <summary>The log so far, one line an entry, then cleared.</summary>
+		protected string[] LogLines(){ return Log().Split( '\n', StringSplitOptions.RemoveEmptyEntries ).Select( l => l.TrimEnd( '\r' ) ).ToArray(); }
 
 		/// <summary>Boots the game and logs in as the title does: initialize, master data, player info.</summary>
 		protected static void BootAndLogIn()

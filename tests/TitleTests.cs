@@ -18,12 +18,7 @@ namespace Tests
 			base.Dispose();
 		}
 
-		private string[] Log()
-		{
-			return _log.ToString().Split( '\n', StringSplitOptions.RemoveEmptyEntries ).Select( l => l.TrimEnd( '\r' ) ).ToArray();
-		}
-
-		private bool Logged( string line ){ return Log().Contains( line ); }
+		private bool Logged( string line ){ return _log.ToString().Contains( line ); }
 
 		/// <summary>The game as the host starts it, then the title as `flow title` loads it.</summary>
 		private static Ctitle Title( bool afterSplash = true )
@@ -63,7 +58,7 @@ namespace Tests
 			Assert.False( CsaveData.PushRegister );
 
 			Start();
-			string[] steps = Log().Select( l => l.Replace( Server.Url, "" ) ).Where( l => l.StartsWith( "LorvariaWebManager: /" ) || l.StartsWith( "TWtrack" )
+			string[] steps = LogLines().Select( l => l.Replace( Server.Url, "" ) ).Where( l => l.StartsWith( "LorvariaWebManager: /" ) || l.StartsWith( "TWtrack" )
 				|| l.StartsWith( "CflowManager" ) || l.StartsWith( "Ctitle" ) ).Select( l => l.Split( ' ' ).Take( 2 ).Aggregate( ( a, b ) => a + " " + b ) ).ToArray();
 			string[] login = steps.SkipWhile( l => l != "Ctitle: Begin" ).ToArray();
 			Assert.Equal( new[] { "Ctitle: Begin", "LorvariaWebManager: /api/auth/check_version", "TWtrack: start",
@@ -83,7 +78,7 @@ namespace Tests
 			Assert.Equal( "Data must be downloaded. Start the download?", Shown( "title/dlg/text_font" ) );
 			Cmd( "tap title/dlg/btn0/btn_dlg" );
 			Assert.True( StandInPlayer.RunUntil( () => Logged( "CflowManager: splash is not part of this build" ) ) );
-			Assert.DoesNotContain( Log(), l => l.Contains( "/api/player/info" ) );
+			Assert.DoesNotContain( LogLines(), l => l.Contains( "/api/player/info" ) );
 		}
 
 		[Fact]
@@ -96,10 +91,10 @@ namespace Tests
 			Ctitle first = Title( false );
 			Assert.Equal( "Maintenance", Shown( "title/dlg/title_font" ) );
 			Assert.Equal( "Back at 15:00.", Shown( "title/dlg/text_font" ) );
-			Assert.DoesNotContain( Log(), l => l.Contains( "/user/" ) );
+			Assert.DoesNotContain( LogLines(), l => l.Contains( "/user/" ) );
 
 			Cmd( "tap title/dlg/btn0/btn_dlg" );
-			Assert.Contains( "OpenURL: https://official.invalid/", Log() );
+			Assert.Contains( "OpenURL: https://official.invalid/", LogLines() );
 			Server.Maintenance = "Back at 16:00.";
 			Cmd( "tap title/dlg/btn1/btn_dlg" );
 			Assert.Equal( "Back at 16:00.", Shown( "title/dlg/text_font" ) );
@@ -108,7 +103,7 @@ namespace Tests
 			Cmd( "tap title/dlg/btn1/btn_dlg" );
 			Assert.True( StandInPlayer.RunUntil( () => first == null && UnityEngine.Object.FindObjectOfType<Ctitle>() != null ) );
 			Settle();
-			Assert.Contains( "Ctitle: EndProc title", Log() );
+			Assert.Contains( "Ctitle: EndProc title", LogLines() );
 			Assert.Null( GameObject.Find( "title/dlg/text_font" ) );
 			Start();
 		}
@@ -120,8 +115,9 @@ namespace Tests
 			Taiko.TaikoSaveData.SaveUuid( "an-account-the-server-does-not-know" );
 			Cmd( "tap title/menu/start/button" );
 			StandInPlayer.Frames( 30 );
-			Assert.Contains( Log(), l => l.Contains( "/user/auth" ) );
-			Assert.DoesNotContain( Log(), l => l.Contains( "/api/player/info" ) || l.StartsWith( "Ctitle: EndProc" ) );
+			string[] log = LogLines();
+			Assert.Contains( log, l => l.Contains( "/user/auth" ) );
+			Assert.DoesNotContain( log, l => l.Contains( "/api/player/info" ) || l.StartsWith( "Ctitle: EndProc" ) );
 
 			// Back at the start, the touch starts the login again.
 			Taiko.TaikoSaveData.RemoveUuid();
@@ -138,8 +134,9 @@ namespace Tests
 			Settle();
 			Assert.Equal( "Push notifications could not be registered.", Shown( "title/dlg/text_font" ) );
 			Assert.False( CmenuStatus.option.pushInfo );
-			Assert.Equal( 2, Log().Count( l => l.Contains( "/api/option/set" ) ) );
-			Assert.DoesNotContain( Log(), l => l.Contains( "/api/auth/sns_register" ) );
+			string[] log = LogLines();
+			Assert.Equal( 2, log.Count( l => l.Contains( "/api/option/set" ) ) );
+			Assert.DoesNotContain( log, l => l.Contains( "/api/auth/sns_register" ) );
 
 			Cmd( "tap title/dlg/btn0/btn_dlg" );
 			Assert.True( StandInPlayer.RunUntil( () => Logged( "CflowManager: download is not part of this build" ) ) );
@@ -154,13 +151,13 @@ namespace Tests
 			Directory.CreateDirectory( Path.Combine( cache, "sound" ) );
 			File.WriteAllText( Path.Combine( cache, "sound", "bgm.DAT" ), "" );
 			File.WriteAllText( Path.Combine( cache, "notes.txt" ), "" );
-			int received = Log().Count( l => l.Contains( "/master/mst_" ) );
+			LogLines();
 
 			Cmd( "tap title/menu/recover/button" );
 			Assert.Equal( "Check the game data and download it again?", Shown( "title/dlg/text_font" ) );
 			Cmd( "tap title/dlg/btn0/btn_dlg" );
 			Assert.True( StandInPlayer.RunUntil( () => GameObject.Find( "title/dlg/text_font" ) != null && Shown( "title/dlg/text_font" ) == "The game data has been repaired." ) );
-			Assert.Equal( 23, Log().Count( l => l.Contains( "/master/mst_" ) ) - received );
+			Assert.Equal( 23, LogLines().Count( l => l.Contains( "/master/mst_" ) ) );
 			Assert.False( File.Exists( Path.Combine( cache, "sound", "bgm.DAT" ) ) );
 			Assert.True( File.Exists( Path.Combine( cache, "notes.txt" ) ) );
 			Cmd( "tap title/dlg/btn0/btn_dlg" );
@@ -217,7 +214,7 @@ namespace Tests
 			Cmd( "tap title/transfer/waku/code/pw/button" );
 			Cmd( "type pass78" );
 			Cmd( "tap title/transfer/waku/lower/ok/button" );
-			Assert.Contains( Log(), l => l.Contains( "/devicechange/email/link" ) );
+			Assert.Contains( LogLines(), l => l.Contains( "/devicechange/email/link" ) );
 			Assert.NotNull( GameObject.Find( "title/transfer/waku/code" ) );
 			Assert.Null( GameObject.Find( "title/transfer/waku/confirm" ) );
 

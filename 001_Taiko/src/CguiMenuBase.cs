@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A GUI whose children are its buttons: each child's button is registered in its CmenuCtrl under
-/// the child's number.
+/// A GUI whose children hold its buttons: the children's buttons are registered in its CmenuCtrl in
+/// child order (button 0 is the first child with a button), each reporting its child's number.
 /// </summary>
 public class CguiMenuBase : CguiAe
 {
@@ -14,9 +14,11 @@ public class CguiMenuBase : CguiAe
 			return;
 		}
 		_menuCtrl.InitSetBtnNum( _childInfo.Length );
+		int btnNum = 0;
 		for( int i=0; i<_childInfo.Length; i++ ){
-			if( _childInfo[ i ].gui != null ){
-				_menuCtrl.SetBtnInfo( i, _childInfo[ i ].gui.GetComponent<CbuttonCtrl>(), i );
+			CbuttonCtrl btn = _childInfo[ i ].gui != null ? _childInfo[ i ].gui.GetComponent<CbuttonCtrl>() : null;
+			if( btn != null ){
+				_menuCtrl.SetBtnInfo( btnNum++, btn, i );
 			}
 		}
 	}

@@ -630,7 +630,7 @@ public class Cserver
 	/// <summary>
 	/// A limit break: it spends materials and money, so once it succeeds the holdings are received again.
 	/// </summary>
-	public static void RequestGodCompOver( long userGodId, int overCount, int elementNo )
+	public static void RequestGodCompOver( long userGodId, int materialNo, int elementNo )
 	{
 		Begin();
 		Web.RequestGodCompOver( ( r, c ) =>
@@ -638,7 +638,7 @@ public class Cserver
 			godResponse = r;
 			if( !Ok( c ) ) { End( r, c ); return; }
 			Refresh( r );
-		}, userGodId, overCount, elementNo );
+		}, userGodId, materialNo, elementNo );
 	}
 
 	public static void RequestGiftList()

@@ -296,9 +296,9 @@ public class LorvariaWebManager : MonoBehaviour
 		Post<GodResponse>( LorvariaHttp.PATH_GOD_COMP_STRENGTHEN, Param( "userGodId", userGodId, "materialIds", materialIds, "materialCounts", materialCounts ), ( r, c ) => callback( r, c ) );
 	}
 
-	public void RequestGodCompOver( RequestGodDelegate callback, long userGodId, int overCount, int elementNo )
+	public void RequestGodCompOver( RequestGodDelegate callback, long userGodId, int materialNo, int elementNo )
 	{
-		Post<GodResponse>( LorvariaHttp.PATH_GOD_COMP_OVER, Param( "userGodId", userGodId, "overCount", overCount, "elementNo", elementNo ), ( r, c ) => callback( r, c ) );
+		Post<GodResponse>( LorvariaHttp.PATH_GOD_COMP_OVER, Param( "userGodId", userGodId, "materialNo", materialNo, "elementNo", elementNo ), ( r, c ) => callback( r, c ) );
 	}
 
 	public void RequestGodCompEvolve( RequestGodDelegate callback, long userGodId )

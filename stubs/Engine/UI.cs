@@ -7,15 +7,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
 	public delegate void UnityAction<T0>( T0 arg0 );
-
-	public class UnityEvent
-	{
-		private readonly List<UnityAction> _listeners = new List<UnityAction>();
-		public void AddListener( UnityAction call ){ _listeners.Add( call ); }
-		public void Invoke(){ foreach( UnityAction a in _listeners.ToArray() ) a(); }
-	}
 
 	public class UnityEvent<T0>
 	{
@@ -118,30 +110,18 @@ namespace UnityEngine.UI
 		public Sprite sprite { get; set; }
 	}
 
-	public class Selectable : Behaviour
-	{
-		public bool interactable { get; set; } = true;
-	}
-
-	public class Button : Selectable, EventSystems.IPointerClickHandler
-	{
-		public class ButtonClickedEvent : Events.UnityEvent { }
-		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-		public void OnPointerClick( EventSystems.PointerEventData eventData ){ if( interactable ) onClick.Invoke(); }
-	}
+	public class Selectable : Behaviour { }
 
 	public class InputField : Selectable
 	{
 		public class SubmitEvent : Events.UnityEvent<string> { }
-		public class OnChangeEvent : Events.UnityEvent<string> { }
 		private string _text = "";
 		public string text
 		{
 			get { return _text; }
-			set { _text = value ?? ""; onValueChanged.Invoke( _text ); }
+			set { _text = value ?? ""; }
 		}
 		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
-		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
 	}
 
 	public class BaseMeshEffect : Behaviour { }

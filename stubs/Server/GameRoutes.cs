@@ -588,25 +588,18 @@ namespace StubServer
 		private JsonObject Over(Player p, JsonObject b)
 		{
 			JsonObject god = UserGod(p, b), rarity = Rarity(god);
-			long steps = Math.Max(1, Num(b, "overCount")), getOver = Num(god, "getOver"), elementNo = Num(b, "elementNo");
-			Check(getOver + steps < Nums(rarity, "levelMax").Count, ErrRequest, "limit break is at its maximum");
+			long getOver = Num(god, "getOver"), elementNo = Num(b, "elementNo"), materialNo = Num(b, "materialNo");
+			Check(getOver + 1 < Nums(rarity, "levelMax").Count, ErrRequest, "limit break is at its maximum");
 			JsonObject recipe = Need(master["godOver"].OfType<JsonObject>()
 				.FirstOrDefault(r => Num(r, "rarityId") == Num(rarity, "id") && Num(r, "elementNo") == elementNo), "limit break recipe");
-			List<long> ids = new List<long>(), counts = new List<long>();
-			foreach (string n in new[] { "1", "2" })
-			{
-				List<long> materials = Nums(recipe, "materialId" + n), numbers = Nums(recipe, "materialNum" + n);
-				ids.AddRange(materials.Take(numbers.Count));
-				counts.AddRange(numbers.Take(materials.Count).Select(c => c * steps));
-			}
+			// One break, paid with the material set the player chose (1 or 2) and that break's cost.
+			List<long> materials = Nums(recipe, "materialId" + materialNo), numbers = Nums(recipe, "materialNum" + materialNo);
 			List<long> prices = Nums(rarity, "getOverYen");
-			long yen = 0;
-			for (long k = 0; k < steps && prices.Count > 0; k++)
-				yen += prices[(int)Math.Min(getOver + k, prices.Count - 1)];
+			long yen = prices.Count == 0 ? 0 : prices[(int)Math.Min(getOver, prices.Count - 1)];
 			Check(Num(p.Data, "money") >= yen, ErrShort, "not enough money");
-			TakeItems(p, ids, counts);
+			TakeItems(p, materials.Take(numbers.Count).ToList(), numbers.Take(materials.Count).ToList());
 			Add(p.Data, "money", -yen);
-			god["getOver"] = getOver + steps;
+			god["getOver"] = getOver + 1;
 			return GodAnswer(p);
 		}
 
