@@ -169,15 +169,14 @@ namespace Tests
 			Assert.Equal( "1", Text( green, "num" ) );
 		}
 
+		private static void Run( string command ){ Host.Program.Run( command, null ); Settle(); }
+
 		private static Cwork OpenWork()
 		{
-			Host.Program.Run( "work work", null );
-			Settle();
+			Run( "work work" );
 			StandInPlayer.Frames( 10 );
 			return UnityEngine.Object.FindObjectOfType<Cwork>();
 		}
-
-		private static void Run( string command ){ Host.Program.Run( command, null ); Settle(); }
 
 		[Fact]
 		public void ACollectedJobAndTheRunningTrainingSendNothingWhenChosenAgain()
