@@ -187,14 +187,21 @@ namespace Tests
 			Run( "tap work/work_set/list/rows/waku[1]/btn" );
 			Assert.DoesNotContain( "api/work", Log() );
 
-			// The first character runs Deliver Letters; Guard the Gate starts, then runs.
+			// The first character runs Deliver Letters; Guard the Gate starts in its place, then runs.
 			Run( "work training" );
+			Func<string> name = () => Text( GameObject.Find( "work/training_set/list/rows" ).transform.Cast<Transform>().Where( t => t.name == "waku" ).ElementAt( 1 ), "name" );
 			Run( "tap work/training_set/list/rows/waku[1]/btn" );
 			Run( "tap work/select_set/list/rows/waku[2]/btn" );
 			Assert.Contains( "work/start SUCCESS", Log() );
+			Assert.Equal( "Guard the Gate", name() );
 			Run( "tap work/training_set/list/rows/waku[1]/btn" );
 			Run( "tap work/select_set/list/rows/waku[2]/btn" );
 			Assert.DoesNotContain( "api/work", Log() );
+
+			// Deliver Letters starts again and stops Guard the Gate.
+			Run( "tap work/select_set/list/rows/waku[1]/btn" );
+			Assert.Contains( "work/start SUCCESS", Log() );
+			Assert.Equal( "Deliver Letters", name() );
 		}
 
 		[Fact]

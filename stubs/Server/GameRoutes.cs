@@ -387,7 +387,9 @@ namespace StubServer
 
 		/// <summary>The player's works of one screen, as the seed's works name it (1 side jobs, 2 trainings; 0: all).</summary>
 		private JsonObject WorkAnswer(Player p, long workType)
-			=> Answer(("workData", new JsonArray(p.Works.Where(w => workType == 0 || Num(Find((JsonArray)seed["works"], "workId", Num(w, "workId")), "workType") == workType).Select(Copy).ToArray())));
+			=> Answer(("workData", new JsonArray(p.Works.Where(w => workType == 0 || WorkType(Num(w, "workId")) == workType).Select(Copy).ToArray())));
+
+		private long WorkType(long workId) => Num(Find((JsonArray)seed["works"], "workId", workId), "workType");
 
 		private JsonObject AuthAnswer(string sessionId, string password)
 		{
@@ -866,6 +868,10 @@ namespace StubServer
 		{
 			JsonObject work = Need(Find(p.Works, "workId", Num(b, "workId")), "work");
 			Check(Num(work, "workState") == 0, ErrRequest, "the work is already started");
+			// A student runs one work of a type at a time: the running one stops.
+			foreach (JsonObject other in p.Works.OfType<JsonObject>().Where(w => Num(Row("work", Num(w, "workId")), "studentId") == Num(Row("work", Num(work, "workId")), "studentId")
+				&& WorkType(Num(w, "workId")) == WorkType(Num(work, "workId"))))
+				other["workState"] = 0;
 			work["workState"] = 1;
 			return WorkAnswer(p, Num(b, "workType"));
 		}
