@@ -1,6 +1,5 @@
 // The flow framework: the boot, the flow manager and a flow's lifecycle through CinitLoad, and
 // the web page cover.
-using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -10,7 +9,6 @@ namespace Tests
 {
 	public class FlowTests : Stage
 	{
-
 
 		/// <summary>The game as the host starts it: the boot object, then frames.</summary>
 		private static CinitLoad Boot()

@@ -454,6 +454,5 @@ namespace UnityEngine
 		{
 			foreach( string key in _cache.Where( p => p.Value == (object)asset ).Select( p => p.Key ).ToList() ) _cache.Remove( key );
 		}
-
 	}
 }

@@ -247,7 +247,6 @@ namespace UnityEngine
 			return co;
 		}
 
-
 		private static void Step( Coroutine co )
 		{
 			if( co._done ) return;

@@ -869,8 +869,8 @@ namespace StubServer
 			JsonObject work = Need(Find(p.Works, "workId", Num(b, "workId")), "work");
 			Check(Num(work, "workState") == 0, ErrRequest, "the work is already started");
 			// A student runs one work of a type at a time: the running one stops.
-			foreach (JsonObject other in p.Works.OfType<JsonObject>().Where(w => Num(Row("work", Num(w, "workId")), "studentId") == Num(Row("work", Num(work, "workId")), "studentId")
-				&& WorkType(Num(w, "workId")) == WorkType(Num(work, "workId"))))
+			long workId = Num(work, "workId"), student = Num(Row("work", workId), "studentId");
+			foreach (JsonObject other in p.Works.OfType<JsonObject>().Where(w => Num(Row("work", Num(w, "workId")), "studentId") == student && WorkType(Num(w, "workId")) == WorkType(workId)))
 				other["workState"] = 0;
 			work["workState"] = 1;
 			return WorkAnswer(p, Num(b, "workType"));
