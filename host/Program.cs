@@ -71,6 +71,9 @@ namespace Host
 				case "type":
 					Type( rest );
 					break;
+				case "cancel":
+					TouchScreenKeyboard.StandInCancel();
+					break;
 				case "tap":
 					Touch( rest, 1 );
 					break;

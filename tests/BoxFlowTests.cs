@@ -129,6 +129,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheSecondRowBreaksWithItsMaterialWhenTheFirstHasNoIcon()
+		{
+			elrinex.entity.ItemMasterData crystal = Cserver.GetMasterItem( 130002 );
+			crystal.iconFileId = 0;
+			CmenuStatus.SelectGodBoxUniqueID = 8;
+			Run( "flow training_limit" );
+			Run( "tap training_limit/under/btn1/button" );
+			Run( "tap training_limit/dlg/btn0/btn_dlg" );
+			Run( "frames 120" );
+			Assert.Equal( new[] { 3, 8 }, new[] { CitemBox.Instance.GetItemNum( 130002 ), CitemBox.Instance.GetItemNum( 130001 ) } );
+			Assert.Equal( 1, CgodBox.Instance.GetParam( 8L ).over );
+		}
+
+		[Fact]
 		public void LimitBreakToTheCapReturnsToThePreviousFlowAndAtTheCapOnlyANoticeShows()
 		{
 			CmenuStatus.SelectGodBoxUniqueID = 7;

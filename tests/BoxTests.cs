@@ -239,15 +239,11 @@ namespace Tests
 			Assert.InRange( CuserStatus.ApRest, 120000, 121000 );
 			Assert.InRange( CuserStatus.AllRecRest, 899, 900 );
 
-			// Moving the server's time back by intervals is time passing.
-			CuserStatus.DifferenceAp( -3 );
+			// Spending 3 shows at once, and full recovery is 3 intervals further off.
+			CuserStatus.GetUserData().currentAp = 3;
 			CuserStatus.Calc();
-			Assert.Equal( 9, CuserStatus.Ap );
-			CuserStatus.DifferenceAp( -5 );
-			CuserStatus.Calc();
-			Assert.Equal( 10, CuserStatus.Ap );
-			Assert.Equal( 0, CuserStatus.ApRest );
-			Assert.Equal( 0, CuserStatus.AllRecRest );
+			Assert.Equal( 3, CuserStatus.Ap );
+			Assert.InRange( CuserStatus.AllRecRest, 899 + 780, 900 + 780 );
 
 			// With one point missing its whole time to full is the interval; at max nothing recovers.
 			ServerAp( 9, 50, 50 );

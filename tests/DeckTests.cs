@@ -23,6 +23,7 @@ namespace Tests
 			CgameStatus.deckNo = 0;
 			CmenuStatus.SelectDeckGodIdx = 0;
 			CmenuStatus.SelectGodBoxUniqueID = 0;
+			CmenuStatus.SelectHelperCp = null;
 			base.Dispose();
 		}
 
@@ -41,6 +42,17 @@ namespace Tests
 			Cserver.ReceiveDeckList();
 			Settle();
 			return CdeckStatus.GetDeck( deckNo );
+		}
+
+		[Fact]
+		public void InTheTutorialsConfirmTheChosenDeckShowsAlone()
+		{
+			CgameStatus.deckNo = 1;
+			CuserStatus.GetUserData().tutorialID = 1;
+			CmenuStatus.SelectHelperCp = CcharaBox.Instance.GetParam( 0 );
+			Run( "flow deck_edit" );
+			Assert.Equal( "Deck 2", Text( "deck_edit/all/name" ) );
+			Assert.Equal( "1/1", Text( "deck_edit/all/no" ) );
 		}
 
 		[Fact]

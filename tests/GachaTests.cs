@@ -59,6 +59,14 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ADrawRememberedPastTheEndOfAShorterListOpensOnTheFirst()
+		{
+			typeof( Cgacha ).GetField( "_prevGachaIdx", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static ).SetValue( null, 5 );
+			Run( "flow gacha" );
+			Assert.Equal( new[] { "1", "30" }, new[] { Buy + "left/buy_button/draws", Buy + "left/buy_button/price" }.Select( Shown ) );
+		}
+
+		[Fact]
 		public void SayingNoToTheConfirmationSpendsNothingAndTheButtonsWorkAgain()
 		{
 			Run( "flow gacha" );

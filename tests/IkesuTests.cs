@@ -43,6 +43,8 @@ namespace Tests
 			Assert.Null( GameObject.Find( "ikesu_top/top/list/area3" ) );
 			Assert.Contains( "/banner/ikesu_get SUCCESS", _log.ToString() );
 			Assert.True( GameObject.Find( "ikesu_top/top/banner" ).activeInHierarchy );
+			// Past the tutorial the schedule shows too.
+			Assert.True( GameObject.Find( "ikesu_top/schedule" ).activeInHierarchy );
 		}
 
 		[Fact]

@@ -29,5 +29,19 @@ namespace Tests
 			Assert.Equal( webView, LorvariaHttp.GetWebViewUrl() );
 			Assert.Equal( "https://lb-dev04.game-host.example", LorvariaHttp.GetHostUrl() );
 		}
+
+		[Fact]
+		public void AServerTimeWithNoOffsetIsReadAsUtcInAnyZone()
+		{
+			string zone = Environment.GetEnvironmentVariable( "TZ" );
+			Environment.SetEnvironmentVariable( "TZ", "America/New_York" );
+			TimeZoneInfo.ClearCachedData();
+			try {
+				Assert.Equal( new DateTime( 2024, 1, 2, 0, 0, 0 ), LorvariaHttp.GetJapanDateTime( "2024-01-01T15:00:00" ) );
+			} finally {
+				Environment.SetEnvironmentVariable( "TZ", zone );
+				TimeZoneInfo.ClearCachedData();
+			}
+		}
 	}
 }

@@ -174,6 +174,9 @@ namespace Tests
 			Cmd( "codepublish" );
 			Assert.Equal( "Keep this e-mail and password: another device takes your data over with them.", Shown( "code_publish/waku/pub/caution" ) );
 
+			// A cancelled keyboard leaves the form ready for the next field.
+			Cmd( "tap code_publish/waku/pub/pw/button" );
+			Cmd( "cancel" );
 			Cmd( "tap code_publish/waku/pub/id/button" );
 			Cmd( "type me@mail.example" );
 			Cmd( "tap code_publish/waku/pub/pw/button" );

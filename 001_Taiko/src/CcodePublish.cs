@@ -173,8 +173,7 @@ public class CcodePublish : CflowBase
 			break;
 
 		case eState.input_pw:
-			// A cancelled keyboard keeps the state waiting in input, so nothing is stored and the
-			// state does not return to start.
+			// A cancelled keyboard stores nothing and returns to start.
 			if( Ckeyboard.Instance.IsEnd() && !Ckeyboard.Instance.IsCancel() ){
 				string sinput = Ckeyboard.Instance.InputText ;
 				// Passwords are cut to 20 characters, but checkepassword accepts only 6 to 8.
@@ -186,6 +185,8 @@ public class CcodePublish : CflowBase
 				objTxt.GetTfPub().SetPW( _pass );
 				SetState( eState.start );
 				
+			}else if( Ckeyboard.Instance.IsCancel() ){
+				SetState( eState.start );
 			}
 			break;
 		case eState.input_id:
@@ -201,6 +202,8 @@ public class CcodePublish : CflowBase
 				objTxt.GetTfPub().SetID( _id );
 				SetState( eState.start );
 				
+			}else if( Ckeyboard.Instance.IsCancel() ){
+				SetState( eState.start );
 			}
 			break;
 			
@@ -223,6 +226,8 @@ public class CcodePublish : CflowBase
 					SetState( eState.dlg_one );
 				}
 				
+			}else if( Ckeyboard.Instance.IsCancel() ){
+				SetState( eState.start );
 			}
 			break;
 			

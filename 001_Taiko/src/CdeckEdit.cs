@@ -142,7 +142,8 @@ public class CdeckEdit : CflowBase
 			gui.SetHideDetail( true );
 		}
 
-		gui.SetStartDeckIdx(CgameStatus.deckNo);
+		// In tutorial-confirm mode the selected deck is shown on slot 0.
+		gui.SetStartDeckIdx(_isExceptionPrevConfirm ? 0 : CgameStatus.deckNo);
 
 		// In tutorial-confirm mode the selected helper character is made unselectable and points
 		// are hidden. The full icon load is skipped because LoadFile has already requested icons.

@@ -258,6 +258,10 @@ public class Cgacha : CflowBase
 				}
 			}
 		} 
+		// A remembered draw past the end of a shorter list falls back to the first.
+		if (_gachaIdx >= _baseGachaList.Count) {
+			_gachaIdx = 0;
+		}
 		
 		SetGachaData();
 	}
@@ -606,7 +610,7 @@ public class Cgacha : CflowBase
 
 		SetGachaTex(_gachaIdx);
 
-		for(int i = 0; i < _guiMenu.GetViewMax(); i++){
+		for(int i = 0; i < _guiMenu.GetViewMax() && _gachaList.Length > 0; i++){
 			// Indices are centred on _gachaIdx: slot 0 shows the previous draw and slot 2 the
 			// next, wrapping at both ends. With 5 draws and index 0, slot 0 shows draw 4; with
 			// index 4, slot 2 shows draw 0. Only slots 0 and 2 wrap, so this assumes a view of at
@@ -697,6 +701,10 @@ public class Cgacha : CflowBase
 
 	//見た目
 	private void SetGachaData(int gachaIdx){
+		// With no draws on show there is nothing to set.
+		if(_gachaList.Length == 0){
+			return;
+		}
 		//ウィンドウ
 		for(int i = 0; i < _guiMenu.GetViewMax(); i++){
 			// Same neighbour wrap as in LateRun: slot 1 is the selected draw, slot 0 the one

@@ -290,6 +290,10 @@ public class CgachaList : CflowBase
 				glPickup.SetGodInfo(idx,gp.lv,rarity,gp.godID,CguiCoIcnAll.eIconType.god,CresourceManager.Instance.GetAsset(gp.res_icon) as Sprite,CresourceManager.Instance.GetAsset((int)ed.resourceId[0]) as Sprite,ruiIcon);
 				++idx;
 			}
+			else if(!detailData[one].newFlag)
+			{
+				continue;
+			}
 			else if(detailData[one].rewardData.itemId != 0)
 			{
 				ItemMasterData id = Cserver.GetMasterItem(detailData[one].rewardData.itemId);

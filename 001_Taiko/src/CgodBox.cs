@@ -642,8 +642,8 @@ public class CgodBox : CsortBox<CgodParam>
             param = param2.def - param1.def;
             break;
         case CcommonDefine.SORT_SPEED:
-            // The int cast drops fractions, so speeds less than 1 apart compare as equal.
-            param = (int)(param2.throwSpeed - param1.throwSpeed);
+            // Compared, not subtracted, so speeds less than 1 apart still keep their order.
+            param = param2.throwSpeed.CompareTo(param1.throwSpeed);
             break;
         // Ranks each character by its lowest-ID type-0 ability; characters with one come before
         // those without, and two without tie at 0.

@@ -151,8 +151,6 @@ public class CguiAe : CguiObject
 	/// </summary>
 	public override bool IsPlaying( int playNo = -1 )
 	{
-		// A negative number other than -1 passes this check, and then the controller's playing
-		// state is reported regardless of which animation was asked for.
 		if( _ae == null ||
             playNo >= _ae.GetAnimCount() ){
 			return false;
@@ -165,9 +163,8 @@ public class CguiAe : CguiObject
 		}
 
 		if( playNo != -1 ){
-			// The controller reports a single playing state, so any valid number answers for
-			// whatever animation is current.
-			isPlaying = _ae.IsPlaying();
+			// The controller reports a single playing state: it answers for the current animation only.
+			isPlaying = playNo == _playNo && _ae.IsPlaying();
 		}
 
 		return isPlaying;

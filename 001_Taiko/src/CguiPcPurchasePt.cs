@@ -489,7 +489,7 @@ public class CguiPcPurchasePt : CguiScrollBase {
 			}
 
 			// アイテム情報反映.
-			UpdateInfo(cnt, arrayNum, _end - btnTop);
+			UpdateInfo(cnt, arrayNum, btnTop - _end);
 		}
 		// _end records the current top index so the next update can work out the shift.
 		_end = btnTop;

@@ -108,9 +108,9 @@ public class CguiPchPtTitleList : CguiScrollBase {
 			CguiChangeSprite gui = (CguiChangeSprite)_childInfo[(int)eChild.item + i].gui;
 
 			int arrayNum;
-			// The first child is a buffer row above the top, so child i shows entry top+i-1, and
-			// indexes outside the range are left blank.
-			arrayNum = GetScrIdx() + i - 1;
+			// The scroll index already counts the buffer row above the top, so child i shows
+			// entry top+i, as GetItemPushIdx reports it; indexes outside the range are left blank.
+			arrayNum = GetScrIdx() + i;
 			if(arrayNum > -1 && arrayNum < _textList.Length){
 				gui.SetText((int)eFont.nonItem, _textList[arrayNum]);
 			}else{

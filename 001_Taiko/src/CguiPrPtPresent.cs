@@ -227,7 +227,7 @@ public class CguiPrPtPresent : CguiScrollBase
 		_itemInfo = new sItemInfo[num];
 
 		CfontObject fontObj = _fontCtrl.GetFontObject((int)eFont.nonItem);
-		fontObj.Hide( (ObjNum != 0) || _history );
+		fontObj.Hide( ObjNum != 0 );
 
 		_updateFlg |= (int)eUpdateFlg.setting;
 	}

@@ -110,11 +110,6 @@ public class CikesuTop : CflowBase
 			_hideSchedule = true;
 		}
 		
-		
-		// Set again after the first-gate check, so the schedule GUI is hidden for every player,
-		// not only new ones.
-		_hideSchedule = true;
-		
 		FadeIn(0.25f);
 		
 		SetState(eState.select);

@@ -349,9 +349,10 @@ public class CitemBoxFlow : CflowBase
 											 param.description,
 											 (int)param.id );
 
-						// Queues only the first icon file, and only if one exists. Queue order
-						// decides the asset index read in Run.
+						// Queues the first icon file, or an empty entry when there is none, so that
+						// queue order keeps the asset index read in Run.
 						if ( param.iconFileId.Length > 0 ) CloadManager.Instance.AddFileID( new int[] { (int)param.iconFileId[0] } );
+						else CloadManager.Instance.AddFileID();
 						itemBox.SetTypeIcon( i, -1 );
 					}
 					
@@ -456,7 +457,9 @@ public class CitemBoxFlow : CflowBase
 			{
 				elrinex.entity.OrbMasterData param = Cserver.GetMasterOrb( itemBox.GetId( i ) );
 
-				if ( param.iconFileId.Length > 0 ) CloadManager.Instance.AddFileID( new int[] { (int)param.iconFileId[0] } );
+				// An orb with no master entry or no icon gets an empty entry, so later slots keep their index.
+				if ( param != null && param.iconFileId.Length > 0 ) CloadManager.Instance.AddFileID( new int[] { (int)param.iconFileId[0] } );
+				else CloadManager.Instance.AddFileID();
 			}
 		}
 

@@ -180,7 +180,7 @@ public class ClinkManager : CguiPool
     // 主に終了処理を担当する
     protected override void Term()
     {
-        _linkMgr = null;
+        if( _linkMgr == this ) _linkMgr = null;
         _link = null;
 
         base.Term();

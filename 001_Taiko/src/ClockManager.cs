@@ -165,7 +165,7 @@ public class ClockManager : CguiPool
     // 主に終了処理を担当する
     protected override void Term()
     {
-        _lockMgr = null;
+        if( _lockMgr == this ) _lockMgr = null;
         _lock = null;
 
         base.Term();

@@ -210,7 +210,7 @@ public class CmarkerManager : CguiPool
     // 主に終了処理を担当する
     protected override void Term()
     {
-        _markerMgr = null;
+        if( _markerMgr == this ) _markerMgr = null;
         _gauge = null;
 
         base.Term();

@@ -167,6 +167,8 @@ public class Ctitle : CflowBase
 	/// </summary>
 	bool _inter = false;
 
+	bool _pushInfo;	// The push-info setting before the options resend.
+
 	//=========================================================================
 	// メンバ関数
 	//=========================================================================
@@ -739,6 +741,7 @@ public class Ctitle : CflowBase
 						else
 						{
 							// プッシュ通知送信失敗してオプションセット再度試みる
+							_pushInfo = CmenuStatus.option.pushInfo;
 							CmenuStatus.option.pushInfo = false;
 							Cserver.RequestSetOption(
 								CmenuStatus.option.vibration,
@@ -771,7 +774,7 @@ public class Ctitle : CflowBase
 						{
 							// The failed resend of the options restores pushInfo, so the local
 							// setting matches what the server last accepted.
-							CmenuStatus.option.pushInfo = true;
+							CmenuStatus.option.pushInfo = _pushInfo;
 							SetState(eState.start);
 						}
 					}

@@ -128,9 +128,9 @@ public class CtrainingLimit : CflowBase {
                 // アイコンの設定.
                 if (item.iconFileId != 0) {
                     under_gui.SetItem(0, CresourceManager.Instance.GetAsset((int)item.iconFileId) as Sprite, ((int)item.id));
-                    _useItem.Add((int)item.id);
-                    _useNum.Add(overMaster.materialNum1[0]);
                 }
+                _useItem.Add((int)item.id);
+                _useNum.Add(overMaster.materialNum1[0]);
             }
 
             // アイテムが必要なければ2を非表示.
@@ -148,9 +148,9 @@ public class CtrainingLimit : CflowBase {
                     // アイコンの設定.
                     if (item.iconFileId != 0) {
                         under_gui.SetItem(1, CresourceManager.Instance.GetAsset((int)item.iconFileId) as Sprite, ((int)item.id));
-                        _useItem.Add((int)item.id);
-                        _useNum.Add(overMaster.materialNum2[0]);
                     }
+                    _useItem.Add((int)item.id);
+                    _useNum.Add(overMaster.materialNum2[0]);
                 }
             } else {
                 under_gui.SetActive(1, false);
@@ -275,9 +275,8 @@ public class CtrainingLimit : CflowBase {
 
             case eState.eff_start:
                 {
-                    // _btn is the index of the pushed material button, and _useItem/_useNum only
-                    // gain an entry when that material has an icon, so the index holds only while
-                    // both materials have icons.
+                    // _btn is the index of the pushed material button; _useItem/_useNum gain an
+                    // entry for each material in button order.
                     long[] item = new long[] { _useItem[_btn] };
                     int[] num = new int[] { _useNum[_btn] };
 

@@ -169,7 +169,7 @@ public class CtrustEffManager : CguiPool
 
 	protected override void Term()
 	{
-		CtrustEffManager._trustEffMgr = null;
+		if (CtrustEffManager._trustEffMgr == this) CtrustEffManager._trustEffMgr = null;
 		base.Term();
 	}
 	

@@ -77,9 +77,7 @@ public class CuserStatus
 	{
 		if( diff != 0)
 		{
-			// 最後に通信した時間を動かす
-			_reqServerApTime = _reqServerApTime.AddSeconds( _apRecMilliSec / 1000 * diff);
-			
+			// The recovery keeps its pace; only the time to full changes with the AP.
 			if( diff > 0)
 			{
 				// 加算

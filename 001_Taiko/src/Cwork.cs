@@ -574,6 +574,7 @@ public class Cwork : CcoverBase {
 			case eState.wait:
 				if( Cserver.IsEnd ) {
 					if( Cserver.IsSuccess ) {
+						Cserver.RequestWorkList( (int)_type + 1 );
 						SetState( eState.reload );
 					} else {
 						// On failure the selection list stays open so another training can be

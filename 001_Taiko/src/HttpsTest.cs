@@ -1038,9 +1038,9 @@ public class HttpsTest : MonoBehaviour
 			Debug.Log ("LorvariaWebManager AreaList Success ResultCode = " + resultCode);
 			if (resultCode == LorvariaWebResultCodeType.SUCCESS) {
 				Debug.Log ("Response Success");
-				// Only the first deck id of the response is kept. Help list and single-player
-				// start send it next.
-				mUserDeckId = response.userDeckData[0].id;
+				// Only the first deck id of the response is kept, when there is one. Help list and
+				// single-player start send it next.
+				if (response.userDeckData.Count > 0) mUserDeckId = response.userDeckData[0].id;
 			} else {
 				Debug.Log ("Response Fail");
 			}
@@ -2145,12 +2145,15 @@ public class HttpsTest : MonoBehaviour
 				Debug.Log("error Download:" + www.error);
 			}
 
-			// The JSON parse runs whatever error was logged above, and the log lines after it read
-			// masterData[0].
+			// The JSON parse runs whatever error was logged above; an empty body parses to null and
+			// logs nothing.
 			MasterDataResponse IndexData = JsonUtility.FromJson<MasterDataResponse>(www.text);
-			Debug.Log("IndexData:" + IndexData.masterData[0].name);
-			Debug.Log("IndexData:" + IndexData.masterData[0].path);
-			Debug.Log("IndexData:" + IndexData.masterData[0].version);
+			if (IndexData != null)
+			{
+				Debug.Log("IndexData:" + IndexData.masterData[0].name);
+				Debug.Log("IndexData:" + IndexData.masterData[0].path);
+				Debug.Log("IndexData:" + IndexData.masterData[0].version);
+			}
 
 			
 			www.Dispose ();
@@ -2189,7 +2192,11 @@ public class HttpsTest : MonoBehaviour
 			}
 		};
 		// Needs a successful RequestMasterDataIndex first, and m_Index must be below that list's
-		// count.
+		// count; otherwise nothing is sent.
+		if (mMasterIndexList == null || m_Index >= mMasterIndexList.Count) {
+			Debug.Log ("Response Fail");
+			return;
+		}
 		mWebManager.RequestGetMasterData (delegateGodList, mMasterIndexList [m_Index]);
 	}
 

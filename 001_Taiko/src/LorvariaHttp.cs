@@ -260,7 +260,7 @@ public class LorvariaHttp
 
 
 	// 現在の接続先Type
-	private static eHttpConnectType m_eConnectType = eHttpConnectType.LOCAL;
+	private static eHttpConnectType m_eConnectType = eHttpConnectType.MAIN;
 
 	// 一時保存用
 	private static string m_tmpUrl                = HOST_URL;
@@ -658,11 +658,10 @@ public class LorvariaHttp
 
     public static System.DateTime GetJapanDateTime(string serverDateTime)
     {
-    	// Parse reads the text using the device's current culture, and a string with no offset is
-    	// taken as local time. ToUniversalTime then treats it as local, so the result depends on
-    	// the device time zone. Malformed text throws FormatException, and null throws
-    	// ArgumentNullException.
-    	var utc = System.DateTime.Parse(serverDateTime).ToUniversalTime();
+    	// The text is read in the invariant culture, and a string with no offset is taken as UTC,
+    	// so the result does not depend on the device. Malformed text throws FormatException, and
+    	// null throws ArgumentNullException.
+    	var utc = System.DateTime.Parse(serverDateTime, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal).ToUniversalTime();
     	// The UTC value is shifted by a fixed +9 hours because Japan has no daylight saving. For
     	// example, "2024-01-01T15:00:00Z" becomes 00:00 the next day. The returned DateTime still
     	// has Kind Utc even though it holds Japan wall-clock time, so calling ToLocalTime or

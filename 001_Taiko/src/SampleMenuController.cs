@@ -33,8 +33,8 @@ public class SampleMenuController : MonoBehaviour {
   private string email = string.Empty;
 
   /// <summary>
-  /// Set only by the init and auth callbacks, including on failure, so a failed call can leave it
-  /// holding whatever sessionId the callback passed.
+  /// Set by the init and auth callbacks, including on failure, so a failed call can leave it
+  /// holding whatever sessionId the callback passed, and by a successful device change.
   /// </summary>
   private string _sessionId;
 
@@ -470,12 +470,12 @@ public class SampleMenuController : MonoBehaviour {
     Debug.Log("onCompleteExecuteDeviceChange isSuccess:" + isSuccess);
     Debug.Log("onCompleteExecuteDeviceChange statusCode:" + statusCode);
     Debug.Log("onCompleteExecuteDeviceChange message:" + message);
-    // The session id from a completed device change is logged but not stored in _sessionId, so
-    // later calls still use the earlier one.
+    // The session id from a completed device change is kept, so later calls use it.
     Debug.Log("onCompleteExecuteDeviceChange sessionId:" + sessionId);
     Debug.Log("onCompleteExecuteDeviceChange userId:" + TaikoAuth.GetUserId());
     if(isSuccess)
     {
+      this._sessionId = sessionId;
       updateText += "\nデータ移行を実行:成功";
       updateText += "\nstatusCode::" + statusCode;
       updateText += "\nhttpResponseCode::" + httpResponseCode;
@@ -569,10 +569,11 @@ public class SampleMenuController : MonoBehaviour {
     Debug.Log("onCompleteDeviceChangeSNS isSuccess:" + isSuccess);
     Debug.Log("onCompleteDeviceChangeSNS statusCode:" + statusCode);
     Debug.Log("onCompleteDeviceChangeSNS message:" + message);
-    // As with the password-based change, this session id is not kept for later calls.
+    // As with the password-based change, this session id is kept for later calls.
     Debug.Log("onCompleteDeviceChangeSNS sessionId:" + sessionId);
     if(isSuccess)
     {
+      this._sessionId = sessionId;
       updateText += "\nSNS接続データ移行:成功";
       updateText += "\nstatusCode::" + statusCode;
       updateText += "\nhttpResponseCode::" + httpResponseCode;

@@ -796,8 +796,8 @@ public class CgachaResult : CflowBase
 				elrinex.entity.ElementMasterData		elemMaster;
 				
 				elemMaster = Cserver.GetMasterElement(temp.elementID);
-				// AddFileID is called in reward order, so load slot i matches _getItemList[i];
-				// UpdateIcon reads its sprites by that same index. Kind icons are loaded only once
+				// AddFileID is called once for each reward in order, so load slot i matches
+				// _getItemList[i]; UpdateIcon reads its sprites by that same index. Kind icons are loaded only once
 				// each and are listed in _loadList to be unloaded later.
 				CloadManager.Instance.AddFileID((int)temp.res_icon, (int)elemMaster.resourceId[0]);
 				for (int j = 0; j < _getItemList[i].gp.ruiList.Length; j++)
@@ -865,6 +865,11 @@ public class CgachaResult : CflowBase
 				elemMaster = Cserver.GetMasterElement(chara.elementID);
 			
 				CloadManager.Instance.AddFileID(charaID, (int)elemMaster.resourceId[0]);
+			}
+			else
+			{
+				// Money and other rewards load nothing, but keep their slot so slot i stays reward i.
+				CloadManager.Instance.AddFileID();
 			}
 		}
 	}

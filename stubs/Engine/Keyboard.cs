@@ -1,5 +1,5 @@
-// Stand-in for Unity's on-screen keyboard (UnityEngine): the host's typed command ("type <text>")
-// or a test fills it in through the stand-in entry below.
+// Stand-in for Unity's on-screen keyboard (UnityEngine): the host's typed command ("type <text>",
+// "cancel") or a test fills it in or cancels it through the stand-in entry below.
 namespace UnityEngine
 {
 	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
@@ -30,6 +30,13 @@ namespace UnityEngine
 			if( !visible ) throw new System.InvalidOperationException( "no on-screen keyboard is open" );
 			_open.text = text ?? "";
 			_open.status = Status.Done;
+		}
+
+		/// <summary>STAND-IN ONLY: the user cancels the open keyboard.</summary>
+		public static void StandInCancel()
+		{
+			if( !visible ) throw new System.InvalidOperationException( "no on-screen keyboard is open" );
+			_open.status = Status.Canceled;
 		}
 	}
 }

@@ -346,7 +346,7 @@ namespace Taiko
                 if (decodeError != null)
                 {
                     ret.data = decodeError;
-                    ret.text = System.Text.Encoding.ASCII.GetString(decodeError);
+                    ret.text = System.Text.Encoding.UTF8.GetString(decodeError);
                     Debug.Log("UnityWebRequest decodeData" + ret.text);
                 }
 
@@ -362,15 +362,17 @@ namespace Taiko
                 Debug.Log("UnityWebRequest OK!" + ret.text);
                 byte[] decodeData = decoder(ret.data);
                 ret.data = decodeData;
-                ret.text = System.Text.Encoding.ASCII.GetString(decodeData);
+                ret.text = System.Text.Encoding.UTF8.GetString(decodeData);
                 // onSuccess has no null check, so callers must always pass it.
                 onSuccess(ret);
             }
+            www.Dispose();
         }
 
         /// <summary>
-        /// Writes a flat JSON object: strings and chars are quoted and escaped, and every other
-        /// value is written with ToString. A null value throws at GetType.
+        /// Writes a flat JSON object: strings and chars are quoted and escaped, booleans are written
+        /// as true or false, and every other value with the invariant culture's ToString. A null
+        /// value throws at GetType.
         /// </summary>
         private static string ConvertJson(IDictionary dict)
         {
@@ -387,8 +389,10 @@ namespace Taiko
                 {
                     builder.Append('"' + EscapeJsonString(dict[key].ToString()) + '"');
                 }
+                else if (dict[key] is bool)
+                    builder.Append((bool)dict[key] ? "true" : "false");
                 else
-                    builder.Append(dict[key].ToString());
+                    builder.Append(System.Convert.ToString(dict[key], System.Globalization.CultureInfo.InvariantCulture));
                 first = false;
             }
             builder.Append('}');

@@ -946,7 +946,7 @@ namespace Taiko
                                             // CallBack
                                             callback(isSuccess: true, statusCode: authresponseData.statusCode, httpResponseCode: www1.responseCode,
                                                      message: TaikoConst.MESSAGE.GetMessage(authresponseData.statusCode), sessionId: authresponseData.sessionId,
-                                                     expireDatetime: responseData.expireDatetime);
+                                                     expireDatetime: authresponseData.expireDatetime);
                                         }
                                     },
                                     (HTTP.Request www1) =>
@@ -1308,7 +1308,7 @@ namespace Taiko
                                             // CallBack
                                             callback(isSuccess: true, statusCode: authresponseData.statusCode, httpResponseCode: www1.responseCode,
                                                      message: TaikoConst.MESSAGE.GetMessage(authresponseData.statusCode), sessionId: authresponseData.sessionId,
-                                                     expireDatetime: responseData.expireDatetime);
+                                                     expireDatetime: authresponseData.expireDatetime);
                                         }
                                     },
                                     (HTTP.Request www1) =>
