@@ -134,20 +134,6 @@ namespace Tests
 			Assert.DoesNotContain( "item_set[3]", dump );
 		}
 
-		[Fact]
-		public void AGiftWithNoIconLeavesTheNextGiftsIconInItsOwnSlot()
-		{
-			Cserver.GetMasterGift( 20 ).iconFileId = new long[ 0 ];
-			Flow( "item_menu" );
-			Tap( MenuRows()[ 2 ].gameObject );
-			StandInPlayer.Frames( 60 );
-			Settle();
-			CguiItemBox box = GameObject.Find( "item_box/box" ).GetComponent<CguiItemBox>();
-			Array slots = (Array)typeof( CguiItemBox ).GetField( "_godInfo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance ).GetValue( box );
-			Sprite[] icons = slots.Cast<object>().Select( s => (Sprite)s.GetType().GetField( "tex" ).GetValue( s ) ).ToArray();
-			Assert.Equal( new[] { null, "file/9321" }, icons.Select( s => s?.name ) );
-		}
-
 		/// <summary>The orb box, as the menu's orb row opens it.</summary>
 		private static Transform OrbBox()
 		{

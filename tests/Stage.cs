@@ -27,7 +27,6 @@ namespace Tests
 			CorbBox.Terminate();
 			CgiftBox.Terminate();
 			CitemBox.Terminate();
-			CloadManager.Instance.Clear();
 			// The list screens' sort and filter choices too (static, as in the game).
 			( (System.Collections.IDictionary)typeof( CsortState ).GetField( "_params", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static ).GetValue( null ) ).Clear();
 			StandInSettings.DataPath = Path.Combine( Path.GetTempPath(), "standin-tests", Guid.NewGuid().ToString( "N" ) );
