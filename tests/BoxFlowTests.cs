@@ -131,8 +131,7 @@ namespace Tests
 		[Fact]
 		public void TheSecondRowBreaksWithItsMaterialWhenTheFirstHasNoIcon()
 		{
-			elrinex.entity.ItemMasterData crystal = Cserver.GetMasterItem( 130002 );
-			crystal.iconFileId = 0;
+			Cserver.GetMasterItem( 130002 ).iconFileId = 0;
 			CmenuStatus.SelectGodBoxUniqueID = 8;
 			Run( "flow training_limit" );
 			Run( "tap training_limit/under/btn1/button" );

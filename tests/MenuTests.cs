@@ -193,7 +193,8 @@ namespace Tests
 			Run( "tap work/training_set/list/rows/waku[1]/btn" );
 			Run( "tap work/select_set/list/rows/waku[2]/btn" );
 			// The list is asked for again after the start.
-			Assert.Matches( "work/start SUCCESS[^\n]*\n(.*\n)*.*work/get SUCCESS", Log() );
+			string log = Log();
+			Assert.True( log.IndexOf( "work/get SUCCESS", log.IndexOf( "work/start SUCCESS" ) ) > 0 );
 			Assert.Equal( "Guard the Gate", name() );
 			Run( "tap work/training_set/list/rows/waku[1]/btn" );
 			Run( "tap work/select_set/list/rows/waku[2]/btn" );

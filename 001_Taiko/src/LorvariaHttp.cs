@@ -661,7 +661,7 @@ public class LorvariaHttp
     	// The text is read in the invariant culture, and a string with no offset is taken as UTC,
     	// so the result does not depend on the device. Malformed text throws FormatException, and
     	// null throws ArgumentNullException.
-    	var utc = System.DateTime.Parse(serverDateTime, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal).ToUniversalTime();
+    	var utc = System.DateTime.Parse(serverDateTime, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal);
     	// The UTC value is shifted by a fixed +9 hours because Japan has no daylight saving. For
     	// example, "2024-01-01T15:00:00Z" becomes 00:00 the next day. The returned DateTime still
     	// has Kind Utc even though it holds Japan wall-clock time, so calling ToLocalTime or

@@ -797,8 +797,8 @@ public class CgachaResult : CflowBase
 				
 				elemMaster = Cserver.GetMasterElement(temp.elementID);
 				// AddFileID is called once for each reward in order, so load slot i matches
-				// _getItemList[i]; UpdateIcon reads its sprites by that same index. Kind icons are loaded only once
-				// each and are listed in _loadList to be unloaded later.
+				// _getItemList[i]; UpdateIcon reads its sprites by that same index. Kind icons are
+				// loaded only once each and are listed in _loadList to be unloaded later.
 				CloadManager.Instance.AddFileID((int)temp.res_icon, (int)elemMaster.resourceId[0]);
 				for (int j = 0; j < _getItemList[i].gp.ruiList.Length; j++)
 				{
