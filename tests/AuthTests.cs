@@ -126,6 +126,9 @@ namespace Tests
 		[Fact]
 		public void WithoutASessionNothingIsSent()
 		{
+			// A failed Initialize sets the domain and leaves the screen with no session.
+			Taiko.TaikoSaveData.SaveUuid( "not-registered" );
+			Assert.Contains( "SDKの初期化:失敗", Click( "OnClickInitialize" ) );
 			string label = Click( "OnClickLoadPublicUserId" );
 			Assert.Contains( "公開ユーザID取得:失敗", label );
 			Assert.Contains( "statusCode::U9006", label );

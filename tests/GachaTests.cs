@@ -127,9 +127,11 @@ namespace Tests
 		public void AnItemPrizeTileShowsTheQuantityTheServerGave()
 		{
 			int[] ids = { 130001, 130002, 80001 };
+			Run( "flow gacha" );
+			Run( "tap gacha/menu/arrow_right/button" );
 			int[] before = ids.Select( id => CitemBox.Instance.GetItemNum( id ) ).ToArray();
-			Cserver.RequestGachaBuy( 2, 0, 1, Cserver.PAY_TYPE.MONEY, false );
-			Settle();
+			Run( "tap " + Buy + "center/buy_button" );
+			Run( Yes );
 			int gained = ids.Select( ( id, i ) => CitemBox.Instance.GetItemNum( id ) - before[ i ] ).Sum();
 			Run( "flow gacha_result" );
 			Assert.True( gained > 1 );
