@@ -151,9 +151,9 @@ public class CbuttonCtrl : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 	/// <summary>
 	/// Sets the directions that count as a flick (1 up, 2 down, 4 left, 8 right).
 	/// </summary>
-	public void SetFlickFlg( int flg )
+	public void SetFlickFlg( int flickFlg )
 	{
-		_flickFlg = flg;
+		_flickFlg = flickFlg;
 	}
 
 	/// <summary>

@@ -192,8 +192,8 @@ public class CcharaBoxGuiManager : MonoBehaviour
 			{
 				break;
 			}
-			charaBoxGui.SetCharaIcon(i+startIdx, CloadManager.Instance.GetAsset(i+startIdx, 0) as Sprite);
-			charaBoxGui.SetElementIcon(i+startIdx, CloadManager.Instance.GetAsset(i+startIdx, 1) as Sprite);
+			charaBoxGui.SetCharaIcon(i+startIdx, CloadManager.Instance.GetAsset(i+startIdx, (int)eLoadFileIdx.chara) as Sprite);
+			charaBoxGui.SetElementIcon(i+startIdx, CloadManager.Instance.GetAsset(i+startIdx, (int)eLoadFileIdx.element) as Sprite);
 		}
 	}
 }

@@ -156,21 +156,21 @@ public class CcharaStatus : CcoverBase
 	private void Setting()
 	{
 		// The GUI wrappers are unwrapped down to the child classes that own the text and sprites.
-		CguiStcInStatus		CguiBuf1 = _stateMgr[ (int)eStateType.main ].GetGui( (int)eGui.charaStatus ) as CguiStcInStatus;
-		_guiStatus = CguiBuf1.GetChildClass();
+		CguiStcInStatus		inStatus = _stateMgr[ (int)eStateType.main ].GetGui( (int)eGui.charaStatus ) as CguiStcInStatus;
+		_guiStatus = inStatus.GetChildClass();
 
-		CguiStcInProfile	CguiBuf2 = _stateMgr[ (int)eStateType.main ].GetGui( (int)eGui.charaProfile ) as CguiStcInProfile;
-		_guiProfile = CguiBuf2.GetChildClass();
+		CguiStcInProfile	inProfile = _stateMgr[ (int)eStateType.main ].GetGui( (int)eGui.charaProfile ) as CguiStcInProfile;
+		_guiProfile = inProfile.GetChildClass();
 
-		CguiObject			CguiBuf3 = _stateMgr[ (int)eStateType.main ].GetGui( (int)eGui.charadetail );
-		_guiDetail = CguiBuf3.GetChildInfo( 0 ).gui as CguiStcDetail;
+		CguiObject			detailGui = _stateMgr[ (int)eStateType.main ].GetGui( (int)eGui.charadetail );
+		_guiDetail = detailGui.GetChildInfo( 0 ).gui as CguiStcDetail;
 
-		CguiStcSetChara		CguiBuf4 = _stateMgr[ (int)eStateType.main ].GetGui( (int)eGui.chara ) as CguiStcSetChara;
-		CguiStcInChara		CguiBuf5 = CguiBuf4.GetChildClass();
-		_guiChara = CguiBuf5.GetChildClass();
+		CguiStcSetChara		setChara = _stateMgr[ (int)eStateType.main ].GetGui( (int)eGui.chara ) as CguiStcSetChara;
+		CguiStcInChara		inChara = setChara.GetChildClass();
+		_guiChara = inChara.GetChildClass();
 
-		CguiStcInName		CguiBuf6 = _stateMgr[ (int)eStateType.main ].GetGui( (int)eGui.charaName ) as CguiStcInName;
-		_guiName = CguiBuf6.GetChildClass();
+		CguiStcInName		inName = _stateMgr[ (int)eStateType.main ].GetGui( (int)eGui.charaName ) as CguiStcInName;
+		_guiName = inName.GetChildClass();
 
 		_guiStatus.SetScrollPad( _scrPad );
 		_guiDetail.SetScrollPad( _scrPadData );
@@ -194,8 +194,8 @@ public class CcharaStatus : CcoverBase
 		// Stays in non until Open is called, so Run does no input handling before then.
 		SetState( eState.non );
 
-		CfadeCtrl		CguiBuf12 = _stateMgr[ (int)eStateType.main ].GetGui( (int)eGui.fade ) as CfadeCtrl;
-		CguiBuf12.SetFadeColor( new Color( 0.0f,0.0f,0.0f,0.7f ) );
+		CfadeCtrl		fade = _stateMgr[ (int)eStateType.main ].GetGui( (int)eGui.fade ) as CfadeCtrl;
+		fade.SetFadeColor( new Color( 0.0f,0.0f,0.0f,0.7f ) );
 	}
 	/// <summary>GUI指定入力設定</summary>
 	/// <remarks>
@@ -634,20 +634,20 @@ public class CcharaStatus : CcoverBase
 	/// </summary>
 	private void SetSprite()
 	{
-		bool		flg = true;
+		bool		allLoaded = true;
 		Sprite		tex = null;
 
 		if( CresourceManager.Instance.IsEnd( _loadId.status, false ) ){
 			tex = CresourceManager.Instance.GetAsset( _loadId.status ) as Sprite;
 			_guiChara.SetCharaTex( tex );
 		} else {
-			flg = false;
+			allLoaded = false;
 		}
 		if( CresourceManager.Instance.IsEnd( _loadId.name, false ) ){
 			tex = CresourceManager.Instance.GetAsset( _loadId.name ) as Sprite;
 			_guiName.SetNameTex( tex );
 		} else {
-			flg = false;
+			allLoaded = false;
 		}
 
 		for( int i = 0; i < _loadId.ability.Length; i++ ){
@@ -655,16 +655,16 @@ public class CcharaStatus : CcoverBase
 				tex = CresourceManager.Instance.GetAsset( _loadId.ability[ i ] ) as Sprite;
 				_guiStatus.SetAbilityIcon( i, tex );
 			} else {
-				flg = false;
+				allLoaded = false;
 			}
 		}
 
-		_loadEnd = flg;
+		_loadEnd = allLoaded;
 	}
 
 	private void SetElement()
 	{
-		bool		flg = true;
+		bool		allLoaded = true;
 		Sprite		tex = null;
 
 		for( int i = 0; i < _eleList.Count; i++ ){
@@ -674,18 +674,18 @@ public class CcharaStatus : CcoverBase
 					tex = CresourceManager.Instance.GetAsset(  (int)_eleList[ i ].resourceId[ 0 ] ) as Sprite;
 					_guiStatus.SetElementTex( i, tex );
 				} else {
-					flg = false;
+					allLoaded = false;
 				}
 			}
 		}
 
-		_elementEnd = flg;
+		_elementEnd = allLoaded;
 	}
 
 	/// <summary>変更ボタンを有効にする</summary>
 	/// <remarks></remarks>
-	public void ChangeBtnEnable( bool flg = true )
+	public void ChangeBtnEnable( bool enable = true )
 	{
-		_changeBtnF = flg;
+		_changeBtnF = enable;
 	}
 }

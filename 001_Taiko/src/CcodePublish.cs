@@ -155,15 +155,15 @@ public class CcodePublish : CflowBase
 
 				if(!checkemail(_id)){
 					DialogSetting( eDlg.codeIDerror 	);
-					StartDialog( -900.0f );
+					StartDialog( CdefDialog.DEFAULT_TOUCH_LAYER_POS );
 					SetState( eState.dlg_one );
 				}else if(_checkpw != _pass ){
 					DialogSetting( eDlg.codecheckpwerror	);
-					StartDialog( -900.0f );
+					StartDialog( CdefDialog.DEFAULT_TOUCH_LAYER_POS );
 					SetState( eState.dlg_one );
 				}else if(!checkepassword( _pass  	)){
 					DialogSetting( eDlg.codepwerror	);
-					StartDialog( -900.0f );
+					StartDialog( CdefDialog.DEFAULT_TOUCH_LAYER_POS );
 					SetState( eState.dlg_one );
 				}else{
 					Cserver.RequestUpdateDeviceChangePassword( _pass, _id );
@@ -222,7 +222,7 @@ public class CcodePublish : CflowBase
 						SetState( eState.start );
 				}else{
 					DialogSetting( eDlg.codecheckpwerror	);
-					StartDialog( -900.0f );
+					StartDialog( CdefDialog.DEFAULT_TOUCH_LAYER_POS );
 					SetState( eState.dlg_one );
 				}
 				
@@ -240,12 +240,12 @@ public class CcodePublish : CflowBase
 					switch( Cserver.authResponse.statusCode ){
 					case "0":
 						DialogSetting( eDlg.codeEnd  );
-						StartDialog( -900.0f );
+						StartDialog( CdefDialog.DEFAULT_TOUCH_LAYER_POS );
 						SetState( eState.dlg_one );
 						break;
 					default://案内してスタートにもどる
 						DialogSetting( eDlg.statusCode  );
-						StartDialog( -900.0f );
+						StartDialog( CdefDialog.DEFAULT_TOUCH_LAYER_POS );
 						SetState( eState.dlg_one );
 						break;
 					}
@@ -275,12 +275,12 @@ public class CcodePublish : CflowBase
 	}
 
 	//ダイアログの設定必要なだけ刻んで行ってください
-	private void DialogSetting( eDlg state )
+	private void DialogSetting( eDlg dlg )
 	{
 		string txt = string.Empty;
 
 		ClearDialogInfo();
-		switch( state ){
+		switch( dlg ){
 		case eDlg.codeEnd:
 			txt =        Cserver.GetMasterTextText( 415 )	;
 			RequestDialog( CguiCoDlgConv.eTitle.confirm, txt, 

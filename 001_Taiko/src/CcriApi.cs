@@ -25,21 +25,21 @@ public class CcriApi {
 	public static void Initialize() {
 		// Each prefab is loaded from Resources and kept across scene loads; if a prefab is missing
 		// its field stays null and the matching Dispose step is skipped.
-		GameObject obj = Object.Instantiate( Resources.Load( "system/CriWareLibraryInitializer" ) ) as GameObject;
-		if( obj != null ) {
-			_criWareInitializer = obj.GetComponent<CriWareInitializer>();
+		GameObject go = Object.Instantiate( Resources.Load( "system/CriWareLibraryInitializer" ) ) as GameObject;
+		if( go != null ) {
+			_criWareInitializer = go.GetComponent<CriWareInitializer>();
 			_criWareInitializer.name = "CriWareLibraryInitializer";
 			Object.DontDestroyOnLoad( _criWareInitializer.gameObject );
 		}
-		obj = Object.Instantiate( Resources.Load( "system/CriWareErrorHandler" ) ) as GameObject;
-		if( obj != null ) {
-			_criWareErrorHandler = obj.GetComponent<CriWareErrorHandler>();
+		go = Object.Instantiate( Resources.Load( "system/CriWareErrorHandler" ) ) as GameObject;
+		if( go != null ) {
+			_criWareErrorHandler = go.GetComponent<CriWareErrorHandler>();
 			_criWareErrorHandler.name = "CriWareErrorHandler";
 			Object.DontDestroyOnLoad( _criWareErrorHandler.gameObject );
 		}
-		obj = Object.Instantiate( Resources.Load( "system/CriAtom" ) ) as GameObject;
-		if( obj != null ) {
-			_criAtom = obj.GetComponent<CriAtom>();
+		go = Object.Instantiate( Resources.Load( "system/CriAtom" ) ) as GameObject;
+		if( go != null ) {
+			_criAtom = go.GetComponent<CriAtom>();
 			_criAtom.name = "CriAtom";
 			Object.DontDestroyOnLoad( _criAtom.gameObject );
 		}

@@ -149,8 +149,8 @@ public class CdeckEdit : CflowBase
 		// are hidden. The full icon load is skipped because LoadFile has already requested icons.
 		if (_isExceptionPrevConfirm) {
 			if (CmenuStatus.SelectHelperCp != null) {
-				CcrCharaSelect cs = _coverBase [(int)eCover.charaSelect] as CcrCharaSelect;
-				cs.SetEnableStudent (CmenuStatus.SelectHelperCp.charaID, false);
+				CcrCharaSelect charaSel = _coverBase [(int)eCover.charaSelect] as CcrCharaSelect;
+				charaSel.SetEnableStudent (CmenuStatus.SelectHelperCp.charaID, false);
 			}
 			gui.SetHidePoint (true);
 		} else {
@@ -361,15 +361,15 @@ public class CdeckEdit : CflowBase
 					
 				// 攻撃アイコンロード.
 				if (gui.IsEmptyMainAtk (deckIdx, unitIdx)) {
-					elrinex.entity.AttackMasterData atkMster = Cserver.GetMasterAttack( unit.gp.strID );
-					if( atkMster != null && atkMster.gameResourceId != 0 ) {
-						gui.SetAtkMainIcon( deckIdx, unitIdx, CresourceManager.Instance.GetAsset( ( int )atkMster.gameResourceId ) as Sprite );
+					elrinex.entity.AttackMasterData atkMaster = Cserver.GetMasterAttack( unit.gp.strID );
+					if( atkMaster != null && atkMaster.gameResourceId != 0 ) {
+						gui.SetAtkMainIcon( deckIdx, unitIdx, CresourceManager.Instance.GetAsset( ( int )atkMaster.gameResourceId ) as Sprite );
 					}
 				}
 				if (gui.IsEmptySubAtk (deckIdx, unitIdx)) {
-					elrinex.entity.AttackMasterData atkMster = Cserver.GetMasterAttack( unit.gp.coopStrID );
-					if( atkMster != null && atkMster.gameResourceId != 0 ) {
-						gui.SetAtkSubIcon( deckIdx, unitIdx, CresourceManager.Instance.GetAsset( ( int )atkMster.gameResourceId ) as Sprite );
+					elrinex.entity.AttackMasterData atkMaster = Cserver.GetMasterAttack( unit.gp.coopStrID );
+					if( atkMaster != null && atkMaster.gameResourceId != 0 ) {
+						gui.SetAtkSubIcon( deckIdx, unitIdx, CresourceManager.Instance.GetAsset( ( int )atkMaster.gameResourceId ) as Sprite );
 					}
 				}
 				
@@ -614,24 +614,24 @@ public class CdeckEdit : CflowBase
 				// pushNum from the mini god screen: 0 closes it, 1 opens full god status, 2 goes
 				// to training with this god, 3 opens the god box for this slot.
 				switch(godMini.pushNum) {
-				case 0:
+				case CgodStatusMini.NOT_PUSH:
 					SetState( eState.start );
 					break;
-				case 3:
+				case CgodStatusMini.BTN_RETURN_GODDECK:
 					deck = CdeckStatus.GetDeck( GetConvertDeckIdx (gui.GetSelectIdx ()));
 					CmenuStatus.SelectDeckGodIdx = _pressNo;
 					_nextFlow = eFlowList.god_box;
 					SetState( eState.start );
 
 					break;
-				case 1:
+				case CgodStatusMini.BTN_STATUS:
 					deck = CdeckStatus.GetDeck( GetConvertDeckIdx (gui.GetSelectIdx ()));
 					CgodParam gp = deck.units[ _pressNo ].gp;
 					god.SetGodUniqueId( gp.uniqueID );
 					god.Open();
 					SetState( eState.godStatus );
 					break;
-				case 2:
+				case CgodStatusMini.BTN_TRANING_TOP:
 					deck = CdeckStatus.GetDeck( GetConvertDeckIdx (gui.GetSelectIdx ()));
 					gp = deck.units[ _pressNo ].gp;
 					CmenuStatus.SelectGodBoxUniqueID = gp.uniqueID;

@@ -128,10 +128,10 @@ public class CdeckStatus
 		_decks = new List<Cdeck>();
 		
 		for( int idx=0; idx<deckMax; idx++ ) {
-			Cdeck tmp = new Cdeck();
+			Cdeck deck = new Cdeck();
 			// Default names are 1-based: the deck at index 0 is named "チーム1".
-			tmp.teamName = "チーム" + ( idx + 1 ).ToString();
-			_decks.Add( tmp );
+			deck.teamName = "チーム" + ( idx + 1 ).ToString();
+			_decks.Add( deck );
 		}
 	}
 

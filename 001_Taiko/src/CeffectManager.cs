@@ -22,10 +22,10 @@ public class CeffectManager : CobjectPool {
 	// Use this for initialization
 	public static void Initialize(string path){
 		if( _effectMgr == null ){
-			GameObject obj = Instantiate(Resources.Load(path)) as GameObject;
-			if( obj != null ){
-				obj.name = "effectManager";
-				_effectMgr = obj.GetComponent<CeffectManager>();
+			GameObject go = Instantiate(Resources.Load(path)) as GameObject;
+			if( go != null ){
+				go.name = "effectManager";
+				_effectMgr = go.GetComponent<CeffectManager>();
 			}else{
 				
 			}
@@ -79,24 +79,24 @@ public class CeffectManager : CobjectPool {
 	/// Returns the play ID, or -1 when the pool could not supply an object.
 	/// </summary>
 	public int Play(int resNo,float startTime,int layerNo,int priority=0){
-		int obj = CreateDynamic(resNo,priority);
-		if(obj != -1){
-			_effects[obj].Init(_obj[obj].obj);
-			_effects[obj].SetLayerNo(layerNo);
-			_effects[obj].SetEffectID(obj);
-			_effects[obj].Play(startTime);
+		int playID = CreateDynamic(resNo,priority);
+		if(playID != -1){
+			_effects[playID].Init(_obj[playID].obj);
+			_effects[playID].SetLayerNo(layerNo);
+			_effects[playID].SetEffectID(playID);
+			_effects[playID].Play(startTime);
 		}
-		return obj;
+		return playID;
 	}
 	public int Play(GameObject resource,float startTime,int layerNo,int priority=0){
-		int obj = CreateDynamic(resource,priority);
-		if(obj != -1){
-			_effects[obj].Init(_obj[obj].obj);
-			_effects[obj].SetLayerNo(layerNo);
-			_effects[obj].SetEffectID(obj);
-			_effects[obj].Play(startTime);
+		int playID = CreateDynamic(resource,priority);
+		if(playID != -1){
+			_effects[playID].Init(_obj[playID].obj);
+			_effects[playID].SetLayerNo(layerNo);
+			_effects[playID].SetEffectID(playID);
+			_effects[playID].Play(startTime);
 		}
-		return obj;
+		return playID;
 	}
 	public void Stop( int playID ){
 		if( _effects != null && playID >= 0 && playID < _effects.Length ){

@@ -128,7 +128,7 @@ public class CeffectObject{
     }
     public bool IsPlay()
     {
-        return !(_play == eNone);
+        return _play != eNone;
     }
 	/// <summary>
 	/// Resets to the unowned state; effect ID -1 means no pool slot, so Term will not ask the
@@ -166,11 +166,11 @@ public class CeffectObject{
 		_object = obj;
 		_pos = _object.transform.localPosition;
 		_rot = _object.transform.localRotation;
-		Cparticles cparticles = _object.GetComponent<Cparticles>();
-		if(cparticles != null && cparticles.data != null && cparticles.data.Length > 0){
-			_particles = new sParticle[cparticles.data.Length];
+		Cparticles particles = _object.GetComponent<Cparticles>();
+		if(particles != null && particles.data != null && particles.data.Length > 0){
+			_particles = new sParticle[particles.data.Length];
 			for(int i=0; i<_particles.Length; i++ ){
-				_particles[i].sys = cparticles.data[i].sys;
+				_particles[i].sys = particles.data[i].sys;
 				_particles[i].localScale = _particles[i].sys.transform.localScale;
 				_particles[i].startRotation = _particles[i].sys.main.startRotation;
 				_particles[i].velocityOverLifetimeX = _particles[i].sys.velocityOverLifetime.x;
@@ -180,19 +180,19 @@ public class CeffectObject{
 				// Requires CeffectManager.Instance to exist before any effect is initialised.
 				string except = CeffectManager.Instance.GetRotException();
 				_particles[i].rotException = (except!=null&&_particles[i].sys.gameObject.name.Contains(except));
-				_particles[i].renderer = cparticles.data[i].renderer;
+				_particles[i].renderer = particles.data[i].renderer;
 				_particles[i].velocityScale = _particles[i].renderer.velocityScale;
 				_particles[i].gravityModifier = _particles[i].sys.gravityModifier;
 			}
 		}
 		// An object with no trails gets a zero-length array, not null.
-		TrailRenderer[] traiRenderers = _object.GetComponentsInChildren<TrailRenderer>();
-		if(traiRenderers != null){
-			_trails = new sTrail[traiRenderers.Length];
+		TrailRenderer[] trailRenderers = _object.GetComponentsInChildren<TrailRenderer>();
+		if(trailRenderers != null){
+			_trails = new sTrail[trailRenderers.Length];
 			for(int i=0; i<_trails.Length; i++ ){
-				_trails[i].renderer = traiRenderers[i];
-				_trails[i].startWidth = traiRenderers[i].startWidth;
-				_trails[i].endWidth = traiRenderers[i].endWidth;
+				_trails[i].renderer = trailRenderers[i];
+				_trails[i].startWidth = trailRenderers[i].startWidth;
+				_trails[i].endWidth = trailRenderers[i].endWidth;
 			}
 		}
 	}

@@ -57,11 +57,11 @@ public class CflowManager : MonoBehaviour
 	public static CflowManager Initialize( string path )
 	{
 		if( _instance == null ){
-			GameObject obj = Instantiate( Resources.Load( path ) ) as GameObject;
-			if( obj != null ){
-				obj.name = "flowManager";
-				_instance = obj.GetComponent<CflowManager>();
-				DontDestroyOnLoad( obj );
+			GameObject go = Instantiate( Resources.Load( path ) ) as GameObject;
+			if( go != null ){
+				go.name = "flowManager";
+				_instance = go.GetComponent<CflowManager>();
+				DontDestroyOnLoad( go );
 			}
 		}
 		return _instance;
@@ -261,7 +261,7 @@ public class CflowManager : MonoBehaviour
 			_enteredFrom = eFlowList.non;
 		}
 		Debug.Log( "CflowManager: " + flow );
-		GameObject obj = Instantiate( Resources.Load<GameObject>( cFlowPath + flow ) );
-		obj.name = flow.ToString();
+		GameObject go = Instantiate( Resources.Load<GameObject>( cFlowPath + flow ) );
+		go.name = flow.ToString();
 	}
 }

@@ -23,9 +23,9 @@ public class CfontCtrl : MonoBehaviour {
 		if(_dummy != null && _dummy.Length > 0 ){
 			_font = new CfontObject[_dummy.Length];
 			for(int i=0; i<_dummy.Length; i++ ){
-				GameObject obj = Instantiate<GameObject>(fontPrefab);
-				obj.transform.SetParent( _dummy[i].transform,false );
-				_font[i] = obj.GetComponent<CfontObject>();
+				GameObject go = Instantiate<GameObject>(fontPrefab);
+				go.transform.SetParent( _dummy[i].transform,false );
+				_font[i] = go.GetComponent<CfontObject>();
 			}
 		}
 	}
@@ -33,11 +33,11 @@ public class CfontCtrl : MonoBehaviour {
 	/// Returns the number of spawned labels, 0 before creation.
 	/// </summary>
 	public int GetFontCount(){
-		int version = 0;
+		int count = 0;
 		if(_font != null){
-			version = _font.Length;
+			count = _font.Length;
 		}
-		return version;
+		return count;
 	}
 	public CfontObject	GetFontObject( int fontNo ){
 		if(_font == null || fontNo < 0 || fontNo >= _font.Length ){

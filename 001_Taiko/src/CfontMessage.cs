@@ -180,19 +180,19 @@ public class CfontMessage : MonoBehaviour
 		int txtCnt = 0;
 		int plen = 0;
 		while( txtCnt < txt.Length ){	// テキストLOOP.
-			string tmp = txt.Substring( txtCnt );
+			string rest = txt.Substring( txtCnt );
 			bool isTag = false;
 			for( int i=0; i<cTagStr.Length; i++ ){	// タグチェック.
-				if( tmp.StartsWith( cTagStr[i] ) ){
+				if( rest.StartsWith( cTagStr[i] ) ){
 					isTag = true;
 					break;
 				}
 			}
 			if( isTag ){	// タグ.
 				// A tag with no closing '>' swallows the rest of the string.
-				int tagCnt = tmp.IndexOf( ">" ) + 1;
+				int tagCnt = rest.IndexOf( ">" ) + 1;
 				if( tagCnt <= 0 ){
-					tagCnt = tmp.Length;
+					tagCnt = rest.Length;
 				}
 				txtCnt += tagCnt;
 			}else{	// 文字.

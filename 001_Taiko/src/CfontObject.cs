@@ -100,7 +100,7 @@ public class CfontObject : MonoBehaviour
 	/// </summary>
 	public void SetOutlineOffset( Vector2 ofs )
 	{
-		(_outline as Shadow).effectDistance = ofs;
+		_outline.effectDistance = ofs;
 	}
 
 	/// <summary>
@@ -108,7 +108,7 @@ public class CfontObject : MonoBehaviour
 	/// </summary>
 	public void SetOutlineColor( Color color )
 	{
-		(_outline as Shadow).effectColor = color;
+		_outline.effectColor = color;
 	}
 
 	/// <summary>

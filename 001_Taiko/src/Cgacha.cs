@@ -130,10 +130,10 @@ public class Cgacha : CflowBase
 	private void Setting()
 	{
 		// GUI.
-		_guiMenu						= _stateMgr[0].GetGui( (int)eGui.main ) as CguiGacMenu;
-		_stateMgr[0].SetGuiInput((int)eGui.main, _inputTable[0]);
-		_stateMgr[0].SetGuiInput((int)eGui.summary, _inputTable[0]);
-		_stateMgr[0].SetGuiInput((int)eGui.list, _inputTable[0]);
+		_guiMenu						= _stateMgr[(int)eStateType.main].GetGui( (int)eGui.main ) as CguiGacMenu;
+		_stateMgr[(int)eStateType.main].SetGuiInput((int)eGui.main, _inputTable[(int)eInput.main]);
+		_stateMgr[(int)eStateType.main].SetGuiInput((int)eGui.summary, _inputTable[(int)eInput.main]);
+		_stateMgr[(int)eStateType.main].SetGuiInput((int)eGui.list, _inputTable[(int)eInput.main]);
 		_scrPad.SetEventSystem(_inputTable[(int)eInput.main]);
 		
 		// 入力.
@@ -146,12 +146,12 @@ public class Cgacha : CflowBase
 
 		SetTelopID(Cserver.eTelopDisplayID.gacha);
 
-		_stateMgr[0].SetState( (int)eStateType.main, false );
+		_stateMgr[(int)eStateType.main].SetState( (int)eStateType.main, false );
 
-		CguiCoBtnDetail summaryGui = _stateMgr[0].GetGui( (int)eGui.summary ) as CguiCoBtnDetail;
+		CguiCoBtnDetail summaryGui = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.summary ) as CguiCoBtnDetail;
 		summaryGui.SetType(CguiCoBtnDetail.eType.detail);
 
-		CguiCoBtnChange listGui = _stateMgr[0].GetGui( (int)eGui.list ) as CguiCoBtnChange;
+		CguiCoBtnChange listGui = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.list ) as CguiCoBtnChange;
 		listGui.SetType(CguiCoBtnChange.eType.list);
 
 		// The one-time id sent from another screen overrides the remembered index. It is cleared
@@ -373,23 +373,23 @@ public class Cgacha : CflowBase
 
 					//ガチャ詳細ページ
 					if(pushBtn == -1){
-						CguiCoBtnDetail summaryGui = _stateMgr[0].GetGui( (int)eGui.summary ) as CguiCoBtnDetail;
+						CguiCoBtnDetail summaryGui = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.summary ) as CguiCoBtnDetail;
 						pushBtn = summaryGui.GetMenuCtrl().GetPushBtn();
 						// Opens only after the previous web view has finished, and only when the
 						// draw has a URL id.
-						if (pushBtn != -1 && _coverBase[0].IsEnd()) {
+						if (pushBtn != -1 && _coverBase[(int)eCover.webview].IsEnd()) {
 							//ガチャサマリーページ
-							CwebViewManager wv = _coverBase[0] as CwebViewManager;
+							CwebViewManager webViewMgr = _coverBase[(int)eCover.webview] as CwebViewManager;
 							if (_gachaList[_gachaIdx].urlId != 0) {
-								wv.SetUrlId( _gachaList[_gachaIdx].urlId );
-								_coverBase[0].Open();
+								webViewMgr.SetUrlId( _gachaList[_gachaIdx].urlId );
+								_coverBase[(int)eCover.webview].Open();
 							}
 						}
 					}
 
 					//ガチャリスト
 					if(pushBtn == -1){
-						CguiCoBtnChange changeGui = _stateMgr[0].GetGui( (int)eGui.list ) as CguiCoBtnChange;
+						CguiCoBtnChange changeGui = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.list ) as CguiCoBtnChange;
 						pushBtn = changeGui.GetMenuCtrl().GetPushBtn();
 						if(pushBtn != -1){
 							CgachaList.SetGachaID(_gachaList[_gachaIdx].id);
@@ -735,11 +735,11 @@ public class Cgacha : CflowBase
 				break;
 		}
 
-		CguiCoBtnChange changeGui = _stateMgr[0].GetGui( (int)eGui.list ) as CguiCoBtnChange;
+		CguiCoBtnChange changeGui = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.list ) as CguiCoBtnChange;
 		changeGui.GetMenuCtrl().SetBtnEnableAll(_gachaList[gachaIdx].lineup);
 		changeGui.Hide(!_gachaList[gachaIdx].lineup);
 
-		CguiCoBtnDetail summaryGui = _stateMgr[0].GetGui( (int)eGui.summary ) as CguiCoBtnDetail;
+		CguiCoBtnDetail summaryGui = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.summary ) as CguiCoBtnDetail;
 		if(_gachaList[gachaIdx].urlId != 0)
 		{
 			summaryGui.GetMenuCtrl().SetBtnEnableAll(true);

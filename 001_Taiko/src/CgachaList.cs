@@ -115,49 +115,49 @@ public class CgachaList : CflowBase
 		// 表示順で取得
 		detailData.Sort((a, b) => (int)(a.orderNo - b.orderNo));
 		{
-			int one = 0;
-			while(one < detailData.Count)
+			int i = 0;
+			while(i < detailData.Count)
 			{
 				CgachaDetail data = null;
 				
 				// Rows with reward id 0 are grouped by godId, all others by reward id. Grouping
 				// keeps the first row of each group, so its orderNo fixes where the group shows.
-				if(detailData[one].rewardData.id == 0)
+				if(detailData[i].rewardData.id == 0)
 				{
-					data = _gachaDetail.Find((a) => a.GetDetailData().rewardData.godId == detailData[one].rewardData.godId);
+					data = _gachaDetail.Find((a) => a.GetDetailData().rewardData.godId == detailData[i].rewardData.godId);
 				}
 				else
 				{
-					data = _gachaDetail.Find((a) => a.GetDetailData().rewardData.id == detailData[one].rewardData.id);
+					data = _gachaDetail.Find((a) => a.GetDetailData().rewardData.id == detailData[i].rewardData.id);
 				}
 
 				if(data != null)
 				{
-                    data.SetDetailData(detailData[one]);
+                    data.SetDetailData(detailData[i]);
 				}
 				else
 				{
-					_gachaDetail.Add(new CgachaDetail(detailData[one]));
+					_gachaDetail.Add(new CgachaDetail(detailData[i]));
 				}
 
-				++one;
+				++i;
 			}
 		}
-		SetInput(_input[0]);
-		SetScrollInput(_input[1]);
+		SetInput(_input[(int)eInput.input]);
+		SetScrollInput(_input[(int)eInput.scroll]);
 
-		_stateMgr[0].SetGuiInput((int)eGui.list, _input[0]);
-		_stateMgr[0].SetGuiInput((int)eGui.pickup, _input[0]);
+		_stateMgr[(int)eStateType.main].SetGuiInput((int)eGui.list, _input[(int)eInput.input]);
+		_stateMgr[(int)eStateType.main].SetGuiInput((int)eGui.pickup, _input[(int)eInput.input]);
 
 		// The list GUI, its type and the box totals must be set up before the per-entry calls
 		// below fill it.
-		_stateMgr[0].SetState((int)eGui.list, false);
+		_stateMgr[(int)eStateType.main].SetState((int)eGui.list, false);
 		
-		CguiGlAll glAll = _stateMgr[0].GetGui((int)eGui.list) as CguiGlAll;
+		CguiGlAll glAll = _stateMgr[(int)eStateType.main].GetGui((int)eGui.list) as CguiGlAll;
 		glAll.SetGachaType(_gachaType);
 		glAll.SetScrollPad(_pad[0]);
 
-		_pad[0].SetEventSystem(_input[1]);
+		_pad[0].SetEventSystem(_input[(int)eInput.scroll]);
 
 		// Box stock shown at the top is the sum over all groups, for example groups of 2/3 and 1/1
 		// give 3 of 4.
@@ -181,9 +181,9 @@ public class CgachaList : CflowBase
 		glAll.InitSetObjectNum(_gachaDetail.Count);
 
 		_dataNum = _gachaDetail.Count;
-		for(int one = 0;one < _gachaDetail.Count;++one)
+		for(int i = 0;i < _gachaDetail.Count;++i)
 		{
-			GachaDetailData data = _gachaDetail[one].GetDetailData();
+			GachaDetailData data = _gachaDetail[i].GetDetailData();
 			bool newFlag = (data.rate <= 0);
 			double rate = data.rate;
 			
@@ -199,8 +199,8 @@ public class CgachaList : CflowBase
 			{
 				bonus = true;
 			}
-			int boxNum = _gachaDetail[one].GetBoxNum();
-            int boxMax = _gachaDetail[one].GetBoxMax();
+			int boxNum = _gachaDetail[i].GetBoxNum();
+            int boxMax = _gachaDetail[i].GetBoxMax();
 
 			if(data.rewardData.godId != 0)
 			{
@@ -213,8 +213,8 @@ public class CgachaList : CflowBase
 				}
 				ElementMasterData ed = Cserver.GetMasterElement(gp.elementID);
 				CloadManager.Instance.AddFileID(gp.res_icon,(int)ed.resourceId[0]);
-				glAll.SetGodInfo(one,gp.lv,rarity,null,null,gp.godID);
-				glAll.SetInfo(one,gp.godID,rate,CguiCoIcnAll.eIconType.god,newFlag,gp.ruiList,bonus,boxNum,boxMax);
+				glAll.SetGodInfo(i,gp.lv,rarity,null,null,gp.godID);
+				glAll.SetInfo(i,gp.godID,rate,CguiCoIcnAll.eIconType.god,newFlag,gp.ruiList,bonus,boxNum,boxMax);
 			}
 			else if(data.rewardData.costumeId != 0)
 			{
@@ -233,43 +233,43 @@ public class CgachaList : CflowBase
 				CcharaParam cp = Cserver.CreateCharaParam(cm.studentId,1,0);
 				ElementMasterData ed = Cserver.GetMasterElement(cp.elementID);
 				CloadManager.Instance.AddFileID(resId,(int)ed.resourceId[0]);
-				glAll.SetGodInfo(one,0,0,null,null,(int)cm.id);
-				glAll.SetInfo(one,(int)cm.id,rate,CguiCoIcnAll.eIconType.costume,newFlag,new long[0],bonus,boxNum,boxMax);
+				glAll.SetGodInfo(i,0,0,null,null,(int)cm.id);
+				glAll.SetInfo(i,(int)cm.id,rate,CguiCoIcnAll.eIconType.costume,newFlag,new long[0],bonus,boxNum,boxMax);
 			}
 			else
 			{
 				long itemIcon = CmenuUtility.GetRewardDataIconID(data.rewardData, true);
 				if(itemIcon != 0)
 				{
-					glAll.SetGodInfo(one,0,0,null,null,(int)CmenuUtility.GetRewardDataMasterId(data.rewardData));
+					glAll.SetGodInfo(i,0,0,null,null,(int)CmenuUtility.GetRewardDataMasterId(data.rewardData));
 				}
 				else
 				{
-					glAll.SetGodInfo(one,0,0,CmenuUtility.GetRewardDataIcon(data.rewardData, true),null,(int)CmenuUtility.GetRewardDataMasterId(data.rewardData));
+					glAll.SetGodInfo(i,0,0,CmenuUtility.GetRewardDataIcon(data.rewardData, true),null,(int)CmenuUtility.GetRewardDataMasterId(data.rewardData));
 				}
 				// Also added when itemIcon is 0, so the load slot index keeps matching the entry
 				// index.
 				CloadManager.Instance.AddFileID((int)itemIcon);
-				glAll.SetInfo(one,(int)CmenuUtility.GetRewardDataMasterId(data.rewardData),rate,CguiCoIcnAll.eIconType.item,newFlag,new long[0],bonus,boxNum,boxMax);
+				glAll.SetInfo(i,(int)CmenuUtility.GetRewardDataMasterId(data.rewardData),rate,CguiCoIcnAll.eIconType.item,newFlag,new long[0],bonus,boxNum,boxMax);
 			}
 		}
 		
-		CguiGlPickup glPickup = _stateMgr[0].GetGui((int)eGui.pickup) as CguiGlPickup;
+		CguiGlPickup glPickup = _stateMgr[(int)eStateType.main].GetGui((int)eGui.pickup) as CguiGlPickup;
 		glPickup.SetScrollPad(_pad[1]);
-		_pad[1].SetEventSystem(_input[1]);
+		_pad[1].SetEventSystem(_input[(int)eInput.scroll]);
 		int idx = 0;
 		// _pickupNum comes from LoadFile, which counts the same newFlag rows this loop fills, so
 		// idx stays within it.
 		glPickup.InitSetObjectNum(_pickupNum);
-		for(int one = 0;one < detailData.Count;++one)
+		for(int i = 0;i < detailData.Count;++i)
 		{
-			if(detailData[one].rewardData.godId != 0)
+			if(detailData[i].rewardData.godId != 0)
 			{
-				if(!detailData[one].newFlag)
+				if(!detailData[i].newFlag)
 				{
 					continue;
 				}
-				CgodParam	gp = Cserver.CreateGodParam(detailData[one].rewardData.godId, -1);
+				CgodParam	gp = Cserver.CreateGodParam(detailData[i].rewardData.godId, -1);
 				RarityMasterData rd = Cserver.GetMasterRarity(gp.godRarityID);
 				int rarity = 0;
 				if(rd != null)
@@ -279,39 +279,39 @@ public class CgachaList : CflowBase
 				ElementMasterData ed = Cserver.GetMasterElement(gp.elementID);
 				long[] rui = gp.ruiList;
 				Sprite[] ruiIcon = new Sprite[rui.Length];
-				for(int two = 0;two < rui.Length;++two)
+				for(int j = 0;j < rui.Length;++j)
 				{
-					KindMasterData km = Cserver.GetMasterKind(rui[two]);
+					KindMasterData km = Cserver.GetMasterKind(rui[j]);
 					if(km != null && km.iconFileId.Length >= 2)
 					{
-						ruiIcon[two] = CresourceManager.Instance.GetAsset((int)km.iconFileId[1]) as Sprite;
+						ruiIcon[j] = CresourceManager.Instance.GetAsset((int)km.iconFileId[1]) as Sprite;
 					}
 				}
 				glPickup.SetGodInfo(idx,gp.lv,rarity,gp.godID,CguiCoIcnAll.eIconType.god,CresourceManager.Instance.GetAsset(gp.res_icon) as Sprite,CresourceManager.Instance.GetAsset((int)ed.resourceId[0]) as Sprite,ruiIcon);
 				++idx;
 			}
-			else if(!detailData[one].newFlag)
+			else if(!detailData[i].newFlag)
 			{
 				continue;
 			}
-			else if(detailData[one].rewardData.itemId != 0)
+			else if(detailData[i].rewardData.itemId != 0)
 			{
-				ItemMasterData id = Cserver.GetMasterItem(detailData[one].rewardData.itemId);
-				Sprite item = CmenuUtility.GetRewardDataIcon(detailData[one].rewardData, true);
-				int num = CitemBox.Instance.GetItemNum((int)id.id);
-				glPickup.SetGodInfo(idx,num,0,(int)id.id,CguiCoIcnAll.eIconType.item,item,null,new Sprite[0]);
+				ItemMasterData itemMaster = Cserver.GetMasterItem(detailData[i].rewardData.itemId);
+				Sprite item = CmenuUtility.GetRewardDataIcon(detailData[i].rewardData, true);
+				int num = CitemBox.Instance.GetItemNum((int)itemMaster.id);
+				glPickup.SetGodInfo(idx,num,0,(int)itemMaster.id,CguiCoIcnAll.eIconType.item,item,null,new Sprite[0]);
 				++idx;
 			}
-			else if(detailData[one].rewardData.costumeId != 0)
+			else if(detailData[i].rewardData.costumeId != 0)
 			{
-				Sprite cos = CmenuUtility.GetRewardDataIcon(detailData[one].rewardData, true);
-				Sprite element = CmenuUtility.GetRewardDataElement(detailData[one].rewardData);
-				glPickup.SetGodInfo(idx,0,0,(int)detailData[one].rewardData.costumeId,CguiCoIcnAll.eIconType.costume,cos,element,new Sprite[0]);
+				Sprite cos = CmenuUtility.GetRewardDataIcon(detailData[i].rewardData, true);
+				Sprite element = CmenuUtility.GetRewardDataElement(detailData[i].rewardData);
+				glPickup.SetGodInfo(idx,0,0,(int)detailData[i].rewardData.costumeId,CguiCoIcnAll.eIconType.costume,cos,element,new Sprite[0]);
 				++idx;
 			}
 			else
 			{
-				glPickup.SetGodInfo(idx,0,0,(int)CmenuUtility.GetRewardDataMasterId(detailData[one].rewardData),CguiCoIcnAll.eIconType.item,CmenuUtility.GetRewardDataIcon(detailData[one].rewardData, true),null,new Sprite[0]);
+				glPickup.SetGodInfo(idx,0,0,(int)CmenuUtility.GetRewardDataMasterId(detailData[i].rewardData),CguiCoIcnAll.eIconType.item,CmenuUtility.GetRewardDataIcon(detailData[i].rewardData, true),null,new Sprite[0]);
 				++idx;
 			}
 		}
@@ -345,9 +345,9 @@ public class CgachaList : CflowBase
 	protected override void UnloadFile()
 	{
 		CloadManager.Instance.Unload();
-		for(int one = 0;one < _fileID.Count;++one)
+		for(int i = 0;i < _fileID.Count;++i)
 		{
-			CresourceManager.Instance.Unload(_fileID[one]);
+			CresourceManager.Instance.Unload(_fileID[i]);
 		}
 		_fileID.Clear();
 	}
@@ -360,15 +360,15 @@ public class CgachaList : CflowBase
 	{
 		int pickupNum = 0;
 		List<GachaDetailData> detailData = Cserver.gachaResponse.detailData;
-		for(int one = 0;one < detailData.Count;++one)
+		for(int i = 0;i < detailData.Count;++i)
 		{
-			if(detailData[one].rewardData.godId != 0)
+			if(detailData[i].rewardData.godId != 0)
 			{
-				CgodParam	gp = Cserver.CreateGodParam(detailData[one].rewardData.godId, -1);
+				CgodParam	gp = Cserver.CreateGodParam(detailData[i].rewardData.godId, -1);
 				long[] rui = gp.ruiList;
-				for(int two = 0;two < rui.Length;++two)
+				for(int j = 0;j < rui.Length;++j)
 				{
-					KindMasterData km = Cserver.GetMasterKind(rui[two]);
+					KindMasterData km = Cserver.GetMasterKind(rui[j]);
 					if(km != null && km.iconFileId.Length >= 2)
 					{
 						CresourceManager.Instance.Load((int)km.iconFileId[1]);
@@ -378,7 +378,7 @@ public class CgachaList : CflowBase
 
 				// Kind icons are loaded for every god row, even one that is not featured, because
 				// the list's rui icons in Run need them as well.
-				if(!detailData[one].newFlag)
+				if(!detailData[i].newFlag)
 				{
 					continue;
 				}
@@ -391,13 +391,13 @@ public class CgachaList : CflowBase
 				
 				++pickupNum;
 			}
-			else if(detailData[one].rewardData.costumeId != 0)
+			else if(detailData[i].rewardData.costumeId != 0)
 			{
-				if(!detailData[one].newFlag)
+				if(!detailData[i].newFlag)
 				{
 					continue;
 				}
-				CostumeMasterData cm = Cserver.GetMasterCostume(detailData[one].rewardData.costumeId);
+				CostumeMasterData cm = Cserver.GetMasterCostume(detailData[i].rewardData.costumeId);
 				int resId = 0;
 				if(cm.resourceId.Length > 0)
 				{
@@ -422,11 +422,11 @@ public class CgachaList : CflowBase
 			}
 			else
 			{
-				if(!detailData[one].newFlag)
+				if(!detailData[i].newFlag)
 				{
 					continue;
 				}
-				long itemIcon = CmenuUtility.GetRewardDataIconID(detailData[one].rewardData, true);
+				long itemIcon = CmenuUtility.GetRewardDataIconID(detailData[i].rewardData, true);
 				if(itemIcon != 0)
 				{
 					CresourceManager.Instance.Load((int)itemIcon);
@@ -445,8 +445,8 @@ public class CgachaList : CflowBase
 
 	protected override void Run()
 	{
-		CguiGlAll glAll = _stateMgr[0].GetGui((int)eGui.list) as CguiGlAll;
-		CguiGlPickup glPickup = _stateMgr[0].GetGui((int)eGui.pickup) as CguiGlPickup;
+		CguiGlAll glAll = _stateMgr[(int)eStateType.main].GetGui((int)eGui.list) as CguiGlAll;
+		CguiGlPickup glPickup = _stateMgr[(int)eStateType.main].GetGui((int)eGui.pickup) as CguiGlPickup;
 		float deltaTime = Ctime.GetUpdate();
 
 		// start: copies icons into the rows now visible and checks for taps. status: waits for the
@@ -459,46 +459,46 @@ public class CgachaList : CflowBase
 			// Only entries from the first visible index on are read from the load manager, so
 			// icons fill in as loading reaches them.
 			CloadManager.Instance.SetCurrent(startIdx);
-			for(int one = 0;one < _dataNum;++one)
+			for(int i = 0;i < _dataNum;++i)
 			{
-				if(one + startIdx >= _dataNum)
+				if(i + startIdx >= _dataNum)
 				{
 					break;
 				}
-				Sprite icon = CloadManager.Instance.GetAsset(one + startIdx, 0) as Sprite;
-				Sprite element = CloadManager.Instance.GetAsset(one + startIdx, 1) as Sprite;
-				glAll.SetIcon(one + startIdx,icon);
-				glAll.SetElement(one + startIdx,element);
-				long[] rui = glAll.GetRuiId(one + startIdx);
-				for(int two = 0;two < rui.Length;++two)
+				Sprite icon = CloadManager.Instance.GetAsset(i + startIdx, 0) as Sprite;
+				Sprite element = CloadManager.Instance.GetAsset(i + startIdx, 1) as Sprite;
+				glAll.SetIcon(i + startIdx,icon);
+				glAll.SetElement(i + startIdx,element);
+				long[] rui = glAll.GetRuiId(i + startIdx);
+				for(int j = 0;j < rui.Length;++j)
 				{
-					KindMasterData km = Cserver.GetMasterKind(rui[two]);
+					KindMasterData km = Cserver.GetMasterKind(rui[j]);
 					if(km != null && km.iconFileId.Length >= 2)
 					{
-						glAll.SetRuiIcon(one + startIdx,two,CresourceManager.Instance.GetAsset((int)km.iconFileId[1]) as Sprite);
+						glAll.SetRuiIcon(i + startIdx,j,CresourceManager.Instance.GetAsset((int)km.iconFileId[1]) as Sprite);
 					}
 				}
 			}
 
 			// Press on the list is checked first, then press on the featured strip, then push on
 			// each. -1 means nothing was tapped.
-			int c1 = glAll.GetPressGodID();
-			if(c1 == -1)
+			int godID = glAll.GetPressGodID();
+			if(godID == -1)
 			{
-				c1 = glPickup.GetPressGodID();
+				godID = glPickup.GetPressGodID();
 			}
-			if(c1 == -1)
+			if(godID == -1)
 			{
-				c1 = glAll.GetPushGodID();
+				godID = glAll.GetPushGodID();
 			}
-			if(c1 == -1)
+			if(godID == -1)
 			{
-				c1 = glPickup.GetPushGodID();
+				godID = glPickup.GetPushGodID();
 			}
-			if(c1 != -1)
+			if(godID != -1)
 			{
 				CgodStatus status = _coverBase[0] as CgodStatus;
-				CgodParam gp = Cserver.CreateGodParam(c1, -1);
+				CgodParam gp = Cserver.CreateGodParam(godID, -1);
 				status.SetGodParam(gp);
 				status.Open();
 				// Buttons are cleared so the same tap is not handled again after the overlay
@@ -512,7 +512,7 @@ public class CgachaList : CflowBase
 			if (_coverBase[0].IsEnd())
 			{
 				// The scroll input is turned back on before the list is returned to.
-				_input[1].Enabled = true;
+				_input[(int)eInput.scroll].Enabled = true;
 				SetState(eState.start);
 				glPickup.SetWaitTime(0);
 			}

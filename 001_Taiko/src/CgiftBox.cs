@@ -117,16 +117,16 @@ public class CgiftBox : CsortBox<CgiftParam>
     /// </summary>
     protected override int CompareSort(CgiftParam param1, CgiftParam param2, int sortType)
     {
-        int param = 0;
+        int ret = 0;
         
         //比較処理
         switch ( (eSort)sortType ) {
         case eSort.id:
-            param = param1.uniqueID.CompareTo(param2.uniqueID);
+            ret = param1.uniqueID.CompareTo(param2.uniqueID);
             break;
         }
 
-        return param;
+        return ret;
     }
 
 }

@@ -85,7 +85,7 @@ public class Cgizmos : MonoBehaviour
 
 		Vector3 dir = new Vector3( radius, 0f, 0f );
 		// Degrees per segment, e.g. 90 for max 360 and div 4.
-		float rot = max / (float)div;
+		float rot = max / div;
 		for( int i=0; i<div; i++ ){
 			Vector3 dir1 = Quaternion.AngleAxis( rot * i + offs, Vector3.forward ) * dir;
 			Vector3 dir2 = Quaternion.AngleAxis( rot * (i + 1) + offs, Vector3.forward ) * dir;

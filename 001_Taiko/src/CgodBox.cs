@@ -443,15 +443,15 @@ public class CgodBox : CsortBox<CgodParam>
     /// </summary>
     public long CheckGod(int godID)
     {
-        long numId = 0;
+        long uniqueID = 0;
         foreach( long id in _dic.Keys) {
             CgodParam param = GetParam(id);
             if (godID == param.godID) {
-                numId = id;
+                uniqueID = id;
                 break;
             }
         }
-        return numId;
+        return uniqueID;
     }
 
     /// <summary>
@@ -460,15 +460,15 @@ public class CgodBox : CsortBox<CgodParam>
     /// </summary>
     protected override int CompareSort(CgodParam param1, CgodParam param2, int sortType)
     {
-        int param = 0;
+        int ret = 0;
         
         //比較処理
         switch ( (eSort)sortType ) {
         case eSort.id:
-            param = param1.uniqueID.CompareTo(param2.uniqueID);
+            ret = param1.uniqueID.CompareTo(param2.uniqueID);
             break;
         case eSort.godID:
-            param = param1.godID.CompareTo(param2.godID);
+            ret = param1.godID.CompareTo(param2.godID);
             break;
         default:
             // Unknown sort types only log and fall through to the tie-breakers.
@@ -476,30 +476,30 @@ public class CgodBox : CsortBox<CgodParam>
             break;
         }
 
-        if (param == 0) {
-            if (param == 0) {
+        if (ret == 0) {
+            if (ret == 0) {
                 RarityMasterData rMd1 = Cserver.GetMasterRarity(param1.godRarityID);
                 RarityMasterData rMd2 = Cserver.GetMasterRarity(param2.godRarityID);
-                param = rMd1.starNum.CompareTo(rMd2.starNum);
+                ret = rMd1.starNum.CompareTo(rMd2.starNum);
                 
-                if (param == 0) {
+                if (ret == 0) {
                     GodMasterData gMd1 = Cserver.GetMasterGod(param1.godID);
                     GodMasterData gMd2 = Cserver.GetMasterGod(param2.godID);
-                    param = gMd1.orderNo.CompareTo(gMd2.orderNo);
+                    ret = gMd1.orderNo.CompareTo(gMd2.orderNo);
                 }
                 
-                if (param == 0) {
-                    param = param1.lv.CompareTo(param2.lv);
+                if (ret == 0) {
+                    ret = param1.lv.CompareTo(param2.lv);
                     
-                    if (param == 0) {
-                        param = param1.uniqueID.CompareTo(param2.uniqueID);
+                    if (ret == 0) {
+                        ret = param1.uniqueID.CompareTo(param2.uniqueID);
                     }
                 }
             }
         }
 
 
-        return param;
+        return ret;
     }
 
     /// <summary>
@@ -607,43 +607,43 @@ public class CgodBox : CsortBox<CgodParam>
     /// </summary>
     private int compare(CgodParam param1, CgodParam param2, int type)
     {
-        int param = 0;
+        int ret = 0;
         
         switch (type) {
         case CcommonDefine.SORT_ID:
             // Casting the long difference to int can wrap for IDs more than int range apart.
-            param = (int)(param1.uniqueID - param2.uniqueID);
+            ret = (int)(param1.uniqueID - param2.uniqueID);
             break;
         case CcommonDefine.SORT_STAR:
             RarityMasterData rMd1 = Cserver.GetMasterRarity(param1.godRarityID);
             RarityMasterData rMd2 = Cserver.GetMasterRarity(param2.godRarityID);
-            param = rMd2.starNum - rMd1.starNum;
+            ret = rMd2.starNum - rMd1.starNum;
             break;
         case CcommonDefine.SORT_RARELITY:
             RarityMasterData rMd3 = Cserver.GetMasterRarity(param1.godRarityID);
             RarityMasterData rMd4 = Cserver.GetMasterRarity(param2.godRarityID);
-            param = rMd3.starNum - rMd4.starNum;
+            ret = rMd3.starNum - rMd4.starNum;
             break;
         case CcommonDefine.SORT_ELEMENT:
-            param = param1.elementID - param2.elementID;
+            ret = param1.elementID - param2.elementID;
             break;
         case CcommonDefine.SORT_STR:
             // Multiplies the per-hit value back by the hit count, so the ordering follows total
             // power rather than power per hit.
-            param = param2.godStr * param2.strHitNum - param1.godStr * param1.strHitNum;
+            ret = param2.godStr * param2.strHitNum - param1.godStr * param1.strHitNum;
             break;
         case CcommonDefine.SORT_COOPSTR:
-            param = param2.godCoopStr * param2.coopStrHitNum - param1.godCoopStr * param1.coopStrHitNum;
+            ret = param2.godCoopStr * param2.coopStrHitNum - param1.godCoopStr * param1.coopStrHitNum;
             break;
         case CcommonDefine.SORT_HP:
-            param = param2.hp - param1.hp;
+            ret = param2.hp - param1.hp;
             break;
         case CcommonDefine.SORT_DEF:
-            param = param2.def - param1.def;
+            ret = param2.def - param1.def;
             break;
         case CcommonDefine.SORT_SPEED:
             // Compared, not subtracted, so speeds less than 1 apart still keep their order.
-            param = param2.throwSpeed.CompareTo(param1.throwSpeed);
+            ret = param2.throwSpeed.CompareTo(param1.throwSpeed);
             break;
         // Ranks each character by its lowest-ID type-0 ability; characters with one come before
         // those without, and two without tie at 0.
@@ -655,22 +655,22 @@ public class CgodBox : CsortBox<CgodParam>
             // Assumes abilityID is not null here, unlike ruiList.
             for(i = 0; i < param1.abilityID.Length; i ++)
             {
-                AbilityMasterData temp = Cserver.GetMasterAbility(param1.abilityID[i]);
+                AbilityMasterData asMd = Cserver.GetMasterAbility(param1.abilityID[i]);
                 
-                if(temp != null)
+                if(asMd != null)
                 {
-                    if(temp.type == 0)
+                    if(asMd.type == 0)
                     {
                         if(asMd1 != null)
                         {
-                            if(asMd1.id > temp.id)
+                            if(asMd1.id > asMd.id)
                             {
-                                asMd1 = temp;
+                                asMd1 = asMd;
                             }
                         }
                         else
                         {
-                            asMd1 = temp;
+                            asMd1 = asMd;
                         }
                     }
                 }
@@ -678,22 +678,22 @@ public class CgodBox : CsortBox<CgodParam>
             
             for(i = 0; i < param2.abilityID.Length; i ++)
             {
-                AbilityMasterData temp = Cserver.GetMasterAbility(param2.abilityID[i]);
+                AbilityMasterData asMd = Cserver.GetMasterAbility(param2.abilityID[i]);
                 
-                if(temp != null)
+                if(asMd != null)
                 {
-                    if(temp.type == 0)
+                    if(asMd.type == 0)
                     {
                         if(asMd2 != null)
                         {
-                            if(asMd2.id > temp.id)
+                            if(asMd2.id > asMd.id)
                             {
-                                asMd2 = temp;
+                                asMd2 = asMd;
                             }
                         }
                         else
                         {
-                            asMd2 = temp;
+                            asMd2 = asMd;
                         }
                     }
                 }
@@ -702,37 +702,37 @@ public class CgodBox : CsortBox<CgodParam>
             if(asMd1 != null &&
                asMd2 == null)
             {
-                param = -1;
+                ret = -1;
                 
             }
             else if(asMd1 == null &&
                     asMd2 != null)
             {
-                param = 1;
+                ret = 1;
                 
             }
             else if(asMd1 != null &&
                     asMd2 != null)
             {
-                param = (int)(asMd1.id - asMd2.id);
+                ret = (int)(asMd1.id - asMd2.id);
             }
             break;
         case CcommonDefine.SORT_LV:
-            param = param2.lv - param1.lv;
+            ret = param2.lv - param1.lv;
             break;
         case CcommonDefine.SORT_MOVETYPE:
             GodMasterData gMd4 = Cserver.GetMasterGod(param1.godID);
             GodMasterData gMd5 = Cserver.GetMasterGod(param2.godID);
-            param = gMd5.moveType - gMd4.moveType;
+            ret = gMd5.moveType - gMd4.moveType;
             break;
         case CcommonDefine.SORT_ORDERNO:
             GodMasterData gMd6 = Cserver.GetMasterGod(param1.godID);
             GodMasterData gMd7 = Cserver.GetMasterGod(param2.godID);
-            param = gMd6.orderNo - gMd7.orderNo;
+            ret = gMd6.orderNo - gMd7.orderNo;
             break;
         }
         
-        return param;
+        return ret;
     }
     
     /// <summary>
@@ -741,11 +741,11 @@ public class CgodBox : CsortBox<CgodParam>
     /// </summary>
     private int compareSort(CgodParam param1, CgodParam param2, int type)
     {
-        int param = 0;
+        int ret = 0;
         
-        param = compare(param1, param2, type);
-        if (param != 0) {
-            return param;
+        ret = compare(param1, param2, type);
+        if (ret != 0) {
+            return ret;
         }
         
         // Second key: element for stat-style sorts, star count for element, attack and ability
@@ -759,14 +759,14 @@ public class CgodBox : CsortBox<CgodParam>
         case CcommonDefine.SORT_SPEED:
         case CcommonDefine.SORT_LV:
         case CcommonDefine.SORT_MOVETYPE:
-            param = compare(param1, param2, CcommonDefine.SORT_ELEMENT);
+            ret = compare(param1, param2, CcommonDefine.SORT_ELEMENT);
 
             break;
         case CcommonDefine.SORT_ELEMENT:
         case CcommonDefine.SORT_STR:
         case CcommonDefine.SORT_COOPSTR:
         case CcommonDefine.SORT_RARER:
-            param = compare(param1, param2, CcommonDefine.SORT_STAR);
+            ret = compare(param1, param2, CcommonDefine.SORT_STAR);
 
             break;
         case CcommonDefine.SORT_ORDERNO:
@@ -774,8 +774,8 @@ public class CgodBox : CsortBox<CgodParam>
         }
         
         //３番目にソートしていない分
-        if (param != 0) {
-            return param;
+        if (ret != 0) {
+            return ret;
         }
         // Third key: level for the element group, star count for the stat group; for SORT_STAR
         // this can run star again.
@@ -787,22 +787,22 @@ public class CgodBox : CsortBox<CgodParam>
         case CcommonDefine.SORT_STR:
         case CcommonDefine.SORT_COOPSTR:
         case CcommonDefine.SORT_RARER:
-            param = compare(param1, param2, CcommonDefine.SORT_LV);
+            ret = compare(param1, param2, CcommonDefine.SORT_LV);
             break;
         case CcommonDefine.SORT_HP:
         case CcommonDefine.SORT_DEF:
         case CcommonDefine.SORT_SPEED:
         case CcommonDefine.SORT_LV:
         case CcommonDefine.SORT_MOVETYPE:
-            param = compare(param1, param2, CcommonDefine.SORT_STAR);
+            ret = compare(param1, param2, CcommonDefine.SORT_STAR);
             break;
         }        
         
-        if (param != 0) {
-            return param;
+        if (ret != 0) {
+            return ret;
         }
-        param = compare(param1, param2, CcommonDefine.SORT_ORDERNO);
+        ret = compare(param1, param2, CcommonDefine.SORT_ORDERNO);
         
-        return param;
+        return ret;
     }
 }

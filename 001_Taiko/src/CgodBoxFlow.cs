@@ -222,7 +222,7 @@ public class CgodBoxFlow : CflowBase
                         }
 
                         RequestDialog(CguiCoDlgConv.eTitle.confirm, text, new sDlgConvBtnInfo[1]{new sDlgConvBtnInfo(CDLG_NO, CguiGaBtnDlg.eTexture.close, CguiGaBtnDlg.eTexture.pink, true)});
-                        StartDialog(-900f);
+                        StartDialog(CdefDialog.DEFAULT_TOUCH_LAYER_POS);
                         SetState(eState.limitDlg);
                     } else {
                         CmenuStatus.SelectGodBoxUniqueID = param.uniqueID;
@@ -377,10 +377,10 @@ public class CgodBoxFlow : CflowBase
     /// </summary>
     protected override bool IsEndFlow()
     {
-        bool send = true;
+        bool isEnd = true;
         if (NextFlowNo == CmenuStatus.NextFlow) {
-            send = CtrCharaGuiManager.IsEndLoadEffect(CmenuStatus.NextFlow);
+            isEnd = CtrCharaGuiManager.IsEndLoadEffect(CmenuStatus.NextFlow);
         }
-        return send;
+        return isEnd;
     }
 }

@@ -360,11 +360,10 @@ public class CguiAe : CguiObject
 
 		if( _openIdx != -1 )
 		{
-			mt.ae.CmtAEController ae = _ae;
-			if( ae.Loop == false ){
+			if( _ae.Loop == false ){
 				// Looping animations never finish, so only a non-looping open animation holds back
 				// the end of the open state.
-				if( ae.IsPlaying() == true && _guiState == eGuiState.open ){
+				if( _ae.IsPlaying() == true && _guiState == eGuiState.open ){
 					isEnd = false;
 				}
 			}
@@ -391,9 +390,8 @@ public class CguiAe : CguiObject
 
 		if( _closeIdx != -1 )
 		{
-			mt.ae.CmtAEController ae = _ae;
-			if( ae.Loop == false ){
-				if( ae.IsPlaying() == true && _guiState == eGuiState.close ){
+			if( _ae.Loop == false ){
+				if( _ae.IsPlaying() == true && _guiState == eGuiState.close ){
 					isEnd = false;
 				}
 			}
@@ -447,12 +445,12 @@ public class CguiAe : CguiObject
 					break;
 				}
 
-				CfontObject fo = _fontCtrl.GetFontObject( i );
-				mt.ae.CmtAELayer pl = _ae.GetLayer( _fontParentLayerIdx[ i ] );
-				if( fo != null && pl != null ){
+				CfontObject font = _fontCtrl.GetFontObject( i );
+				mt.ae.CmtAELayer parentLayer = _ae.GetLayer( _fontParentLayerIdx[ i ] );
+				if( font != null && parentLayer != null ){
 					// The font is tinted with the composited colour of its parent layer, so fades
 					// on that layer also fade the text.
-					fo.SetParentColor( pl.GetComposition().color );
+					font.SetParentColor( parentLayer.GetComposition().color );
 				}
 			}
 		}

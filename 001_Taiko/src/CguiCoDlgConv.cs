@@ -134,9 +134,9 @@ public class CguiCoDlgConv : CguiAe
 		base.Init();
 		List<CguiGaBtnDlg> btn = new List<CguiGaBtnDlg>();
 		for( int i=0; i<_childInfo.Length; i++ ){
-			CguiGaBtnDlg b = _childInfo[ i ].gui as CguiGaBtnDlg;
-			if( b != null ){
-				btn.Add( b );
+			CguiGaBtnDlg dlgBtn = _childInfo[ i ].gui as CguiGaBtnDlg;
+			if( dlgBtn != null ){
+				btn.Add( dlgBtn );
 			}
 		}
 		_btn = btn.ToArray();
