@@ -136,9 +136,9 @@ public class CguiGacMenu : CguiMenuBase
 	/// </summary>
 	public bool GetUpdataFlag()
 	{
-		bool flag = _updateFlag;
+		bool updated = _updateFlag;
 		_updateFlag = false;
-		return flag;
+		return updated;
 	}
 
 	/// <summary>

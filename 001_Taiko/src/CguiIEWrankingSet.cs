@@ -117,7 +117,7 @@ public class CguiIEWrankingSet : CguiScrollBase
 	//------------------------------------------------------------
 	public bool GetPush()
 	{
-		bool flg = false;
+		bool pushed = false;
 
 		int push_btn = -1;
 		if (IsScroll())
@@ -161,7 +161,7 @@ public class CguiIEWrankingSet : CguiScrollBase
 
 		}
 
-		return flg;
+		return pushed;
 	}
 
 	//------------------------------------------------------------
@@ -215,8 +215,8 @@ public class CguiIEWrankingSet : CguiScrollBase
 		CguiIEWwindowUp gui_up = _childInfo[(int)eChild.upper].gui as CguiIEWwindowUp;
 		gui_up.SetType(CguiIEWwindowUp.eType.ranking);
 
-		CguiIEWwindowBottom gui_lowr = _childInfo[(int)eChild.lower].gui as CguiIEWwindowBottom;
-		gui_lowr.SetType(CguiIEWwindowBottom.eType.ranking);
+		CguiIEWwindowBottom gui_lower = _childInfo[(int)eChild.lower].gui as CguiIEWwindowBottom;
+		gui_lower.SetType(CguiIEWwindowBottom.eType.ranking);
 
 
 		CguiChangeSprite gui = _childInfo[(int)eChild.font].gui as CguiChangeSprite;
@@ -238,7 +238,7 @@ public class CguiIEWrankingSet : CguiScrollBase
 
 		int dispObjNum		= m_dispObjColumn*m_dispObjRow;
 		int dispDuplicate	= m_dispObjColumn;
-		int endibj			= dispObjNum + m_startSetBtn;
+		int endObj			= dispObjNum + m_startSetBtn;
 
 		float rt			= (ofsVec.y - m_initObjPos.y) / m_objSize.y;
 
@@ -248,7 +248,7 @@ public class CguiIEWrankingSet : CguiScrollBase
 			if (rt > 0.5f) a		= 1.0f - ((rt-0.5f)*2.0f);
 			_childInfo[bodyIdx+m_startScrChildIdx].gui.SetMasterColor(new Color(1, 1, 1, a));
 		}
-		else if (endibj <= bodyIdx)
+		else if (endObj <= bodyIdx)
 		{
 			if (rt < 0.5f) a		= rt * 2.0f;
 			_childInfo[bodyIdx+m_startScrChildIdx].gui.SetMasterColor(new Color(1, 1, 1, a));

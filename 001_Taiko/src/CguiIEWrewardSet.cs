@@ -99,13 +99,13 @@ public class CguiIEWrewardSet : CguiScrollBase
 		_info[idx].min = min;
 		_info[idx].max = max;
 
-		int pst = idx - 1;
+		int prev = idx - 1;
 		// 複数スプライトみたいに表示される物について
-		if(pst >= 0 )
+		if(prev >= 0 )
 		{
 			if(_info[idx].count >= 0)
 			{
-				if(_info[idx].count == _info[pst].count)
+				if(_info[idx].count == _info[prev].count)
 				{
 					_info[idx].title = false;
 				}
@@ -114,7 +114,7 @@ public class CguiIEWrewardSet : CguiScrollBase
 			{
 				if(_info[idx].min >= 0)
 				{
-					if(_info[idx].min == _info[pst].min)
+					if(_info[idx].min == _info[prev].min)
 					{
 						_info[idx].title = false;
 					}
@@ -168,15 +168,15 @@ public class CguiIEWrewardSet : CguiScrollBase
 	{
 		for(int ii = 0; ii < _info.Length; ii++)
 		{
-			int pst = ii + 1;
-			if(pst < _info.Length)
+			int next = ii + 1;
+			if(next < _info.Length)
 			{
 				if(_info[ii].count >= 0)
 				{
 					float size = 0f;
 					if(_info[ii].title)
 					{
-						if(_info[pst].title)
+						if(_info[next].title)
 						{
 							size = 182.5f;
 						}
@@ -188,7 +188,7 @@ public class CguiIEWrewardSet : CguiScrollBase
 					}
 					else
 					{
-						if(_info[pst].title)
+						if(_info[next].title)
 						{
 							size = 182.5f;
 						}
@@ -207,7 +207,7 @@ public class CguiIEWrewardSet : CguiScrollBase
 						float size = 0f;
 						if(_info[ii].title)
 						{
-							if(_info[pst].title)
+							if(_info[next].title)
 							{
 								size = 182.5f;
 							}
@@ -219,7 +219,7 @@ public class CguiIEWrewardSet : CguiScrollBase
 						}
 						else
 						{
-							if(_info[pst].title)
+							if(_info[next].title)
 							{
 								size = 182.5f;
 							}
@@ -481,7 +481,7 @@ public class CguiIEWrewardSet : CguiScrollBase
 
 		int dispObjNum		= m_dispObjColumn*m_dispObjRow - 1;
 		int dispDuplicate	= m_dispObjColumn;
-		int endibj			= dispObjNum + m_startSetBtn;
+		int endObj			= dispObjNum + m_startSetBtn;
 
 		// Alpha by slot: the top slot fades out, the second slot goes over 1 as it scrolls, the
 		// last visible slot fades in, and slots past it stay at 0.25.
@@ -496,11 +496,11 @@ public class CguiIEWrewardSet : CguiScrollBase
 		{
 			a = 1.0f-rt + 0.5f;
 		}
-		else if (endibj == bodyIdx)
+		else if (endObj == bodyIdx)
 		{
 			a = 0.25f + (Clerp.LerpAdd(rt, 1.0f) * 1.3f);
 		}
-		else if (endibj < bodyIdx)
+		else if (endObj < bodyIdx)
 		{
 			a = 0.25f;
 		}

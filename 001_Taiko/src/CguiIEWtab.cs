@@ -31,7 +31,7 @@ public class CguiIEWtab : CguiAe
 	public void SetStr(string str)
 	{
 		CguiChangeSprite gui = _childInfo[(int)eChild.tab].gui as CguiChangeSprite;
-		CfontObject font = gui.GetFontObject(0);
+		CfontObject font = gui.GetFontObject((int)eFont.tab);
 		font.SetText(str);
 	}
 	
@@ -39,23 +39,23 @@ public class CguiIEWtab : CguiAe
 	/// true draws the selected look: sprite 0, layer 1 shown, and a dark blue outline. false draws
 	/// sprite 1 with a grey outline.
 	/// </summary>
-	public void SetSprite(bool flg)
+	public void SetSprite(bool select)
 	{
 		CguiChangeSprite gui = _childInfo[(int)eChild.tab].gui as CguiChangeSprite;
-		CfontObject font = gui.GetFontObject(0);
+		CfontObject font = gui.GetFontObject((int)eFont.tab);
 		Color32 col;
-		if (flg)
+		if (select)
 		{
 			col = new Color32(0, 10, 64, 255);
-			gui.SetSprite(0 , 0);
-			gui.SetLayerActive(1, true);
+			gui.SetSprite((int)eLayer.btn1 , (int)eTexture.btn_on);
+			gui.SetLayerActive((int)eLayer.btn2, true);
 			gui.Open();
 		}
 		else
 		{
 			col = new Color32(75, 75, 75, 255);
-			gui.SetSprite(0 , 1);
-			gui.SetLayerActive(1, false);
+			gui.SetSprite((int)eLayer.btn1 , (int)eTexture.btn_off);
+			gui.SetLayerActive((int)eLayer.btn2, false);
 		}
 		font.SetOutlineColor(col);
 	}
@@ -65,7 +65,7 @@ public class CguiIEWtab : CguiAe
 		base.Begin();
 
 		CguiChangeSprite gui = _childInfo[(int)eChild.tab].gui as CguiChangeSprite;
-		CfontObject font = gui.GetFontObject(0);
+		CfontObject font = gui.GetFontObject((int)eFont.tab);
 		font.SetFontSize(15f);
 		font.SetColor(Color.white);
 		font.SetAnchor(eFontAnchor.mc);

@@ -105,7 +105,7 @@ public class CguiIEWwindowBottom : CguiAe
 	{
 		_arrowL = left;
 		_arrowR = right;
-		CguiIEWarrow gui = _childInfo[0].gui as CguiIEWarrow;
+		CguiIEWarrow gui = _childInfo[(int)eChild.arrowL].gui as CguiIEWarrow;
 
 		if (left)
 		{

@@ -58,7 +58,7 @@ public class CguiImDlg : CguiScrollBase
 
 	public CguiImUnder GetImUnder()
 	{
-		return this._childInfo[2].gui as CguiImUnder;
+		return this._childInfo[(int)eChild.lower].gui as CguiImUnder;
 	}
 
 	public void Reload()
@@ -73,7 +73,7 @@ public class CguiImDlg : CguiScrollBase
 		int result = -1;
         for (int i = 0; i < CguiImDlg.cPurNum; i++)
 		{
-			if (this._childInfo[3 + i].gui.GetMenuCtrl().GetPushBtn() == 1)
+			if (this._childInfo[(int)eChild.pur + i].gui.GetMenuCtrl().GetPushBtn() == 1)
 			{
                 // The row slot is converted to an absolute item index by adding the scroll offset
                 // and the page start. If several rows report a push, the last one wins.
@@ -144,42 +144,42 @@ public class CguiImDlg : CguiScrollBase
 
 	protected virtual void SetupWindowScale(int num)
 	{
-		Vector3 zero = Vector3.zero;
-		zero.z = 5f;
-		int num2 = num;
+		Vector3 ofsInfo = Vector3.zero;
+		ofsInfo.z = 5f;
+		int dispNum = num;
         // The window height is capped at cDispNum rows.
-        if (num2 > CguiImDlg.cDispNum)
+        if (dispNum > CguiImDlg.cDispNum)
         {
-            num2 = CguiImDlg.cDispNum;
+            dispNum = CguiImDlg.cDispNum;
         }
-        this.SetBarLength(num2 * (int)CguiImDlg.cInfoY);
+        this.SetBarLength(dispNum * (int)CguiImDlg.cInfoY);
         // The half-height of the visible rows sets the positions. For example, 6 rows give
         // (6-1)*130/2 = 325.
-        zero.y = ((float)num2 - 1) * CguiImDlg.cInfoY / 2f + 10f;
-		zero.y -= 10f;
-		this._ae.SetLayerPosition(this.ConvLayerIdx(3), zero);
-		zero.y += 10f;
-		this._childInfo[1].gui.SetPositionXY(zero);
-		this._childInfo[2].gui.SetPosition(-zero);
-		float num3 = 0f;
-		Vector3 one = Vector3.one;
+        ofsInfo.y = ((float)dispNum - 1) * CguiImDlg.cInfoY / 2f + 10f;
+		ofsInfo.y -= 10f;
+		this._ae.SetLayerPosition(this.ConvLayerIdx((int)eLayer.info), ofsInfo);
+		ofsInfo.y += 10f;
+		this._childInfo[(int)eChild.upper].gui.SetPositionXY(ofsInfo);
+		this._childInfo[(int)eChild.lower].gui.SetPosition(-ofsInfo);
+		float scale = 0f;
+		Vector3 vec = Vector3.one;
 		// The centre and side frame layers are stretched vertically so that their scaled sprite
 		// height grows by twice the half-height.
-		num3 = this._ae.GetLayer(this.ConvLayerIdx(2)).GetSpriteSize().y * 3.03f;
-		num3 = (num3 + zero.y * 2f) / num3;
-		one.y = num3;
-		this._ae.SetLayerScale(this.ConvLayerIdx(2), one);
-        num3 = this._ae.GetLayer(this.ConvLayerIdx(0)).GetSpriteSize().y * CguiImDlg.cSideScale;
-		num3 = (num3 + zero.y * 2f) / num3;
-		one.y = num3;
-		this._ae.SetLayerScale(this.ConvLayerIdx(0), one);
-		this._ae.SetLayerScale(this.ConvLayerIdx(1), one);
+		scale = this._ae.GetLayer(this.ConvLayerIdx((int)eLayer.c)).GetSpriteSize().y * CguiImDlg.cCenterScale;
+		scale = (scale + ofsInfo.y * 2f) / scale;
+		vec.y = scale;
+		this._ae.SetLayerScale(this.ConvLayerIdx((int)eLayer.c), vec);
+        scale = this._ae.GetLayer(this.ConvLayerIdx((int)eLayer.l)).GetSpriteSize().y * CguiImDlg.cSideScale;
+		scale = (scale + ofsInfo.y * 2f) / scale;
+		vec.y = scale;
+		this._ae.SetLayerScale(this.ConvLayerIdx((int)eLayer.l), vec);
+		this._ae.SetLayerScale(this.ConvLayerIdx((int)eLayer.r), vec);
 	}
 
 	public void SetBarLength(int length)
 	{
-		CguiScrollBarBase cguiScrollBarBase = this._childInfo[0].gui as CguiScrollBarBase;
-		cguiScrollBarBase.SetScrollBarSize(length);
+		CguiScrollBarBase scrollBar = this._childInfo[(int)eChild.scrbar].gui as CguiScrollBarBase;
+		scrollBar.SetScrollBarSize(length);
 	}
 
 	public override void Open(float time = 0f)
@@ -188,8 +188,8 @@ public class CguiImDlg : CguiScrollBase
         this.SetupWindowScale(CguiImDlg.cDispNum);
 		if (this._hideArrow)
 		{
-			CguiImUnder cguiImUnder = this._childInfo[2].gui as CguiImUnder;
-			cguiImUnder.HideArrow();
+			CguiImUnder under = this._childInfo[(int)eChild.lower].gui as CguiImUnder;
+			under.HideArrow();
 		}
 	}
 
@@ -200,58 +200,58 @@ public class CguiImDlg : CguiScrollBase
 			return;
 		}
         int ofsBtnIdx = base.GetOfsBtnIdx(this.Offset);
-        for (int i = 0; i < 9; i++)
+        for (int i = 0; i < CguiImDlg.cPurNum; i++)
         {
             // Rows past the end of the data are left untouched and keep whatever they showed
             // before.
-            int num = ofsBtnIdx + i + this._current;
-            if (num >= this._info.Length)
+            int idx = ofsBtnIdx + i + this._current;
+            if (idx >= this._info.Length)
             {
                 break;
             }
-            this.UpdateInfo(i, num);
+            this.UpdateInfo(i, idx);
         }
 	}
 
 	protected void UpdateInfo(int ii, int idx)
 	{
-		CguiImInfo cguiImInfo = this._childInfo[3 + ii].gui as CguiImInfo;
+		CguiImInfo row = this._childInfo[(int)eChild.pur + ii].gui as CguiImInfo;
 		if (idx >= 0)
 		{
-			cguiImInfo.SetType(this._info[idx].type);
-			cguiImInfo.SetName(this._info[idx].name);
-			cguiImInfo.SetExplain(this._info[idx].explain);
-			cguiImInfo.SetUseBtn(this._info[idx].use, this._info[idx].enable);
-			cguiImInfo.SetSprite(this._info[idx].sp, (int)this._info[idx].itemID);
-			cguiImInfo.SetQuantity(this._info[idx].quantity);
+			row.SetType(this._info[idx].type);
+			row.SetName(this._info[idx].name);
+			row.SetExplain(this._info[idx].explain);
+			row.SetUseBtn(this._info[idx].use, this._info[idx].enable);
+			row.SetSprite(this._info[idx].sp, (int)this._info[idx].itemID);
+			row.SetQuantity(this._info[idx].quantity);
 		}
 	}
 
 	private void SetPageText()
 	{
-		CguiImUnder cguiImUnder = this._childInfo[2].gui as CguiImUnder;
-		int num = this._current;
-		int num2 = this._infoMax;
+		CguiImUnder under = this._childInfo[(int)eChild.lower].gui as CguiImUnder;
+		int current = this._current;
+		int infoMax = this._infoMax;
         // A _current that is an exact multiple of 10 (including 0) is nudged up by 1 so that the
         // ceiling still counts it as a page, and an empty list counts as one page. For example, a
         // _current of 0 shows page 1, and an _infoMax of 20 gives 2.
-        if (num % 10 == 0)
+        if (current % 10 == 0)
 		{
-			num++;
+			current++;
 		}
 	
-        if (num2 == 0)
+        if (infoMax == 0)
 		{
-			num2++;
+			infoMax++;
 		}
-        string text = Mathf.CeilToInt((float)num / 10f).ToString() + " / " + Mathf.CeilToInt((float)num2 / 10f).ToString();
+        string text = Mathf.CeilToInt((float)current / 10f).ToString() + " / " + Mathf.CeilToInt((float)infoMax / 10f).ToString();
 		bool enable = this._infoMax > 0;
-		cguiImUnder.GetMenuCtrl().SetBtnEnable(0, enable);
-		cguiImUnder.GetMenuCtrl().SetBtnEnable(1, enable);
-		cguiImUnder.SetPageText(text);
+		under.GetMenuCtrl().SetBtnEnable(0, enable);
+		under.GetMenuCtrl().SetBtnEnable(1, enable);
+		under.SetPageText(text);
         if (this._infoMax <= 10)
 		{
-			cguiImUnder.SetActiveArrow(false);
+			under.SetActiveArrow(false);
 		}
 		// The arrows are hidden on Open only when the list is empty.
 		this._hideArrow = !enable;
@@ -259,53 +259,53 @@ public class CguiImDlg : CguiScrollBase
 
 	protected override void UpdateChildColor(int childIdx, Vector3 ofsVec)
 	{
-		int num = childIdx - this.m_startScrChildIdx;
+		int bodyIdx = childIdx - this.m_startScrChildIdx;
         // The scroll band is cDispNum+1 rows deep. The top row, the second row and the trailing
-        // rows fade with the scroll fraction num5.
-        int num2 = this.m_dispObjColumn * this.m_dispObjRow - 1;
-        int num3 = this.m_dispObjColumn;
-        int num4 = num2 + this.m_startSetBtn;
-        float num5 = ofsVec.y / this.m_objSize.y;
+        // rows fade with the scroll fraction rt.
+        int dispObjNum = this.m_dispObjColumn * this.m_dispObjRow - 1;
+        int dispDuplicate = this.m_dispObjColumn;
+        int endObj = dispObjNum + this.m_startSetBtn;
+        float rt = ofsVec.y / this.m_objSize.y;
         float a = 1f;
-		if (num < num3)
+		if (bodyIdx < dispDuplicate)
 		{
-			a = 0.5f - Clerp.LerpSub(num5, 0.25f) * 0.5f;
+			a = 0.5f - Clerp.LerpSub(rt, 0.25f) * 0.5f;
 		}
-		else if (num == num3)
+		else if (bodyIdx == dispDuplicate)
 		{
-			a = 1f - num5 + 0.5f;
+			a = 1f - rt + 0.5f;
 		}
-		else if (num4 == num)
+		else if (endObj == bodyIdx)
 		{
-			a = 0.25f + Clerp.LerpAdd(num5, 1f) * 0.75f;
+			a = 0.25f + Clerp.LerpAdd(rt, 1f) * 0.75f;
 		}
-		else if (num4 < num)
+		else if (endObj < bodyIdx)
 		{
-			a = -1.5f + Clerp.Lerp(num5, 1f) * 1.75f;
+			a = -1.5f + Clerp.Lerp(rt, 1f) * 1.75f;
 		}
 		else
 		{
 			a = 1f;
 		}
-		this._childInfo[num + this.m_startScrChildIdx].gui.SetMasterColor(new Color(1f, 1f, 1f, a));
+		this._childInfo[bodyIdx + this.m_startScrChildIdx].gui.SetMasterColor(new Color(1f, 1f, 1f, a));
 	}
 
 	protected override void Init()
 	{
 		List<CguiObject.sChild> list = new List<CguiObject.sChild>();
-		list.Add(this._childInfo[0]);
-		list.Add(this._childInfo[1]);
-		list.Add(this._childInfo[2]);
+		list.Add(this._childInfo[(int)eChild.scrbar]);
+		list.Add(this._childInfo[(int)eChild.upper]);
+		list.Add(this._childInfo[(int)eChild.lower]);
         for (int i = 0; i < CguiImDlg.cPurNum; i++)
 		{
-			list.Add(this._childInfo[3]);
+			list.Add(this._childInfo[(int)eChild.pur]);
 		}
 		base.SetChildInfoArray(list.ToArray());
 		base.Init();
         this.m_objScrType = eScrollType.vertical;
         this.m_dispObjColumn = 1;
         this.m_dispObjRow = CguiImDlg.cDispNum + 1;
-        this.m_startScrChildIdx = 3;
+        this.m_startScrChildIdx = (int)eChild.pur;
         // The recycled range runs from child 3 across the display rows plus one spare row.
         this.m_endScrChildIdx = this.m_startScrChildIdx + this.m_dispObjRow + 1;
         this.m_duplicateChild = true;
@@ -314,15 +314,15 @@ public class CguiImDlg : CguiScrollBase
         this.m_scrStartDragOfsY = 10;
         this.m_startSetBtn = 1;
         this.m_ofsScrEnd = CguiImDlg.cInfoY;
-		this.SetScrollBar(this._childInfo[0].gui);
+		this.SetScrollBar(this._childInfo[(int)eChild.scrbar].gui);
 		this._current = 0;
 	}
 
 	protected override void Begin()
 	{
 		base.Begin();
-		CguiScrollBarBase cguiScrollBarBase = this._childInfo[0].gui as CguiScrollBarBase;
-		cguiScrollBarBase.SetScrollType(false);
+		CguiScrollBarBase scrollBar = this._childInfo[(int)eChild.scrbar].gui as CguiScrollBarBase;
+		scrollBar.SetScrollType(false);
 	}
 
 	protected override void Run()
@@ -332,8 +332,8 @@ public class CguiImDlg : CguiScrollBase
         // Paging only applies when there are more than 10 items.
         if (this._infoMax > 10)
         {
-			CguiImUnder cguiImUnder = this._childInfo[2].gui as CguiImUnder;
-			int pushBtn = cguiImUnder.GetMenuCtrl().GetPushBtn();
+			CguiImUnder under = this._childInfo[(int)eChild.lower].gui as CguiImUnder;
+			int pushBtn = under.GetMenuCtrl().GetPushBtn();
 			if (pushBtn != -1)
 			{
 				switch (pushBtn)
@@ -344,8 +344,8 @@ public class CguiImDlg : CguiScrollBase
 					{
 						// Paging back from the first page wraps to the last page start. For
 						// example, 25 items wrap to 20.
-						float num = Mathf.Floor((float)(this._infoMax - 1) / 10f);
-	                    this._current = (int)num * 10;
+						float lastPage = Mathf.Floor((float)(this._infoMax - 1) / 10f);
+	                    this._current = (int)lastPage * 10;
 					}
 					break;
 				case 1:

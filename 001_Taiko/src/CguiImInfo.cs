@@ -27,7 +27,7 @@ public class CguiImInfo : CguiCoMnButton
 
 	public void SetName(string name)
 	{
-		CfontObject fontObject = this._fontCtrl.GetFontObject(0);
+		CfontObject fontObject = this._fontCtrl.GetFontObject((int)eFont.name);
 		if (fontObject != null)
 		{
 			fontObject.SetFontSize(18f);
@@ -38,7 +38,7 @@ public class CguiImInfo : CguiCoMnButton
 
 	public void SetExplain(string explain)
 	{
-		CfontObject fontObject = this._fontCtrl.GetFontObject(1);
+		CfontObject fontObject = this._fontCtrl.GetFontObject((int)eFont.explain1);
 		if (fontObject != null)
 		{
 			fontObject.SetText(explain);
@@ -47,26 +47,26 @@ public class CguiImInfo : CguiCoMnButton
 
 	public void SetSprite(Sprite sp, int itemID)
 	{
-		CguiCoItemSet cguiCoItemSet = this._childInfo[0].gui as CguiCoItemSet;
+		CguiCoItemSet icon = this._childInfo[(int)eChild.icon].gui as CguiCoItemSet;
 		// Row icons are always drawn with the mat category, whatever the item type is.
-		cguiCoItemSet.SetItem(sp, itemID, eItemCategory.mat);
+		icon.SetItem(sp, itemID, eItemCategory.mat);
 	}
 
 	public void SetQuantity(int quantity)
 	{
-		CguiCoItemSet cguiCoItemSet = this._childInfo[0].gui as CguiCoItemSet;
-		cguiCoItemSet.SetValue(quantity);
+		CguiCoItemSet icon = this._childInfo[(int)eChild.icon].gui as CguiCoItemSet;
+		icon.SetValue(quantity);
 	}
 
 	public void SetType(int type)
 	{
-		CguiCoItemSet cguiCoItemSet = this._childInfo[0].gui as CguiCoItemSet;
-		cguiCoItemSet.SetType(type);
+		CguiCoItemSet icon = this._childInfo[(int)eChild.icon].gui as CguiCoItemSet;
+		icon.SetType(type);
 	}
 
 	public void SetUseBtn(bool use, bool enable)
 	{
-		this._ae.SetLayerActive(this.ConvLayerIdx(0), use);
+		this._ae.SetLayerActive(this.ConvLayerIdx((int)eLayer.use), use);
 		Color masterColor = Color.white;
 		// An item that can be used but is currently unavailable shows a greyed button and disables
 		// the row's buttons. Otherwise the buttons are enabled even when the use layer is hidden.
@@ -79,13 +79,13 @@ public class CguiImInfo : CguiCoMnButton
 		{
 			this._menuCtrl.SetBtnEnableAll(true);
 		}
-		this._childInfo[1].gui.SetMasterColor(masterColor);
+		this._childInfo[(int)eChild.btn].gui.SetMasterColor(masterColor);
 	}
 
 	protected override void Begin()
 	{
 		base.Begin();
-		CfontObject fontObject = this._fontCtrl.GetFontObject(1);
+		CfontObject fontObject = this._fontCtrl.GetFontObject((int)eFont.explain1);
 		fontObject.SetFontSize(14f);
 		fontObject.SetAnchor(eFontAnchor.ul);
 		fontObject.SetLineSpacing(0.6f);
@@ -94,7 +94,7 @@ public class CguiImInfo : CguiCoMnButton
 		// they sit apart within the row.
 		transPos.y += 13f;
 		fontObject.transform.localPosition = transPos;
-		fontObject = this._fontCtrl.GetFontObject(2);
+		fontObject = this._fontCtrl.GetFontObject((int)eFont.explain2);
 		fontObject.SetFontSize(14f);
 		fontObject.SetAnchor(eFontAnchor.ml);
 		fontObject.SetLineSpacing(0.6f);

@@ -34,8 +34,8 @@ public class CguiImUnder : CguiChangeSprite
 
 	public void HideArrow()
 	{
-		this._childInfo[1].gui.Hide(true);
-		this._childInfo[0].gui.Hide(true);
+		this._childInfo[(int)eChild.left].gui.Hide(true);
+		this._childInfo[(int)eChild.right].gui.Hide(true);
 	}
 
 	public override void Open(float time = 0f)
@@ -48,14 +48,14 @@ public class CguiImUnder : CguiChangeSprite
 			// is missing, the previous state is kept.
 			this._hideDetail = (masterURL.path.Length <= 0);
 		}
-		this._childInfo[2].gui.Hide(this._hideDetail);
-		this._childInfo[2].gui.GetButtonCtrl().SetBtnEnable(!this._hideDetail);
+		this._childInfo[(int)eChild.detail].gui.Hide(this._hideDetail);
+		this._childInfo[(int)eChild.detail].gui.GetButtonCtrl().SetBtnEnable(!this._hideDetail);
 	}
 
 	protected override void Begin()
 	{
 		base.Begin();
-		int num = 0;
+		int btnNum = 0;
 		// Only the children that have a button controller are counted, so menu button indices
 		// follow child order while skipping children without buttons.
 		for (int i = 0; i < this._childInfo.Length; i++)
@@ -63,21 +63,21 @@ public class CguiImUnder : CguiChangeSprite
 			CbuttonCtrl buttonCtrl = this._childInfo[i].gui.GetButtonCtrl();
 			if (buttonCtrl != null)
 			{
-				num++;
+				btnNum++;
 			}
 		}
-		this._menuCtrl.InitSetBtnNum(num);
-		num = 0;
+		this._menuCtrl.InitSetBtnNum(btnNum);
+		btnNum = 0;
 		for (int j = 0; j < this._childInfo.Length; j++)
 		{
-			CbuttonCtrl buttonCtrl2 = this._childInfo[j].gui.GetButtonCtrl();
-			if (buttonCtrl2 != null)
+			CbuttonCtrl buttonCtrl = this._childInfo[j].gui.GetButtonCtrl();
+			if (buttonCtrl != null)
 			{
-				this._menuCtrl.SetBtnInfo(num, buttonCtrl2, num);
-				num++;
+				this._menuCtrl.SetBtnInfo(btnNum, buttonCtrl, btnNum);
+				btnNum++;
 			}
 		}
-		CguiChangeSprite cguiChangeSprite = this._childInfo[3].gui as CguiChangeSprite;
-		cguiChangeSprite.SetSprite(0, 0);
+		CguiChangeSprite spriteChild = this._childInfo[3].gui as CguiChangeSprite;
+		spriteChild.SetSprite(0, 0);
 	}
 }

@@ -100,23 +100,23 @@ public class CguiItemBox : CguiScrollBase
 
 	public int GetPushBoxIdx()
 	{
-		int num = this._menuCtrl.GetPushBtn();
-		if (num != -1)
+		int idx = this._menuCtrl.GetPushBtn();
+		if (idx != -1)
 		{
 			// The visible slot number is converted to an item index by adding the scroll offset.
-			num += base.GetOfsBtnIdx(this.Offset);
+			idx += base.GetOfsBtnIdx(this.Offset);
 		}
-		return num;
+		return idx;
 	}
 
 	public int GetPressBoxIdx()
 	{
-		int num = this._menuCtrl.GetLongPressBtn();
-		if (num != -1)
+		int idx = this._menuCtrl.GetLongPressBtn();
+		if (idx != -1)
 		{
-			num += base.GetOfsBtnIdx(this.Offset);
+			idx += base.GetOfsBtnIdx(this.Offset);
 		}
-		return num;
+		return idx;
 	}
 
 	public string GetName(int idx)
@@ -157,7 +157,7 @@ public class CguiItemBox : CguiScrollBase
 		if (this._enableBtn != enable)
 		{
 			this._enableBtn = enable;
-			this._updateFlg |= 1;
+			this._updateFlg |= (int)eFlg.btnEnable;
 		}
 		if (!enable)
 		{
@@ -176,7 +176,7 @@ public class CguiItemBox : CguiScrollBase
         }
 		if (this._godInfo[index].tex != sp)
 		{
-			this._updateFlg |= 2;
+			this._updateFlg |= (int)eFlg.sprite;
 		}
 		this._godInfo[index].tex = sp;
 	}
@@ -218,46 +218,45 @@ public class CguiItemBox : CguiScrollBase
 	{
 		// 75/125 = 0.6 is an alpha bias applied to the trailing rows. The first row fades out as
 		// the scroll advances, and rows below the visible band fade in in steps.
-		float num = 75f / this.m_objSize.y;
-		int num2 = childIdx - this.m_startScrChildIdx;
-        int num3 = this.m_dispObjColumn * this.m_dispObjRow;
-		int num4 = this.m_dispObjColumn;
-		int num5 = num3;
-		float num6 = ofsVec.y / this.m_objSize.y;
+		float alphaBias = 75f / this.m_objSize.y;
+		int bodyIdx = childIdx - this.m_startScrChildIdx;
+        int dispObjNum = this.m_dispObjColumn * this.m_dispObjRow;
+		int dispDuplicate = this.m_dispObjColumn;
+		float rt = ofsVec.y / this.m_objSize.y;
 		float a = 1f;
-		if (num2 < num4)
+		if (bodyIdx < dispDuplicate)
 		{
-			a = 1f - num6;
-			this._childInfo[num2 + this.m_startScrChildIdx].gui.SetMasterColor(new Color(1f, 1f, 1f, a));
+			a = 1f - rt;
+			this._childInfo[bodyIdx + this.m_startScrChildIdx].gui.SetMasterColor(new Color(1f, 1f, 1f, a));
 		}
-		else if (num5 + this.m_dispObjColumn + this.m_dispObjColumn <= num2)
+		else if (dispObjNum + this.m_dispObjColumn + this.m_dispObjColumn <= bodyIdx)
 		{
-			a = 0.5f * (num6 - num);
-			this._childInfo[num2 + this.m_startScrChildIdx].gui.SetMasterColor(new Color(1f, 1f, 1f, a));
+			a = 0.5f * (rt - alphaBias);
+			this._childInfo[bodyIdx + this.m_startScrChildIdx].gui.SetMasterColor(new Color(1f, 1f, 1f, a));
 		}
-		else if (num5 + this.m_dispObjColumn <= num2)
+		else if (dispObjNum + this.m_dispObjColumn <= bodyIdx)
 		{
-			a = 0.5f * (num6 + num);
-			this._childInfo[num2 + this.m_startScrChildIdx].gui.SetMasterColor(new Color(1f, 1f, 1f, a));
+			a = 0.5f * (rt + alphaBias);
+			this._childInfo[bodyIdx + this.m_startScrChildIdx].gui.SetMasterColor(new Color(1f, 1f, 1f, a));
 		}
-		else if (num5 <= num2)
+		else if (dispObjNum <= bodyIdx)
 		{
-			a = 0.5f * (num6 + num) + 0.5f;
-			this._childInfo[num2 + this.m_startScrChildIdx].gui.SetMasterColor(new Color(1f, 1f, 1f, a));
+			a = 0.5f * (rt + alphaBias) + 0.5f;
+			this._childInfo[bodyIdx + this.m_startScrChildIdx].gui.SetMasterColor(new Color(1f, 1f, 1f, a));
 		}
 		// Only fully opaque tiles take taps. A change in that state requests a button refresh in
 		// Run.
 		if (this._alphaEnableBtn[childIdx - this.m_startScrChildIdx] != (a >= 1f))
 		{
 			this._alphaEnableBtn[childIdx - this.m_startScrChildIdx] = (a >= 1f);
-			this._updateFlg |= 1;
+			this._updateFlg |= (int)eFlg.btnEnable;
 		}
 	}
 
 	protected override void UpdateChildDisp(int childIdx, bool isDisp)
 	{
 		base.UpdateChildDisp(childIdx, isDisp);
-		this._updateFlg |= 1;
+		this._updateFlg |= (int)eFlg.btnEnable;
 	}
 
 	protected override void UpdateMenuIdx()
@@ -267,43 +266,43 @@ public class CguiItemBox : CguiScrollBase
 			return;
 		}
 		int ofsBtnIdx = base.GetOfsBtnIdx(this.Offset);
-		CguiCoItemSet cguiCoItemSet = this._childInfo[3 + (this.m_startSetBtn * this.m_dispObjColumn + 1)].gui as CguiCoItemSet;
+		CguiCoItemSet itemSet = this._childInfo[(int)eChild.beginItem + (this.m_startSetBtn * this.m_dispObjColumn + 1)].gui as CguiCoItemSet;
 		for (int i = 0; i < this._dispItemNum; i++)
 		{
-			int num = ofsBtnIdx + i;
+			int idx = ofsBtnIdx + i;
 			// Indices wrap modulo ObjNum so that slots beyond either end map back into the data.
 			// For example, with ObjNum 12, -1 maps to 11 and 13 maps to 1.
-			if (num < 0)
+			if (idx < 0)
 			{
-				num %= this.ObjNum;
-				if (num != 0)
+				idx %= this.ObjNum;
+				if (idx != 0)
 				{
-					num += this.ObjNum;
+					idx += this.ObjNum;
 				}
 			}
-			else if (num >= this.ObjNum)
+			else if (idx >= this.ObjNum)
 			{
-				num %= this.ObjNum;
+				idx %= this.ObjNum;
 			}
-			cguiCoItemSet = (this._childInfo[3 + i].gui as CguiCoItemSet);
-			if (cguiCoItemSet != null && cguiCoItemSet.GetAe().Visible)
+			itemSet = (this._childInfo[(int)eChild.beginItem + i].gui as CguiCoItemSet);
+			if (itemSet != null && itemSet.GetAe().Visible)
 			{
 				switch (this._category)
 				{
 				// Category 2 shows icons as gifts and category 4 as gems. Every other category
 				// shows them as materials.
 				case 2:
-					cguiCoItemSet.SetItem(this._godInfo[num].tex, this._godInfo[num].itemID, eItemCategory.gift);
+					itemSet.SetItem(this._godInfo[idx].tex, this._godInfo[idx].itemID, eItemCategory.gift);
 					break;
 				case 4:
-					cguiCoItemSet.SetItem(this._godInfo[num].tex, this._godInfo[num].itemID, eItemCategory.gem);
+					itemSet.SetItem(this._godInfo[idx].tex, this._godInfo[idx].itemID, eItemCategory.gem);
 					break;
 				default:
-					cguiCoItemSet.SetItem(this._godInfo[num].tex, this._godInfo[num].itemID, eItemCategory.mat);
+					itemSet.SetItem(this._godInfo[idx].tex, this._godInfo[idx].itemID, eItemCategory.mat);
 					break;
 				}
-				cguiCoItemSet.SetType(this._godInfo[num].type);
-				cguiCoItemSet.SetValue(this._godInfo[num].quantity);
+				itemSet.SetType(this._godInfo[idx].type);
+				itemSet.SetValue(this._godInfo[idx].quantity);
 			}
 		}
 	}
@@ -311,18 +310,18 @@ public class CguiItemBox : CguiScrollBase
 	public override void Open(float time = 0f)
 	{
 		base.Open(time);
-		this._childInfo[0].gui.Hide(true);
-		this._childInfo[1].gui.Hide(true);
+		this._childInfo[(int)eChild.arrowUp].gui.Hide(true);
+		this._childInfo[(int)eChild.arrowLow].gui.Hide(true);
 		this.UpdateArrow();
-		this._updateFlg |= 1;
-		this._childInfo[43].gui.Hide(true);
-		this._childInfo[43].gui.GetMenuCtrl().SetBtnEnableAll(false);
+		this._updateFlg |= (int)eFlg.btnEnable;
+		this._childInfo[(int)eChild.change].gui.Hide(true);
+		this._childInfo[(int)eChild.change].gui.GetMenuCtrl().SetBtnEnableAll(false);
 	}
 
 	protected override void Init()
 	{
 		// This must be set before ChildSetting, which sizes the icon slots from it.
-		this._dispItemNum = 40;
+		this._dispItemNum = CguiItemBox.c_dispItemNum;
 		this.ChildSetting();
 		base.Init();
 		this.m_objScrType = eScrollType.vertical;
@@ -332,35 +331,34 @@ public class CguiItemBox : CguiScrollBase
 		this.m_scrStartDragOfsY = 4;
 		this.m_objSize = new Vector2(115f, 125f);
 		this.m_duplicateChild = true;
-		this.m_startScrChildIdx = 3;
+		this.m_startScrChildIdx = (int)eChild.beginItem;
 		this.m_endScrChildIdx = 42;
 		this._enableBtn = true;
 	}
 
 	protected virtual void ChildSetting()
 	{
-		int num = 44;
-		CguiObject.sChild[] array = new CguiObject.sChild[num];
+		CguiObject.sChild[] children = new CguiObject.sChild[(int)eChild.num];
 		for (int i = 0; i < this._dispItemNum; i++)
 		{
-			array[3 + i] = this._childInfo[3];
+			children[(int)eChild.beginItem + i] = this._childInfo[(int)eChildOrigin.item];
 		}
-		array[1] = this._childInfo[2];
-		array[0] = this._childInfo[1];
-		array[43] = this._childInfo[0];
-		array[2] = this._childInfo[4];
+		children[(int)eChild.arrowLow] = this._childInfo[(int)eChildOrigin.arrowLow];
+		children[(int)eChild.arrowUp] = this._childInfo[(int)eChildOrigin.arrowUp];
+		children[(int)eChild.change] = this._childInfo[(int)eChildOrigin.change];
+		children[(int)eChild.scrollBar] = this._childInfo[(int)eChildOrigin.scrollBar];
 		// The arrows are given an absolute z of -470 by cancelling out their parent's z.
-		array[1].posZ = -470f - array[1].parent.localPosition.z;
-		array[0].posZ = -470f - array[0].parent.localPosition.z;
-		base.SetChildInfoArray(array);
+		children[(int)eChild.arrowLow].posZ = -470f - children[(int)eChild.arrowLow].parent.localPosition.z;
+		children[(int)eChild.arrowUp].posZ = -470f - children[(int)eChild.arrowUp].parent.localPosition.z;
+		base.SetChildInfoArray(children);
 	}
 
 	protected override void Begin()
 	{
 		base.Begin();
-		CguiCoMnScrollbar cguiCoMnScrollbar = this._childInfo[2].gui as CguiCoMnScrollbar;
-		base.SetScrollBar(cguiCoMnScrollbar.GetScrollBar());
-		cguiCoMnScrollbar.SetSize(700);
+		CguiCoMnScrollbar scrollBar = this._childInfo[(int)eChild.scrollBar].gui as CguiCoMnScrollbar;
+		base.SetScrollBar(scrollBar.GetScrollBar());
+		scrollBar.SetSize(700);
 		if (this._menuCtrl != null)
 		{
 			this._alphaEnableBtn = new bool[this._dispItemNum];
@@ -368,10 +366,10 @@ public class CguiItemBox : CguiScrollBase
 			for (int i = 0; i < this._dispItemNum; i++)
 			{
 				this._alphaEnableBtn[i] = true;
-				this._menuCtrl.SetBtnInfo(i, this._childInfo[3 + i].gui.GetButtonCtrl(), i);
-				CguiCoItemSet cguiCoItemSet = this._childInfo[3 + i].gui as CguiCoItemSet;
-				cguiCoItemSet.SetBtnUse(true);
-				cguiCoItemSet.GetButtonCtrl().SetTimeToLongPress(0.4f);
+				this._menuCtrl.SetBtnInfo(i, this._childInfo[(int)eChild.beginItem + i].gui.GetButtonCtrl(), i);
+				CguiCoItemSet itemSet = this._childInfo[(int)eChild.beginItem + i].gui as CguiCoItemSet;
+				itemSet.SetBtnUse(true);
+				itemSet.GetButtonCtrl().SetTimeToLongPress(0.4f);
 			}
 		}
 		this.UniqueChildSetting();
@@ -379,8 +377,8 @@ public class CguiItemBox : CguiScrollBase
 
 	protected virtual void UniqueChildSetting()
 	{
-		CguiCoBtnChange cguiCoBtnChange = this._childInfo[43].gui as CguiCoBtnChange;
-		cguiCoBtnChange.SetType(CguiCoBtnChange.eType.sort);
+		CguiCoBtnChange btnChange = this._childInfo[(int)eChild.change].gui as CguiCoBtnChange;
+		btnChange.SetType(CguiCoBtnChange.eType.sort);
 	}
 
 	protected override void Run()
@@ -388,31 +386,31 @@ public class CguiItemBox : CguiScrollBase
 		base.Run();
 		// While scrolling, every icon button is disabled so that a drag does not register as a
 		// tap.
-		bool flag = this.IsScroll();
+		bool isScroll = this.IsScroll();
 		CloadManager.Instance.SetCurrent(this.GetOfsBtnIdx(this.Offset));
 		this.UpdateArrow();
-		if (this._preIsScroll != flag)
+		if (this._preIsScroll != isScroll)
 		{
-			this._preIsScroll = flag;
-			this._updateFlg |= 1;
+			this._preIsScroll = isScroll;
+			this._updateFlg |= (int)eFlg.btnEnable;
 		}
-		if ((this._updateFlg & 1) != 0)
+		if ((this._updateFlg & (int)eFlg.btnEnable) != 0)
 		{
 			// Bit 1 (button enable) and bit 2 (sprite) are cleared separately. Clearing one leaves
 			// the other pending.
-			this._updateFlg &= -2;
+			this._updateFlg &= ~(int)eFlg.btnEnable;
 			for (int i = 0; i < this._dispItemNum; i++)
 			{
-				CguiCoItemSet cguiCoItemSet = this._childInfo[3 + i].gui as CguiCoItemSet;
-				if (cguiCoItemSet != null)
+				CguiCoItemSet itemSet = this._childInfo[(int)eChild.beginItem + i].gui as CguiCoItemSet;
+				if (itemSet != null)
 				{
-					cguiCoItemSet.SetBtnUse(!this._preIsScroll && this._enableBtn && this._alphaEnableBtn[i] && cguiCoItemSet.GetAe().Visible);
+					itemSet.SetBtnUse(!this._preIsScroll && this._enableBtn && this._alphaEnableBtn[i] && itemSet.GetAe().Visible);
 				}
 			}
 		}
-		if ((this._updateFlg & 2) != 0)
+		if ((this._updateFlg & (int)eFlg.sprite) != 0)
 		{
-			this._updateFlg &= -3;
+			this._updateFlg &= ~(int)eFlg.sprite;
 			this.UpdateMenuIdx();
 		}
 	}

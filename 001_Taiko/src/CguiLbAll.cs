@@ -49,11 +49,11 @@ public class CguiLbAll : CguiAe
             return;
         }
 		// The tile slots start at child 3, which is why every tile index is offset by 3.
-		CguiLbItem cguiLbItem = (this._childInfo[3 + idx].gui as CguiLbItem);
-		cguiLbItem.SetType(type);
-		cguiLbItem.SetStamp(stamp);
-		cguiLbItem.SetItem(val, sp, id, category);
-		cguiLbItem.SetDay(day);
+		CguiLbItem item = (this._childInfo[(int)eChild.item + idx].gui as CguiLbItem);
+		item.SetType(type);
+		item.SetStamp(stamp);
+		item.SetItem(val, sp, id, category);
+		item.SetDay(day);
 	}
 
 	public void SetBonus(int idx, CguiLbItem.eType type, CguiLbItem.eStamp stamp, Sprite sp, Sprite ele, int star, int day, int id, bool costume = false)
@@ -62,26 +62,26 @@ public class CguiLbAll : CguiAe
         {
             return;
         }
-		CguiLbItem cguiLbItem = (this._childInfo[3 + idx].gui as CguiLbItem);
-		cguiLbItem.SetType(type);
-		cguiLbItem.SetStamp(stamp);
-		cguiLbItem.SetGod(star, sp, ele, id, costume);
-		cguiLbItem.SetDay(day);
+		CguiLbItem item = (this._childInfo[(int)eChild.item + idx].gui as CguiLbItem);
+		item.SetType(type);
+		item.SetStamp(stamp);
+		item.SetGod(star, sp, ele, id, costume);
+		item.SetDay(day);
 	}
 
 	public void SetStamp(Sprite sp)
 	{
 		for (int i = 0; i < CguiLbAll.cItemMax; i++)
 		{
-			CguiLbItem cguiLbItem = (this._childInfo[3 + i].gui as CguiLbItem);
-			cguiLbItem.SetStampTex(sp);
+			CguiLbItem item = (this._childInfo[(int)eChild.item + i].gui as CguiLbItem);
+			item.SetStampTex(sp);
 		}
 	}
 
 	public void SetBG(Sprite sp)
 	{
-		CguiChangeSprite cguiChangeSprite = (this._childInfo[1].gui as CguiChangeSprite);
-		cguiChangeSprite.SetSprite(0, sp);
+		CguiChangeSprite bg = (this._childInfo[(int)eChild.bg].gui as CguiChangeSprite);
+		bg.SetSprite(0, sp);
 	}
 
 	/// <summary>
@@ -94,65 +94,65 @@ public class CguiLbAll : CguiAe
         {
             return;
         }
-		CguiLbItem cguiLbItem = (this._childInfo[3 + idx].gui as CguiLbItem);
-		cguiLbItem.PlayStamp();
+		CguiLbItem item = (this._childInfo[(int)eChild.item + idx].gui as CguiLbItem);
+		item.PlayStamp();
 	}
 
 	public void PlayComplete()
 	{
-		this._childInfo[0].gui.Hide(false);
-		this._childInfo[0].gui.Play(0);
+		this._childInfo[(int)eChild.comp].gui.Hide(false);
+		this._childInfo[(int)eChild.comp].gui.Play(0);
 		// The completion effect is unhidden before it plays because Open hides it.
 		CsoundManagerCri.Instance.Play(1036, false, 0f, 8, 0, 5);
 	}
 
 	public void PlayNext()
 	{
-		this._childInfo[2].gui.Hide(false);
-		this._childInfo[2].gui.Open(0f);
+		this._childInfo[(int)eChild.next].gui.Hide(false);
+		this._childInfo[(int)eChild.next].gui.Open(0f);
 	}
 
 	public void EndNext()
 	{
-		this._childInfo[2].gui.Hide(true);
-		this._childInfo[0].gui.Hide(true);
+		this._childInfo[(int)eChild.next].gui.Hide(true);
+		this._childInfo[(int)eChild.comp].gui.Hide(true);
 	}
 
 	public override void Open(float time = 0f)
 	{
 		base.Open(time);
-		float num = 0f;
+		float scale = 0f;
 		// More than 25 tiles means six rows, so the row pitch and scale shrink to fit. For
 		// example, 30 tiles use a 108 pitch at 0.75 scale.
 		if (this._bonusNum > 25)
 		{
 			this.cOfsY = 108f;
-			num = 0.75f;
+			scale = 0.75f;
 		}
 		else
 		{
 			this.cOfsY = 118f;
-			num = 0.95f;
+			scale = 0.95f;
 		}
-		int num2 = 0;
+		int dispIdx = 0;
 		for (int i = 0; i < CguiLbAll.cItemMax; i++)
 		{
 			if (i < this._bonusNum)
 			{
 				// Tiles wrap every 5 columns, and each tile gets a slightly closer z so that later
 				// tiles draw on top. For example, tile 7 lands at (236, -cOfsY+40).
-				Vector3 vector = new Vector3(118f * ((float)num2 % 5f), -this.cOfsY * Mathf.Floor((float)num2 / 5f) + 40f, (float)i * -1f);
-				this._childInfo[3 + i].gui.SetPosition(vector);
-				this._childInfo[3 + i].gui.SetScaleXY(new Vector3(num, num));
-				num2++;
+				Vector3 pos = new Vector3(118f * ((float)dispIdx % 5f), -this.cOfsY * Mathf.Floor((float)dispIdx / 5f) + 40f, (float)i * -1f);
+				this._childInfo[(int)eChild.item + i].gui.SetPosition(pos);
+				this._childInfo[(int)eChild.item + i].gui.SetScaleXY(new Vector3(scale, scale));
+				dispIdx++;
 			}
 			else
 			{
-				this._childInfo[3 + i].gui.Hide(true);
+				this._childInfo[(int)eChild.item + i].gui.Hide(true);
 			}
 		}
-		this._childInfo[0].gui.Hide(true);
-		this._childInfo[2].gui.Hide(true);
+		this._childInfo[(int)eChild.comp].gui.Hide(true);
+		this._childInfo[(int)eChild.next].gui.Hide(true);
 	}
 
 	protected override void Init()
@@ -161,12 +161,12 @@ public class CguiLbAll : CguiAe
 		// cItemMax times after comp, bg and next. The origin order (comp, bg, item, next)
 		// therefore differs from the runtime order in eChild.
 		List<CguiObject.sChild> list = new List<CguiObject.sChild>();
-		list.Add(this._childInfo[0]);
-		list.Add(this._childInfo[1]);
-		list.Add(this._childInfo[3]);
+		list.Add(this._childInfo[(int)eOrigin.comp]);
+		list.Add(this._childInfo[(int)eOrigin.bg]);
+		list.Add(this._childInfo[(int)eOrigin.next]);
 		for (int i = 0; i < CguiLbAll.cItemMax; i++)
 		{
-			list.Add(this._childInfo[2]);
+			list.Add(this._childInfo[(int)eOrigin.item]);
 		}
 		base.SetChildInfoArray(list.ToArray());
 		base.Init();
@@ -176,6 +176,6 @@ public class CguiLbAll : CguiAe
 	{
 		base.Begin();
 		// The completion effect is pushed forward in z so that it draws over the tiles.
-		this._childInfo[0].gui.SetPosition(new Vector3(0f, 0f, -10f));
+		this._childInfo[(int)eChild.comp].gui.SetPosition(new Vector3(0f, 0f, -10f));
 	}
 }

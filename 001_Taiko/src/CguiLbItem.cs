@@ -50,13 +50,13 @@ public class CguiLbItem : CguiAe
 		case CguiLbItem.eType.ukiwa:
 			// Only the ukiwa type swaps the frame sprite. Choosing ikari afterwards leaves that
 			// frame sprite in place.
-			this._ae.SetLayerActive(this.ConvLayerIdx(1), true);
-			this._ae.SetLayerActive(this.ConvLayerIdx(2), false);
-			this._ae.SetLayerSprite(this.ConvLayerIdx(0), this._changeSprite[1]);
+			this._ae.SetLayerActive(this.ConvLayerIdx((int)eLayer.ukiwa), true);
+			this._ae.SetLayerActive(this.ConvLayerIdx((int)eLayer.ikari), false);
+			this._ae.SetLayerSprite(this.ConvLayerIdx((int)eLayer.waku), this._changeSprite[(int)eTex.rare]);
 			break;
 		case CguiLbItem.eType.ikari:
-			this._ae.SetLayerActive(this.ConvLayerIdx(1), false);
-			this._ae.SetLayerActive(this.ConvLayerIdx(2), true);
+			this._ae.SetLayerActive(this.ConvLayerIdx((int)eLayer.ukiwa), false);
+			this._ae.SetLayerActive(this.ConvLayerIdx((int)eLayer.ikari), true);
 			break;
 		}
 	}
@@ -75,39 +75,39 @@ public class CguiLbItem : CguiAe
 	public void PlayStamp()
 	{
 		// The stamp is unhidden first because Open hides it for the non and get states.
-		this._childInfo[0].gui.Hide(false);
-		this._childInfo[0].gui.Play(0);
+		this._childInfo[(int)eChild.stamp].gui.Hide(false);
+		this._childInfo[(int)eChild.stamp].gui.Play(0);
 		CsoundManagerCri.Instance.Play(1048, false, 0f, 8, 0, 5);
 	}
 
 	public void SetItem(int val, Sprite sp, int id, eItemCategory category)
 	{
-		CguiCoIcnAll cguiCoIcnAll = this._childInfo[2].gui as CguiCoIcnAll;
-		cguiCoIcnAll.SetIconType(CguiCoIcnAll.eIconType.item);
-		cguiCoIcnAll.SetItemNum(val);
-		CguiCoItemSet iconItem = cguiCoIcnAll.GetIconItem();
+		CguiCoIcnAll icon = this._childInfo[(int)eChild.item].gui as CguiCoIcnAll;
+		icon.SetIconType(CguiCoIcnAll.eIconType.item);
+		icon.SetItemNum(val);
+		CguiCoItemSet iconItem = icon.GetIconItem();
 		iconItem.SetItem(sp, id, category);
 	}
 
 	public void SetGod(int star, Sprite sp, Sprite ele, int id, bool costume = false)
 	{
-		CguiCoIcnAll cguiCoIcnAll = this._childInfo[2].gui as CguiCoIcnAll;
+		CguiCoIcnAll icon = this._childInfo[(int)eChild.item].gui as CguiCoIcnAll;
 		if (costume)
 		{
-			cguiCoIcnAll.SetIconType(CguiCoIcnAll.eIconType.costume);
+			icon.SetIconType(CguiCoIcnAll.eIconType.costume);
 		}
 		else
 		{
-			cguiCoIcnAll.SetIconType(CguiCoIcnAll.eIconType.god);
+			icon.SetIconType(CguiCoIcnAll.eIconType.god);
 		}
-		cguiCoIcnAll.SetMainIcon(sp, id);
-		cguiCoIcnAll.SetItemStarNum(star, false);
+		icon.SetMainIcon(sp, id);
+		icon.SetItemStarNum(star, false);
 	}
 
 	public void SetDay(int day)
 	{
-		CguiNumberBase cguiNumberBase = this._childInfo[1].gui as CguiNumberBase;
-		cguiNumberBase.SetValue(day, 0f);
+		CguiNumberBase dayNum = this._childInfo[(int)eChild.day].gui as CguiNumberBase;
+		dayNum.SetValue(day, 0f);
 	}
 
 	public override void Open(float time = 0f)
@@ -117,10 +117,10 @@ public class CguiLbItem : CguiAe
 		{
 		case CguiLbItem.eStamp.non:
 		case CguiLbItem.eStamp.get:
-			this._childInfo[0].gui.Hide(true);
+			this._childInfo[(int)eChild.stamp].gui.Hide(true);
 			break;
 		case CguiLbItem.eStamp.end:
-			this._childInfo[0].gui.Play(0, 10f);
+			this._childInfo[(int)eChild.stamp].gui.Play(0, 10f);
 			break;
 		}
 	}
@@ -128,14 +128,14 @@ public class CguiLbItem : CguiAe
 	protected override void Begin()
 	{
 		base.Begin();
-		CguiCoIcnAll cguiCoIcnAll = this._childInfo[2].gui as CguiCoIcnAll;
+		CguiCoIcnAll icon = this._childInfo[(int)eChild.item].gui as CguiCoIcnAll;
 		// Every icon variant has its buttons turned off, so the tile never reacts to taps
 		// whichever icon type is shown.
-		cguiCoIcnAll.SetBtnUse(false);
-		cguiCoIcnAll.GetIconChara().SetBtnUse(false);
-		cguiCoIcnAll.GetIconEnemy().SetBtnEnable(false);
-		cguiCoIcnAll.GetIconGod().SetBtnUse(false);
-		cguiCoIcnAll.GetIconItem().SetBtnUse(false);
+		icon.SetBtnUse(false);
+		icon.GetIconChara().SetBtnUse(false);
+		icon.GetIconEnemy().SetBtnEnable(false);
+		icon.GetIconGod().SetBtnUse(false);
+		icon.GetIconItem().SetBtnUse(false);
 	}
 
 	protected override void Run()

@@ -42,13 +42,13 @@ public class CguiPchBtnTab : CguiAe {
 		// Text sprites follow the two button sprites, so a tab type maps to sprite index type+2.
 		switch(type){
 		case CguiPchBtnTab.eTabType.money:
-			si = (0+2);
+			si = (int)eTabSprite.txt_money;
 			break;
 		case CguiPchBtnTab.eTabType.item:
-			si = (1+2);
+			si = (int)eTabSprite.txt_item;
 			break;
 		case CguiPchBtnTab.eTabType.other:
-			si = (2+2);
+			si = (int)eTabSprite.txt_other;
 			break;
 		}
 		gui.SetSprite((int)eTabLayer.txt, si);
@@ -62,7 +62,7 @@ public class CguiPchBtnTab : CguiAe {
 		// while selected.
 		int si = 0;
 		if(_select == false){
-			si = (1+0);
+			si = (int)eTabSprite.btn_idle;
 		}
 		gui.SetSprite((int)eTabLayer.btn01, si);
 		gui.SetSprite((int)eTabLayer.btn02, si);

@@ -194,7 +194,7 @@ public class CguiPchPtTitleList : CguiScrollBase {
 		list.Add(_childInfo[(int)eOriginChild.lower]);
 
 		// The z offset is set on child 1 of the original layout before the list is rebuilt.
-		SetChildPosZ(1, -40.0f);
+		SetChildPosZ((int)eOriginChild.item, -40.0f);
 		// 子供リストを設定する.
 		for(int i = 0; i < cDispNum; i++){
 			list.Add(_childInfo[(int)eOriginChild.item]);
@@ -243,15 +243,15 @@ public class CguiPchPtTitleList : CguiScrollBase {
 		base.Begin();
 
 		// 見た目の操作上、クリックできた方がよい.
-		CguiScrollBarBase gui = (CguiScrollBarBase)_childInfo[0].gui;
+		CguiScrollBarBase gui = (CguiScrollBarBase)_childInfo[(int)eChild.scrbar].gui;
 
 		gui.SetScrollBarSize(700);
 		gui.SetScrollType(false);
 
 		for(int i = 0; i < cDispNum; i++){
 			// Items begin at child index 3, after scrbar, upper and lower.
-			CguiChangeSprite gui_cs = (CguiChangeSprite)_childInfo[3 + i].gui;
-			CfontObject font = gui_cs.GetFontObject(0);
+			CguiChangeSprite gui_cs = (CguiChangeSprite)_childInfo[(int)eChild.item + i].gui;
+			CfontObject font = gui_cs.GetFontObject((int)eFont.nonItem);
 			font.SetAnchor(eFontAnchor.ml);
 			font.SetFontSize(22.0f);
 			font.SetColor(new Color32(85,85,85,255));

@@ -58,7 +58,7 @@ public class CguiPrFrmLower : CguiMenuBase
 	{
 		// Text reads current page, a master-text separator, then total, e.g. 2, separator, 5 for
 		// page 2 of 5.
-		string str = now.ToString() + Cserver.GetMasterTextText( (long)14 ) + max.ToString();
+		string str = now.ToString() + Cserver.GetMasterTextText( 14 ) + max.ToString();
 		SetFontText( (int)eFont.page, str );
 		_now = now;
 		_max = max;

@@ -89,11 +89,11 @@ public class CguiPrFrmUpper : CguiMenuBase
 		base.Begin();
 		// Tab types are bound by position; children 0, 1 and 2 must be tab buttons in money, item,
 		// other order.
-		CguiPrBtnTab tabObj = _childInfo[0].gui as CguiPrBtnTab;
+		CguiPrBtnTab tabObj = _childInfo[(int)eChild.money].gui as CguiPrBtnTab;
 		tabObj.SetTabType( CguiPrBtnTab.eTabType.money );
-		tabObj = _childInfo[1].gui as CguiPrBtnTab;
+		tabObj = _childInfo[(int)eChild.item].gui as CguiPrBtnTab;
 		tabObj.SetTabType( CguiPrBtnTab.eTabType.item );
-		tabObj = _childInfo[2].gui as CguiPrBtnTab;
+		tabObj = _childInfo[(int)eChild.other].gui as CguiPrBtnTab;
 		tabObj.SetTabType( CguiPrBtnTab.eTabType.other );
 	}
 }

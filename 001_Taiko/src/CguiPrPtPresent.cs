@@ -105,11 +105,11 @@ public class CguiPrPtPresent : CguiScrollBase
 		CfontObject fontObj = _fontCtrl.GetFontObject((int)eFont.nonItem);
 		// The empty-list text is shown only when there are no items, and its wording depends on
 		// history mode.
-		fontObj.Hide( !(ObjNum == 0) );
+		fontObj.Hide( ObjNum != 0 );
 		if ( _history ) {
-			fontObj.SetText( Cserver.GetMasterTextText((long)364) );
+			fontObj.SetText( Cserver.GetMasterTextText(364) );
 		} else{
-			fontObj.SetText( Cserver.GetMasterTextText((long)127) );
+			fontObj.SetText( Cserver.GetMasterTextText(127) );
 		}
 
 		for( int i=0; i<cDispNum; i++ ) {
@@ -297,7 +297,7 @@ public class CguiPrPtPresent : CguiScrollBase
 		// Window is always sized for six rows, not for the item count.
 		SetupWindowScale( cDispNum );
 		CfontObject fontObj = _fontCtrl.GetFontObject((int)eFont.nonItem);
-		fontObj.Hide( !(ObjNum == 0) );
+		fontObj.Hide( ObjNum != 0 );
 	}
 	// ウィンドウスケールの調整.
 	private void SetupWindowScale( int num )
@@ -378,7 +378,7 @@ public class CguiPrPtPresent : CguiScrollBase
 
 		// 配置フォント.
 		CfontObject fontObj = _fontCtrl.GetFontObject( (int)eFont.nonItem );
-		fontObj.SetText( Cserver.GetMasterTextText((long)127) );
+		fontObj.SetText( Cserver.GetMasterTextText(127) );
 		fontObj.SetFontSize( 20 );
 		fontObj.SetAnchor( eFontAnchor.mc );
 		fontObj.SetColor( new Color( 0.33f, 0.33f, 0.33f, 1.0f ) );

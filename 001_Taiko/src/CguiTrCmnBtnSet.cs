@@ -7,14 +7,14 @@ public class CguiTrCmnBtnSet : CguiCoMnButton
 {
 	public void SetBoxNum(int num, int max)
 	{
-		CguiChangeSprite cguiChangeSprite = this._childInfo[0].gui as CguiChangeSprite;
+		CguiChangeSprite counter = this._childInfo[(int)eChild.count].gui as CguiChangeSprite;
 		CfontObject fontObject;
-		string text = num.ToString();
-		fontObject = cguiChangeSprite.GetFontObject(0);
-		fontObject.SetText(text);
+		string numText = num.ToString();
+		fontObject = counter.GetFontObject((int)eFont.num);
+		fontObject.SetText(numText);
 		// Values up to three digits use size 20; longer ones use 15, so 999 shows at 20 and 1000
 		// at 15.
-		if (text.Length <= 3)
+		if (numText.Length <= 3)
 		{
 			fontObject.SetFontSize(20f);
 		}
@@ -22,11 +22,11 @@ public class CguiTrCmnBtnSet : CguiCoMnButton
 		{
 			fontObject.SetFontSize(15f);
 		}
-		string text2 = max.ToString();
-		fontObject = cguiChangeSprite.GetFontObject(2);
+		string maxText = max.ToString();
+		fontObject = counter.GetFontObject((int)eFont.max);
 		fontObject.SetText(max.ToString());
 		// The maximum is sized by its own digit count, independent of the current value.
-		if (text2.Length <= 3)
+		if (maxText.Length <= 3)
 		{
 			fontObject.SetFontSize(20f);
 		}
@@ -39,24 +39,24 @@ public class CguiTrCmnBtnSet : CguiCoMnButton
 	public override void Open(float time = 0f)
 	{
 		base.Open(time);
-		this._childInfo[1].gui.Hide(true);
-		this._childInfo[2].gui.Hide(true);
+		this._childInfo[(int)eChild.sell].gui.Hide(true);
+		this._childInfo[(int)eChild.fix].gui.Hide(true);
 		// The counter is moved to y -85 every time it opens, which overrides any earlier position.
-		this._childInfo[0].gui.SetPositionXY(new Vector3(0f, -85f));
+		this._childInfo[(int)eChild.count].gui.SetPositionXY(new Vector3(0f, -85f));
 	}
 
 	protected override void Begin()
 	{
 		base.Begin();
-		CguiChangeSprite cguiChangeSprite = this._childInfo[0].gui as CguiChangeSprite;
-		CfontObject fontObject = cguiChangeSprite.GetFontObject(0);
+		CguiChangeSprite counter = this._childInfo[(int)eChild.count].gui as CguiChangeSprite;
+		CfontObject fontObject = counter.GetFontObject((int)eFont.num);
 		// The current value is right aligned and the maximum left aligned, so both sit against the
 		// slash between them.
 		fontObject.SetAnchor(eFontAnchor.mr);
-		fontObject = cguiChangeSprite.GetFontObject(1);
+		fontObject = counter.GetFontObject((int)eFont.slash);
 		fontObject.SetFontSize(20f);
 		fontObject.SetText(Cserver.GetMasterTextText(14L));
-		fontObject = cguiChangeSprite.GetFontObject(2);
+		fontObject = counter.GetFontObject((int)eFont.max);
 		fontObject.SetAnchor(eFontAnchor.ml);
 	}
 

@@ -11,15 +11,15 @@ public class CguiTrCmnDspChara : CguiAe
 		{
 			// Every child is assumed to be a CguiAe; a child of another type would make this loop
 			// fail.
-			CguiAe cguiAe = this._childInfo[i].gui as CguiAe;
-			cguiAe.Hide(false);
-			cguiAe.Play(cguiAe.GetOpenIndex(), false, (float)(cguiAe.GetAe().GetAnimFrame(cguiAe.GetOpenIndex()) - 1), false);
-			if (i == 0)
+			CguiAe child = this._childInfo[i].gui as CguiAe;
+			child.Hide(false);
+			child.Play(child.GetOpenIndex(), false, (float)(child.GetAe().GetAnimFrame(child.GetOpenIndex()) - 1), false);
+			if (i == (int)eChild.name)
 			{
 				// Two colours are set one after the other; the second call leaves the name child
 				// white.
-				cguiAe.SetMasterColor(new Color(1f, 1f, 0.999f, 1f));
-				cguiAe.SetMasterColor(Color.white);
+				child.SetMasterColor(new Color(1f, 1f, 0.999f, 1f));
+				child.SetMasterColor(Color.white);
 			}
 		}
 	}
@@ -59,28 +59,28 @@ public class CguiTrCmnDspChara : CguiAe
 	/// </summary>
 	public void SetCharaName(string name)
 	{
-		CguiTrCmnPtDspChara cguiTrCmnPtDspChara = this._childInfo[1].gui as CguiTrCmnPtDspChara;
-		cguiTrCmnPtDspChara.SetCharaName(name);
+		CguiTrCmnPtDspChara chara = this._childInfo[(int)eChild.chara].gui as CguiTrCmnPtDspChara;
+		chara.SetCharaName(name);
 	}
 
 	public void SetCharaElement(Sprite element)
 	{
-		CguiTrCmnPtDspChara cguiTrCmnPtDspChara = this._childInfo[1].gui as CguiTrCmnPtDspChara;
-		cguiTrCmnPtDspChara.SetElement(element);
+		CguiTrCmnPtDspChara chara = this._childInfo[(int)eChild.chara].gui as CguiTrCmnPtDspChara;
+		chara.SetElement(element);
 		this._elementSpr = element;
 	}
 
 	public void SetCharaSprite(Sprite spr)
 	{
-		CguiTrCmnPtDspChara cguiTrCmnPtDspChara = this._childInfo[1].gui as CguiTrCmnPtDspChara;
-		cguiTrCmnPtDspChara.SetCharaSprite(spr);
+		CguiTrCmnPtDspChara chara = this._childInfo[(int)eChild.chara].gui as CguiTrCmnPtDspChara;
+		chara.SetCharaSprite(spr);
 		this._charaSpr = spr;
 	}
 
 	public void SetCharaFrame(Sprite frame)
 	{
-		CguiTrCmnPtDspChara cguiTrCmnPtDspChara = this._childInfo[1].gui as CguiTrCmnPtDspChara;
-		cguiTrCmnPtDspChara.SetFrame(frame);
+		CguiTrCmnPtDspChara chara = this._childInfo[(int)eChild.chara].gui as CguiTrCmnPtDspChara;
+		chara.SetFrame(frame);
 		this._charaFrameSpr = frame;
 	}
 
@@ -90,28 +90,28 @@ public class CguiTrCmnDspChara : CguiAe
 	/// </summary>
 	public void SetGodInfo(string name, string kana, int starNum, bool starRed)
 	{
-		CguiTrToDspName cguiTrToDspName = this._childInfo[0].gui as CguiTrToDspName;
-		cguiTrToDspName.SetGodInfo(name, kana, starNum, this._godElemSpr, this._godFrameSpr, starRed);
+		CguiTrToDspName namePlate = this._childInfo[(int)eChild.name].gui as CguiTrToDspName;
+		namePlate.SetGodInfo(name, kana, starNum, this._godElemSpr, this._godFrameSpr, starRed);
 	}
 
 	public void SetGodSprite(Sprite spr)
 	{
-		CguiCoGodPicMove cguiCoGodPicMove = this._childInfo[2].gui as CguiCoGodPicMove;
-		cguiCoGodPicMove.SetSprite(spr);
+		CguiCoGodPicMove godPic = this._childInfo[(int)eChild.god].gui as CguiCoGodPicMove;
+		godPic.SetSprite(spr);
 		this._godSpr = spr;
 	}
 
 	public void SetGodElement(Sprite spr)
 	{
-		CguiTrToDspName cguiTrToDspName = this._childInfo[0].gui as CguiTrToDspName;
-		cguiTrToDspName.SetElementSpr(spr);
+		CguiTrToDspName namePlate = this._childInfo[(int)eChild.name].gui as CguiTrToDspName;
+		namePlate.SetElementSpr(spr);
 		this._godElemSpr = spr;
 	}
 
 	public void SetFrame(Sprite spr)
 	{
-		CguiTrToDspName cguiTrToDspName = this._childInfo[0].gui as CguiTrToDspName;
-		cguiTrToDspName.SetFrameSpr(spr);
+		CguiTrToDspName namePlate = this._childInfo[(int)eChild.name].gui as CguiTrToDspName;
+		namePlate.SetFrameSpr(spr);
 		this._godFrameSpr = spr;
 	}
 
@@ -129,9 +129,9 @@ public class CguiTrCmnDspChara : CguiAe
 		base.Begin();
 		// The character board (child 1) becomes button 1 and the deity picture (child 2) button 0,
 		// matching eBtnIdx.
-		this._menuCtrl.InitSetBtnNum(2);
-		this._menuCtrl.SetBtnInfo(1, this._childInfo[1].gui.GetButtonCtrl(), 1);
-		this._menuCtrl.SetBtnInfo(0, this._childInfo[2].gui.GetButtonCtrl(), 0);
+		this._menuCtrl.InitSetBtnNum((int)eBtnIdx.num);
+		this._menuCtrl.SetBtnInfo((int)eBtnIdx.chara, this._childInfo[(int)eChild.chara].gui.GetButtonCtrl(), (int)eBtnIdx.chara);
+		this._menuCtrl.SetBtnInfo((int)eBtnIdx.god, this._childInfo[(int)eChild.god].gui.GetButtonCtrl(), (int)eBtnIdx.god);
 	}
 
 	private Sprite _godSpr;

@@ -9,19 +9,19 @@ public class CguiTrCmnEffLimitPanel : CguiObject
 		base.Open(0f);
 		if (this._animator != null)
 		{
-			this._animator.Play(0);
+			this._animator.Play((int)eAnimIdx.open);
 		}
 	}
 
 	protected override bool IsOpenEnd()
 	{
-		bool flag = base.IsOpenEnd();
+		bool isEnd = base.IsOpenEnd();
 		// Without an animator only the base result counts.
-		if (flag && this._animator != null)
+		if (isEnd && this._animator != null)
 		{
-			flag = !this._animator.IsPlaying();
+			isEnd = !this._animator.IsPlaying();
 		}
-		return flag;
+		return isEnd;
 	}
 
 	protected override void Init()

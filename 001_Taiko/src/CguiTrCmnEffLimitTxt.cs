@@ -16,12 +16,12 @@ public class CguiTrCmnEffLimitTxt : CguiObject
 
 	protected override bool IsOpenEnd()
 	{
-		bool flag = base.IsOpenEnd();
-		if (flag && this._animator != null)
+		bool isEnd = base.IsOpenEnd();
+		if (isEnd && this._animator != null)
 		{
-			flag = !this._animator.IsPlaying();
+			isEnd = !this._animator.IsPlaying();
 		}
-		return flag;
+		return isEnd;
 	}
 
 	protected override void Init()
