@@ -8,44 +8,44 @@ public class CguiTsBtnTab : CguiAe
 {
 	public void SetTabType(CguiTsBtnTab.eTabType type)
 	{
-		CguiChangeSprite cguiChangeSprite = this._childInfo[1].gui as CguiChangeSprite;
-		int num = 0;
+		CguiChangeSprite tabSprite = this._childInfo[(int)eChild.tab].gui as CguiChangeSprite;
+		int textSprite = 0;
 		switch (type)
 		{
 		case CguiTsBtnTab.eTabType.money:
-			num = 2;
+			textSprite = (int)eTabSprite.txt_money;
 			break;
 		case CguiTsBtnTab.eTabType.item:
-			num = 3;
+			textSprite = (int)eTabSprite.txt_item;
 			break;
 		case CguiTsBtnTab.eTabType.other:
-			num = 4;
+			textSprite = (int)eTabSprite.txt_other;
 			break;
 		}
 		// Layer 2 is the text layer; sprite patterns 2 to 4 follow eTabSprite, so money shows
 		// txt_money. An unlisted type leaves pattern 0.
-		cguiChangeSprite.SetSprite(2, num);
+		tabSprite.SetSprite((int)eTabLayer.txt, textSprite);
 	}
 
 	public void SetSelect(bool select)
 	{
 		this._select = select;
-		CguiChangeSprite cguiChangeSprite = this._childInfo[1].gui as CguiChangeSprite;
-		int pat = 0;
+		CguiChangeSprite tabSprite = this._childInfo[(int)eChild.tab].gui as CguiChangeSprite;
+		int pat = (int)eTabSprite.btn_select;
 		// Pattern 0 is btn_select and 1 is btn_idle; both button layers get the same pattern.
 		if (!this._select)
 		{
-			pat = 1;
+			pat = (int)eTabSprite.btn_idle;
 		}
-		cguiChangeSprite.SetSprite(0, pat);
-		cguiChangeSprite.SetSprite(1, pat);
-		cguiChangeSprite.SetLayerActive(1, this._select);
+		tabSprite.SetSprite((int)eTabLayer.btn01, pat);
+		tabSprite.SetSprite((int)eTabLayer.btn02, pat);
+		tabSprite.SetLayerActive((int)eTabLayer.btn02, this._select);
 	}
 
 	public void SetUpdateIcon(bool enable)
 	{
 		this._iconEnable = enable;
-		this._childInfo[0].gui.Hide(!this._iconEnable);
+		this._childInfo[(int)eChild.updIcn].gui.Hide(!this._iconEnable);
 	}
 
 	public override void Open(float time = 0f)
@@ -53,9 +53,9 @@ public class CguiTsBtnTab : CguiAe
 		// The stored flags are reapplied after the base open, so state set before opening is not
 		// lost.
 		base.Open(time);
-		CguiChangeSprite cguiChangeSprite = this._childInfo[1].gui as CguiChangeSprite;
-		cguiChangeSprite.SetLayerActive(1, this._select);
-		this._childInfo[0].gui.Hide(!this._iconEnable);
+		CguiChangeSprite tabSprite = this._childInfo[(int)eChild.tab].gui as CguiChangeSprite;
+		tabSprite.SetLayerActive((int)eTabLayer.btn02, this._select);
+		this._childInfo[(int)eChild.updIcn].gui.Hide(!this._iconEnable);
 	}
 
 	private bool _select;

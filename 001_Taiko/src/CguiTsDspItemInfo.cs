@@ -8,52 +8,52 @@ public class CguiTsDspItemInfo : CguiAe
 	/// </summary>
 	public void SetPresentStr(string item, string name, string day, string time)
 	{
-		this.SetFontText(0, item);
-		this.SetFontText(1, name);
-		this.SetFontText(4, day);
-		this.SetFontText(5, time);
+		this.SetFontText((int)eFont.item, item);
+		this.SetFontText((int)eFont.name, name);
+		this.SetFontText((int)eFont.day, day);
+		this.SetFontText((int)eFont.time, time);
 	}
 
 	public void SetItemType(CguiCoIcnAll.eIconType type)
 	{
-		CguiCoIcnAll cguiCoIcnAll = this._childInfo[0].gui as CguiCoIcnAll;
-		cguiCoIcnAll.SetIconType(type);
+		CguiCoIcnAll icon = this._childInfo[(int)eChild.item].gui as CguiCoIcnAll;
+		icon.SetIconType(type);
 	}
 
 	public void SetItem(long masterId, Sprite sp)
 	{
-		CguiCoIcnAll cguiCoIcnAll = this._childInfo[0].gui as CguiCoIcnAll;
-		cguiCoIcnAll.SetMainIcon(sp, masterId);
+		CguiCoIcnAll icon = this._childInfo[(int)eChild.item].gui as CguiCoIcnAll;
+		icon.SetMainIcon(sp, masterId);
 	}
 
 	public void SetSubIcon(Sprite subSp)
 	{
-		CguiCoIcnAll cguiCoIcnAll = this._childInfo[0].gui as CguiCoIcnAll;
-		cguiCoIcnAll.SetSubIcon(subSp);
+		CguiCoIcnAll icon = this._childInfo[(int)eChild.item].gui as CguiCoIcnAll;
+		icon.SetSubIcon(subSp);
 	}
 
 	public void SetItemNum(int num)
 	{
-		CguiCoIcnAll cguiCoIcnAll = this._childInfo[0].gui as CguiCoIcnAll;
-		cguiCoIcnAll.SetItemNum(num);
+		CguiCoIcnAll icon = this._childInfo[(int)eChild.item].gui as CguiCoIcnAll;
+		icon.SetItemNum(num);
 	}
 
 	public void SetItemStarNum(int num)
 	{
-		CguiCoIcnAll cguiCoIcnAll = this._childInfo[0].gui as CguiCoIcnAll;
-		cguiCoIcnAll.SetItemStarNum(num, true);
+		CguiCoIcnAll icon = this._childInfo[(int)eChild.item].gui as CguiCoIcnAll;
+		icon.SetItemStarNum(num, true);
 	}
 
 	public void SetItemLv(int lv)
 	{
-		CguiCoIcnAll cguiCoIcnAll = this._childInfo[0].gui as CguiCoIcnAll;
-		cguiCoIcnAll.SetItemLv(lv);
+		CguiCoIcnAll icon = this._childInfo[(int)eChild.item].gui as CguiCoIcnAll;
+		icon.SetItemLv(lv);
 	}
 
 	private void SetFontText(int fontIdx, string str)
 	{
 		// Indexes outside the six fonts of eFont are ignored rather than passed on.
-		if (fontIdx < 0 || fontIdx >= 6)
+		if (fontIdx < 0 || fontIdx >= (int)eFont.num)
 		{
 			return;
 		}
@@ -63,31 +63,31 @@ public class CguiTsDspItemInfo : CguiAe
 
 	protected void FontSetting()
 	{
-		CfontObject fontObject = this._fontCtrl.GetFontObject(0);
+		CfontObject fontObject = this._fontCtrl.GetFontObject((int)eFont.item);
 		fontObject.SetFontSize(18f);
 		fontObject.SetColor(Color.white);
 		fontObject.SetAnchor(eFontAnchor.ml);
-		fontObject = this._fontCtrl.GetFontObject(1);
+		fontObject = this._fontCtrl.GetFontObject((int)eFont.name);
 		fontObject.SetFontSize(18f);
 		fontObject.SetColor(Color.white);
 		fontObject.SetAnchor(eFontAnchor.ml);
-		fontObject = this._fontCtrl.GetFontObject(2);
+		fontObject = this._fontCtrl.GetFontObject((int)eFont.date);
 		fontObject.SetFontSize(16f);
 		fontObject.SetColor(Color.white);
 		fontObject.SetAnchor(eFontAnchor.ml);
 		// Fixed label for the expiry date shown beside fonts 4 and 5.
 		fontObject.SetText("期限");
-		fontObject = this._fontCtrl.GetFontObject(3);
+		fontObject = this._fontCtrl.GetFontObject((int)eFont.colon);
 		fontObject.SetFontSize(16f);
 		fontObject.SetColor(Color.white);
 		fontObject.SetAnchor(eFontAnchor.mc);
 		// Font 3 is the colon between day and time, taken from master text entry 13.
 		fontObject.SetText(Cserver.GetMasterTextText(13L));
-		fontObject = this._fontCtrl.GetFontObject(4);
+		fontObject = this._fontCtrl.GetFontObject((int)eFont.day);
 		fontObject.SetFontSize(14f);
 		fontObject.SetColor(Color.white);
 		fontObject.SetAnchor(eFontAnchor.ml);
-		fontObject = this._fontCtrl.GetFontObject(5);
+		fontObject = this._fontCtrl.GetFontObject((int)eFont.time);
 		fontObject.SetFontSize(14f);
 		fontObject.SetColor(Color.white);
 		fontObject.SetAnchor(eFontAnchor.ml);
@@ -100,10 +100,10 @@ public class CguiTsDspItemInfo : CguiAe
 	{
 		base.Begin();
 		this._menuCtrl.InitSetBtnNum(1);
-		this._menuCtrl.SetBtnInfo(0, this._childInfo[1].gui.GetButtonCtrl(), 0);
-		CguiChangeSprite cguiChangeSprite = this._childInfo[1].gui as CguiChangeSprite;
+		this._menuCtrl.SetBtnInfo((int)eBtnIdx.buy, this._childInfo[(int)eChild.buy].gui.GetButtonCtrl(), (int)eBtnIdx.buy);
+		CguiChangeSprite buySprite = this._childInfo[(int)eChild.buy].gui as CguiChangeSprite;
 		// Pattern 0 is the only sprite in eBuySprite, so the claim button always shows that face.
-		cguiChangeSprite.SetSprite(0, 0);
+		buySprite.SetSprite((int)eBuyLayer.btn, (int)eBuySprite.gett);
 		this.FontSetting();
 	}
 

@@ -9,7 +9,7 @@ public class CguiTsFrmLower : CguiMenuBase
 	public void SetPageIdx(int now, int max)
 	{
 		string str = now.ToString() + Cserver.GetMasterTextText(14L) + max.ToString();
-		this.SetFontText(0, str);
+		this.SetFontText((int)eFont.page, str);
 		this._now = now;
 		this._max = max;
 		this.UpdateArrow();
@@ -17,39 +17,39 @@ public class CguiTsFrmLower : CguiMenuBase
 
 	private void UpdateArrow()
 	{
-		bool enable = true;
-		bool enable2 = true;
-		bool flag = false;
+		bool left = true;
+		bool right = true;
+		bool hide = false;
 		// With a single page both arrows are disabled and hidden; otherwise they stay visible and
 		// only the one at an end is disabled.
 		if (this._now == 1 && this._max == 1)
 		{
-			flag = true;
-			enable = false;
-			enable2 = false;
+			hide = true;
+			left = false;
+			right = false;
 		}
 		if (this._now == 1)
 		{
-			enable = false;
+			left = false;
 		}
 		if (this._now == this._max)
 		{
-			enable2 = false;
+			right = false;
 		}
 		// Child 1 is the left arrow, which goes back, so it is off on page 1; child 0 is the right
 		// arrow, off on the last page.
-		CbuttonCtrl buttonCtrl = this._childInfo[1].gui.GetButtonCtrl();
+		CbuttonCtrl buttonCtrl = this._childInfo[(int)eChild.arrow_l].gui.GetButtonCtrl();
 		if (buttonCtrl != null)
 		{
-			buttonCtrl.SetBtnEnable(enable);
+			buttonCtrl.SetBtnEnable(left);
 		}
-		buttonCtrl = this._childInfo[0].gui.GetButtonCtrl();
+		buttonCtrl = this._childInfo[(int)eChild.arrow_r].gui.GetButtonCtrl();
 		if (buttonCtrl != null)
 		{
-			buttonCtrl.SetBtnEnable(enable2);
+			buttonCtrl.SetBtnEnable(right);
 		}
-		this._childInfo[1].gui.Hide(flag);
-		this._childInfo[0].gui.Hide(flag);
+		this._childInfo[(int)eChild.arrow_l].gui.Hide(hide);
+		this._childInfo[(int)eChild.arrow_r].gui.Hide(hide);
 	}
 
 	private void SetFontText(int idx, string str)
@@ -65,18 +65,18 @@ public class CguiTsFrmLower : CguiMenuBase
 		// correctly.
 		this.UpdateArrow();
 		// The bulk button is always hidden and disabled when this frame opens.
-		this._childInfo[2].gui.Hide(true);
-		this._childInfo[2].gui.GetButtonCtrl().SetBtnEnable(false);
+		this._childInfo[(int)eChild.bulk].gui.Hide(true);
+		this._childInfo[(int)eChild.bulk].gui.GetButtonCtrl().SetBtnEnable(false);
 	}
 
 	protected override void Begin()
 	{
 		base.Begin();
-		CguiChangeSprite cguiChangeSprite = this._childInfo[2].gui as CguiChangeSprite;
-		cguiChangeSprite.SetSprite(0, 1);
-		cguiChangeSprite = (this._childInfo[3].gui as CguiChangeSprite);
-		cguiChangeSprite.SetSprite(0, 0);
-		CfontObject fontObject = this._fontCtrl.GetFontObject(0);
+		CguiChangeSprite btnSprite = this._childInfo[(int)eChild.bulk].gui as CguiChangeSprite;
+		btnSprite.SetSprite((int)eEndBtnLayer.btn, (int)eEndBtnSprite.bulk);
+		btnSprite = (this._childInfo[(int)eChild.end].gui as CguiChangeSprite);
+		btnSprite.SetSprite((int)eEndBtnLayer.btn, (int)eEndBtnSprite.end);
+		CfontObject fontObject = this._fontCtrl.GetFontObject((int)eFont.page);
 		fontObject.SetFontSize(16f);
 		fontObject.SetColor(Color.white);
 		fontObject.SetAnchor(eFontAnchor.mc);

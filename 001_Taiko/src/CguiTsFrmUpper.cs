@@ -11,17 +11,17 @@ public class CguiTsFrmUpper : CguiMenuBase
 		}
 		this._selectIdx = idx;
 		// The first three children are the money, item and other tabs, the same order as eBtnIdx.
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < (int)eChild.tabNum; i++)
 		{
-			CguiTsBtnTab cguiTsBtnTab = this._childInfo[i].gui as CguiTsBtnTab;
-			if (!(cguiTsBtnTab == null))
+			CguiTsBtnTab tab = this._childInfo[i].gui as CguiTsBtnTab;
+			if (tab != null)
 			{
 				bool select = false;
 				if (i == this._selectIdx)
 				{
 					select = true;
 				}
-				cguiTsBtnTab.SetSelect(select);
+				tab.SetSelect(select);
 			}
 		}
 	}
@@ -29,12 +29,12 @@ public class CguiTsFrmUpper : CguiMenuBase
 	public void SetUpdateIcon(int idx, bool enable)
 	{
 		// Indexes outside the three tabs are ignored.
-		if (idx < 0 || idx >= 3)
+		if (idx < 0 || idx >= (int)eChild.tabNum)
 		{
 			return;
 		}
-		CguiTsBtnTab cguiTsBtnTab = this._childInfo[idx].gui as CguiTsBtnTab;
-		cguiTsBtnTab.SetUpdateIcon(enable);
+		CguiTsBtnTab tab = this._childInfo[idx].gui as CguiTsBtnTab;
+		tab.SetUpdateIcon(enable);
 	}
 
 	public override void Open(float time = 0f)
@@ -52,13 +52,13 @@ public class CguiTsFrmUpper : CguiMenuBase
 	protected override void Begin()
 	{
 		base.Begin();
-		CguiTsBtnTab cguiTsBtnTab = this._childInfo[0].gui as CguiTsBtnTab;
-		cguiTsBtnTab.SetTabType(CguiTsBtnTab.eTabType.money);
-		cguiTsBtnTab = (this._childInfo[1].gui as CguiTsBtnTab);
-		cguiTsBtnTab.SetTabType(CguiTsBtnTab.eTabType.item);
-		cguiTsBtnTab = (this._childInfo[2].gui as CguiTsBtnTab);
-		cguiTsBtnTab.SetTabType(CguiTsBtnTab.eTabType.other);
-		this._ae.SetLayerSprite(this.ConvLayerIdx(0), this._changeSprite[0]);
+		CguiTsBtnTab tab = this._childInfo[(int)eChild.money].gui as CguiTsBtnTab;
+		tab.SetTabType(CguiTsBtnTab.eTabType.money);
+		tab = (this._childInfo[(int)eChild.item].gui as CguiTsBtnTab);
+		tab.SetTabType(CguiTsBtnTab.eTabType.item);
+		tab = (this._childInfo[(int)eChild.other].gui as CguiTsBtnTab);
+		tab.SetTabType(CguiTsBtnTab.eTabType.other);
+		this._ae.SetLayerSprite(this.ConvLayerIdx((int)eLayer.title), this._changeSprite[(int)eTexture.title]);
 	}
 
 	private int _selectIdx;

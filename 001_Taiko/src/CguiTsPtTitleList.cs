@@ -15,7 +15,7 @@ public class CguiTsPtTitleList : CguiScrollBase
 		for (int i = 0; i < this.m_endScrChildIdx - this.m_startScrChildIdx + 1; i++)
 		{
 			CbuttonCtrl buttonCtrl = this._childInfo[i + this.m_startScrChildIdx].gui.GetButtonCtrl();
-			if (!(buttonCtrl == null))
+			if (buttonCtrl != null)
 			{
 				if (buttonCtrl.ChangeButtonState(eButtonState.fix))
 				{
@@ -31,7 +31,7 @@ public class CguiTsPtTitleList : CguiScrollBase
 	public int GetTabPushIdx()
 	{
 		int result = -1;
-		CmenuCtrl menuCtrl = this._childInfo[1].gui.GetMenuCtrl();
+		CmenuCtrl menuCtrl = this._childInfo[(int)eChild.upper].gui.GetMenuCtrl();
 		if (menuCtrl != null)
 		{
 			result = menuCtrl.GetPushBtn();
@@ -42,7 +42,7 @@ public class CguiTsPtTitleList : CguiScrollBase
 	public int GetLowerPushIdx()
 	{
 		int result = -1;
-		CmenuCtrl menuCtrl = this._childInfo[2].gui.GetMenuCtrl();
+		CmenuCtrl menuCtrl = this._childInfo[(int)eChild.lower].gui.GetMenuCtrl();
 		if (menuCtrl != null)
 		{
 			result = menuCtrl.GetPushBtn();
@@ -54,45 +54,45 @@ public class CguiTsPtTitleList : CguiScrollBase
 	{
 		// idx is a board slot from 0 to 5, not a list index; the caller maps list entries onto
 		// slots.
-		CguiTsBoard cguiTsBoard = this._childInfo[idx + this.m_startScrChildIdx].gui as CguiTsBoard;
-		cguiTsBoard.SetTitleData(name, termsText);
-		cguiTsBoard.SetUse(use);
+		CguiTsBoard titleBoard = this._childInfo[idx + this.m_startScrChildIdx].gui as CguiTsBoard;
+		titleBoard.SetTitleData(name, termsText);
+		titleBoard.SetUse(use);
 	}
 
 	public void ChangeUse(int idx, bool use)
 	{
-		CguiTsBoard cguiTsBoard = this._childInfo[idx + this.m_startScrChildIdx].gui as CguiTsBoard;
-		cguiTsBoard.ChangeUse(use);
+		CguiTsBoard titleBoard = this._childInfo[idx + this.m_startScrChildIdx].gui as CguiTsBoard;
+		titleBoard.ChangeUse(use);
 	}
 
 	public void SetTitleSprite(int idx, Sprite icon, Sprite board)
 	{
-		CguiTsBoard cguiTsBoard = this._childInfo[idx + this.m_startScrChildIdx].gui as CguiTsBoard;
-		cguiTsBoard.SetTitleSprite(icon, board);
+		CguiTsBoard titleBoard = this._childInfo[idx + this.m_startScrChildIdx].gui as CguiTsBoard;
+		titleBoard.SetTitleSprite(icon, board);
 	}
 
 	public void SetSelectTab(int idx)
 	{
-		CguiTsFrmUpper cguiTsFrmUpper = this._childInfo[1].gui as CguiTsFrmUpper;
-		cguiTsFrmUpper.SetSelectIdx(idx);
+		CguiTsFrmUpper upper = this._childInfo[(int)eChild.upper].gui as CguiTsFrmUpper;
+		upper.SetSelectIdx(idx);
 	}
 
 	public void SetUpdateIcon(int idx, bool enable)
 	{
-		CguiTsFrmUpper cguiTsFrmUpper = this._childInfo[1].gui as CguiTsFrmUpper;
-		cguiTsFrmUpper.SetUpdateIcon(idx, enable);
+		CguiTsFrmUpper upper = this._childInfo[(int)eChild.upper].gui as CguiTsFrmUpper;
+		upper.SetUpdateIcon(idx, enable);
 	}
 
 	public void SetPageIdx(int now, int max)
 	{
-		CguiTsFrmLower cguiTsFrmLower = this._childInfo[2].gui as CguiTsFrmLower;
-		cguiTsFrmLower.SetPageIdx(now, max);
+		CguiTsFrmLower lower = this._childInfo[(int)eChild.lower].gui as CguiTsFrmLower;
+		lower.SetPageIdx(now, max);
 	}
 
 	public void SetBarLength(int length)
 	{
-		CguiScrollBarBase cguiScrollBarBase = this._childInfo[0].gui as CguiScrollBarBase;
-		cguiScrollBarBase.SetScrollBarSize(length);
+		CguiScrollBarBase scrollBar = this._childInfo[(int)eChild.scrbar].gui as CguiScrollBarBase;
+		scrollBar.SetScrollBarSize(length);
 	}
 
 	public override void InitSetObjectNum(int num)
@@ -104,7 +104,7 @@ public class CguiTsPtTitleList : CguiScrollBase
 
 	protected void CreateArray(int num)
 	{
-		CfontObject fontObject = this._fontCtrl.GetFontObject(0);
+		CfontObject fontObject = this._fontCtrl.GetFontObject((int)eFont.nonItem);
 		for (int i = 0; i < this.m_endScrChildIdx - this.m_startScrChildIdx + 1; i++)
 		{
 			CbuttonCtrl buttonCtrl = this._childInfo[i + this.m_startScrChildIdx].gui.GetButtonCtrl();
@@ -122,7 +122,7 @@ public class CguiTsPtTitleList : CguiScrollBase
 		// The "no items" text shows only when the list is empty.
 		fontObject.Hide(this.ObjNum != 0);
 		// Flag 2 makes the next Run call UpdateSetInfo once.
-		this._updateFlg |= 2;
+		this._updateFlg |= (int)eUpdateFlg.setting;
 	}
 
 	protected override void UpdateMenuIdx()
@@ -133,12 +133,12 @@ public class CguiTsPtTitleList : CguiScrollBase
 		{
 			return;
 		}
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < cBtnNum; i++)
 		{
-			int num = ofsBtnIdx + i;
-			if (num >= 0)
+			int itemIdx = ofsBtnIdx + i;
+			if (itemIdx >= 0)
 			{
-				if (num >= this.ObjNum)
+				if (itemIdx >= this.ObjNum)
 				{
 					break;
 				}
@@ -150,23 +150,22 @@ public class CguiTsPtTitleList : CguiScrollBase
 	{
 		// Only the first row and the slots after the visible count are faded; alpha follows how
 		// far the scroll has moved into a 130 high row.
-		int num = childIdx - this.m_startScrChildIdx;
-		int num2 = this.m_dispObjColumn * this.m_dispObjRow;
-		int num3 = this.m_dispObjColumn;
-		int num4 = num2;
-		float num5 = (ofsVec.y - this.m_initObjPos.y) / this.m_objSize.y;
-		float a = 1f;
-		if (num < num3)
+		int idx = childIdx - this.m_startScrChildIdx;
+		int dispNum = this.m_dispObjColumn * this.m_dispObjRow;
+		int column = this.m_dispObjColumn;
+		float rate = (ofsVec.y - this.m_initObjPos.y) / this.m_objSize.y;
+		float alpha = 1f;
+		if (idx < column)
 		{
 			// For example a move of 65 gives a ratio of 0.5, so the top board fades to alpha 0.5
 			// and an incoming board rises to 0.5.
-			a = 1f - num5;
-			this._childInfo[num + this.m_startScrChildIdx].gui.SetMasterColor(new Color(1f, 1f, 1f, a));
+			alpha = 1f - rate;
+			this._childInfo[idx + this.m_startScrChildIdx].gui.SetMasterColor(new Color(1f, 1f, 1f, alpha));
 		}
-		else if (num4 <= num)
+		else if (dispNum <= idx)
 		{
-			a = num5;
-			this._childInfo[num + this.m_startScrChildIdx].gui.SetMasterColor(new Color(1f, 1f, 1f, a));
+			alpha = rate;
+			this._childInfo[idx + this.m_startScrChildIdx].gui.SetMasterColor(new Color(1f, 1f, 1f, alpha));
 		}
 	}
 
@@ -185,42 +184,42 @@ public class CguiTsPtTitleList : CguiScrollBase
 		base.Open(time);
 		// The window is always sized for six rows.
 		this.SetupWindowScale(6);
-		CfontObject fontObject = this._fontCtrl.GetFontObject(0);
+		CfontObject fontObject = this._fontCtrl.GetFontObject((int)eFont.nonItem);
 		fontObject.Hide(this.ObjNum != 0);
 	}
 
 	private void SetupWindowScale(int num)
 	{
-		Vector3 localPosition = Vector3.zero;
-		int num2 = num;
+		Vector3 ofsInfo = Vector3.zero;
+		int dispNum = num;
 		// At most six rows are shown, so the height is capped at 6 × 130 = 780.
-		if (num2 > 6)
+		if (dispNum > cDispNum)
 		{
-			num2 = 6;
+			dispNum = cDispNum;
 		}
-		this.SetBarLength(num2 * 130);
+		this.SetBarLength(dispNum * 130);
 		// For six rows this gives (5 × 130) / 2 + 10 = 335; the info layer sits 10 lower at 325,
 		// and the upper and lower frames go to +335 and -335.
-		localPosition.y = (float)(num2 - 1) * 130f / 2f + 10f;
-		localPosition.y -= 10f;
-		this._ae.SetLayerPosition(this.ConvLayerIdx(3), localPosition);
-		localPosition.y += 10f;
-		this._childInfo[1].gui.SetPositionXY(localPosition);
-		this._childInfo[2].gui.SetPositionXY(-localPosition);
-		float x = 0f;
+		ofsInfo.y = (dispNum - 1) * cInfoY / 2f + 10f;
+		ofsInfo.y -= 10f;
+		this._ae.SetLayerPosition(this.ConvLayerIdx((int)eLayer.info), ofsInfo);
+		ofsInfo.y += 10f;
+		this._childInfo[(int)eChild.upper].gui.SetPositionXY(ofsInfo);
+		this._childInfo[(int)eChild.lower].gui.SetPositionXY(-ofsInfo);
+		float scale = 0f;
 		Vector3 localScale = Vector3.one;
 		// The centre layer is stretched so its height grows by twice the frame offset; the 3.03
 		// and 2.23 factors are the base heights relative to each sprite.
-		x = this._ae.GetLayer(this.ConvLayerIdx(2)).GetSpriteSize().y * 3.03f;
-		x = (x + localPosition.y * 2f) / x;
-		localScale.y = x;
-		this._ae.SetLayerScale(this.ConvLayerIdx(2), localScale);
+		scale = this._ae.GetLayer(this.ConvLayerIdx((int)eLayer.c)).GetSpriteSize().y * cCenterScale;
+		scale = (scale + ofsInfo.y * 2f) / scale;
+		localScale.y = scale;
+		this._ae.SetLayerScale(this.ConvLayerIdx((int)eLayer.c), localScale);
 		// The left and right side layers share one scale.
-		x = this._ae.GetLayer(this.ConvLayerIdx(0)).GetSpriteSize().y * 2.23f;
-		x = (x + localPosition.y * 2f) / x;
-		localScale.y = x;
-		this._ae.SetLayerScale(this.ConvLayerIdx(0), localScale);
-		this._ae.SetLayerScale(this.ConvLayerIdx(1), localScale);
+		scale = this._ae.GetLayer(this.ConvLayerIdx((int)eLayer.l)).GetSpriteSize().y * cSideScale;
+		scale = (scale + ofsInfo.y * 2f) / scale;
+		localScale.y = scale;
+		this._ae.SetLayerScale(this.ConvLayerIdx((int)eLayer.l), localScale);
+		this._ae.SetLayerScale(this.ConvLayerIdx((int)eLayer.r), localScale);
 	}
 
 	protected override void Init()
@@ -228,12 +227,12 @@ public class CguiTsPtTitleList : CguiScrollBase
 		// The single board template in child 3 is added six times so the base class builds six
 		// boards from it.
 		List<CguiObject.sChild> list = new List<CguiObject.sChild>();
-		list.Add(this._childInfo[0]);
-		list.Add(this._childInfo[1]);
-		list.Add(this._childInfo[2]);
-		for (int i = 0; i < 6; i++)
+		list.Add(this._childInfo[(int)eChild.scrbar]);
+		list.Add(this._childInfo[(int)eChild.upper]);
+		list.Add(this._childInfo[(int)eChild.lower]);
+		for (int i = 0; i < cDispNum; i++)
 		{
-			list.Add(this._childInfo[3]);
+			list.Add(this._childInfo[(int)eChild.item]);
 		}
 		// The child array must be replaced before base.Init so the base class sees all nine
 		// children.
@@ -242,22 +241,22 @@ public class CguiTsPtTitleList : CguiScrollBase
 		this.m_objScrType = CguiScrollBase.eScrollType.vertical;
 		this.m_dispObjColumn = 1;
 		this.m_dispObjRow = 6;
-		this.m_startScrChildIdx = 3;
+		this.m_startScrChildIdx = (int)eChild.item;
 		this.m_endScrChildIdx = 8;
 		this.m_duplicateChild = true;
 		// Each board occupies 512 by 130, the same 130 row height used by SetupWindowScale.
-		this.m_objSize = new Vector2(512f, 130f);
+		this.m_objSize = new Vector2(512f, cInfoY);
 		this.m_scrStartDragOfsX = 10;
 		this.m_scrStartDragOfsY = 10;
 		this.m_startSetBtn = 0;
-		base.SetScrollBar(this._childInfo[0].gui);
+		base.SetScrollBar(this._childInfo[(int)eChild.scrbar].gui);
 	}
 
 	protected override void Begin()
 	{
 		base.Begin();
-		CguiScrollBarBase cguiScrollBarBase = this._childInfo[0].gui as CguiScrollBarBase;
-		cguiScrollBarBase.SetScrollType(false);
+		CguiScrollBarBase scrollBar = this._childInfo[(int)eChild.scrbar].gui as CguiScrollBarBase;
+		scrollBar.SetScrollType(false);
 	}
 
 	protected override void Run()
@@ -265,14 +264,14 @@ public class CguiTsPtTitleList : CguiScrollBase
 		base.Run();
 		// Setting work (flag 2) runs before menu index work (flag 1) in the same frame; each flag
 		// is cleared before its handler runs.
-		if ((this._updateFlg & 2) != 0)
+		if ((this._updateFlg & (int)eUpdateFlg.setting) != 0)
 		{
-			this._updateFlg &= -3;
+			this._updateFlg &= ~(int)eUpdateFlg.setting;
 			this.UpdateSetInfo();
 		}
-		if ((this._updateFlg & 1) != 0)
+		if ((this._updateFlg & (int)eUpdateFlg.info) != 0)
 		{
-			this._updateFlg &= -2;
+			this._updateFlg &= ~(int)eUpdateFlg.info;
 			this.UpdateMenuIdx();
 		}
 	}

@@ -10,26 +10,26 @@ public class CguiTsTitleList : CguiAe
 	/// </summary>
 	public int GetItemPushIdx()
 	{
-		CguiTsPtTitleList cguiTsPtTitleList = this._childInfo[0].gui as CguiTsPtTitleList;
-		return cguiTsPtTitleList.GetItemPushIdx();
+		CguiTsPtTitleList titleList = this._childInfo[(int)eChild.present].gui as CguiTsPtTitleList;
+		return titleList.GetItemPushIdx();
 	}
 
 	public int GetTabPushIdx()
 	{
-		CguiTsPtTitleList cguiTsPtTitleList = this._childInfo[0].gui as CguiTsPtTitleList;
-		return cguiTsPtTitleList.GetTabPushIdx();
+		CguiTsPtTitleList titleList = this._childInfo[(int)eChild.present].gui as CguiTsPtTitleList;
+		return titleList.GetTabPushIdx();
 	}
 
 	public int GetLowerPushIdx()
 	{
-		CguiTsPtTitleList cguiTsPtTitleList = this._childInfo[0].gui as CguiTsPtTitleList;
-		return cguiTsPtTitleList.GetLowerPushIdx();
+		CguiTsPtTitleList titleList = this._childInfo[(int)eChild.present].gui as CguiTsPtTitleList;
+		return titleList.GetLowerPushIdx();
 	}
 
 	public void SetScrollPad(CbuttonCtrl ctrl)
 	{
-		CguiTsPtTitleList cguiTsPtTitleList = this._childInfo[0].gui as CguiTsPtTitleList;
-		cguiTsPtTitleList.SetScrollPad(ctrl);
+		CguiTsPtTitleList titleList = this._childInfo[(int)eChild.present].gui as CguiTsPtTitleList;
+		titleList.SetScrollPad(ctrl);
 	}
 
 	/// <summary>
@@ -38,8 +38,8 @@ public class CguiTsTitleList : CguiAe
 	/// </summary>
 	public void InitSetItemNum(int num)
 	{
-		CguiTsPtTitleList cguiTsPtTitleList = this._childInfo[0].gui as CguiTsPtTitleList;
-		cguiTsPtTitleList.InitSetObjectNum(num);
+		CguiTsPtTitleList titleList = this._childInfo[(int)eChild.present].gui as CguiTsPtTitleList;
+		titleList.InitSetObjectNum(num);
 	}
 
 	/// <summary>
@@ -47,20 +47,20 @@ public class CguiTsTitleList : CguiAe
 	/// </summary>
 	public void SetTitleInfo(int index, string name, string termsText, bool use)
 	{
-		CguiTsPtTitleList cguiTsPtTitleList = this._childInfo[0].gui as CguiTsPtTitleList;
-		cguiTsPtTitleList.SetTitleInfo(index, name, termsText, use);
+		CguiTsPtTitleList titleList = this._childInfo[(int)eChild.present].gui as CguiTsPtTitleList;
+		titleList.SetTitleInfo(index, name, termsText, use);
 	}
 
 	public void ChangeUse(int index, bool use)
 	{
-		CguiTsPtTitleList cguiTsPtTitleList = this._childInfo[0].gui as CguiTsPtTitleList;
-		cguiTsPtTitleList.ChangeUse(index, use);
+		CguiTsPtTitleList titleList = this._childInfo[(int)eChild.present].gui as CguiTsPtTitleList;
+		titleList.ChangeUse(index, use);
 	}
 
 	public void SetTitleSprite(int index, Sprite icon, Sprite board)
 	{
-		CguiTsPtTitleList cguiTsPtTitleList = this._childInfo[0].gui as CguiTsPtTitleList;
-		cguiTsPtTitleList.SetTitleSprite(index, icon, board);
+		CguiTsPtTitleList titleList = this._childInfo[(int)eChild.present].gui as CguiTsPtTitleList;
+		titleList.SetTitleSprite(index, icon, board);
 	}
 
 	/// <summary>
@@ -68,14 +68,14 @@ public class CguiTsTitleList : CguiAe
 	/// </summary>
 	public void SetSelectTab(int idx)
 	{
-		CguiTsPtTitleList cguiTsPtTitleList = this._childInfo[0].gui as CguiTsPtTitleList;
-		cguiTsPtTitleList.SetSelectTab(idx);
+		CguiTsPtTitleList titleList = this._childInfo[(int)eChild.present].gui as CguiTsPtTitleList;
+		titleList.SetSelectTab(idx);
 	}
 
 	public void SetUpdateIcon(int idx, bool enable)
 	{
-		CguiTsPtTitleList cguiTsPtTitleList = this._childInfo[0].gui as CguiTsPtTitleList;
-		cguiTsPtTitleList.SetUpdateIcon(idx, enable);
+		CguiTsPtTitleList titleList = this._childInfo[(int)eChild.present].gui as CguiTsPtTitleList;
+		titleList.SetUpdateIcon(idx, enable);
 	}
 
 	/// <summary>
@@ -83,8 +83,8 @@ public class CguiTsTitleList : CguiAe
 	/// </summary>
 	public void SetPageIdx(int now, int max)
 	{
-		CguiTsPtTitleList cguiTsPtTitleList = this._childInfo[0].gui as CguiTsPtTitleList;
-		cguiTsPtTitleList.SetPageIdx(now, max);
+		CguiTsPtTitleList titleList = this._childInfo[(int)eChild.present].gui as CguiTsPtTitleList;
+		titleList.SetPageIdx(now, max);
 	}
 
 	private enum eChild

@@ -42,14 +42,14 @@ public class CguiWoWaku : CguiCoMnButton {
 	public void SetIconWo( Sprite sp)
 	{
 		CguiParent	icon = _childInfo[(int)eChild.icon].gui as CguiParent;
-		CguiChangeSprite	chara = icon.GetChild( 0) as CguiChangeSprite;
-		chara.SetSprite( 0, sp);
+		CguiChangeSprite	category = icon.GetChild( 0) as CguiChangeSprite;
+		category.SetSprite( 0, sp);
 	}
 	public void SetIcon( int type)
 	{
 		CguiParent	icon = _childInfo[(int)eChild.icon].gui as CguiParent;
-		CguiChangeSprite	chara = icon.GetChild( 0) as CguiChangeSprite;
-		chara.SetSprite( 0, type);
+		CguiChangeSprite	category = icon.GetChild( 0) as CguiChangeSprite;
+		category.SetSprite( 0, type);
 	}
 	/// <summary>
 	/// A stamp of -1 hides the stamp layer; any other value indexes _changeSprite, so it must be
@@ -157,11 +157,11 @@ public class CguiWoWaku : CguiCoMnButton {
 			break;
 		}
 		if(_btnType == -1){
-			CguiChangeSprite cs = _childInfo[(int)eChild.btn].gui as CguiChangeSprite;
-			cs.Hide(true);
+			CguiChangeSprite btn = _childInfo[(int)eChild.btn].gui as CguiChangeSprite;
+			btn.Hide(true);
 		}
 		// Child 0 is the update icon, and it always starts hidden.
-		_childInfo[0].gui.Hide(true);
+		_childInfo[(int)eChild.updateicn].gui.Hide(true);
 	}
 
 	//------------------------------------------------------------

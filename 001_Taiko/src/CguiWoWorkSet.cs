@@ -19,7 +19,7 @@ public class CguiWoWorkSet : CguiPcPurchasePt {
 		for( int ii=0 ; ii<cPurNum ; ii++){
 			// The row children start at index 3, after scrbar, upper and lower. ChildSetting gives
 			// the same layout.
-			_childInfo[3 + ii].gui.Open();
+			_childInfo[(int)eChild.info + ii].gui.Open();
 		}
 		Offset = 0.0f;
 		UpdateScroll( Offset, false);
@@ -28,20 +28,20 @@ public class CguiWoWorkSet : CguiPcPurchasePt {
 	}
 	public int GetInfoNum()
 	{
-		int	num = 0;
+		int	count = 0;
 		
 		if (_workInfo != null) {
-			num = _workInfo.Length;
+			count = _workInfo.Length;
 		}
-		return num;
+		return count;
 	}
 	public override int GetPushBtn()
 	{
 		int btnIdx = -1;
 		
 		for (int ii=0; ii<cPurNum; ii++) {
-			CguiWoWaku	Waku = _childInfo[ii+3].gui as CguiWoWaku;
-			int pushbtn = Waku.GetMenuCtrl().GetPushBtn();
+			CguiWoWaku	btnWaku = _childInfo[ii+(int)eChild.info].gui as CguiWoWaku;
+			int pushbtn = btnWaku.GetMenuCtrl().GetPushBtn();
 			if (pushbtn != -1) {
 				// This turns the visible row into an index in _workInfo by adding the scroll
 				// offset. For example, row 2 at offset 5 gives entry 7.
@@ -104,14 +104,14 @@ public class CguiWoWorkSet : CguiPcPurchasePt {
 
 	public void SetTitle(int title)
 	{
-		CguiChangeSprite	craft = _childInfo[(int)eChild.upper].gui as CguiChangeSprite;
-		craft.SetSprite( 0, title);
+		CguiChangeSprite	upper = _childInfo[(int)eChild.upper].gui as CguiChangeSprite;
+		upper.SetSprite( 0, title);
 	}
 	public void SetType( int type)
 	{
 		for( int ii=0 ; ii<cPurNum ; ii++){
-			CguiWoWaku Waku = _childInfo[3 + ii].gui as CguiWoWaku;
-			Waku.SetType(type);
+			CguiWoWaku btnWaku = _childInfo[(int)eChild.info + ii].gui as CguiWoWaku;
+			btnWaku.SetType(type);
 		}
 	}
 	public void Reward(int idx, int stamp)
@@ -127,31 +127,31 @@ public class CguiWoWorkSet : CguiPcPurchasePt {
 	}
 	public void SetTabSelect(int idx)
 	{
-		CguiWoOver icon = _childInfo[(int)eChild.upper].gui as CguiWoOver;
+		CguiWoOver over = _childInfo[(int)eChild.upper].gui as CguiWoOver;
 		
-		icon.SetTabSelect(idx);
+		over.SetTabSelect(idx);
 	}
 
 	public void SetTabUpdateIcn(int idx, bool enable)
 	{
-		CguiWoOver icon = _childInfo[(int)eChild.upper].gui as CguiWoOver;
+		CguiWoOver over = _childInfo[(int)eChild.upper].gui as CguiWoOver;
 		
-		icon.SetTabUpdateIcn(idx, enable);
+		over.SetTabUpdateIcn(idx, enable);
 	}
 
 	public void SetDisableIdx(int idx)
 	{
-		CguiWoOver icon = _childInfo[(int)eChild.upper].gui as CguiWoOver;
+		CguiWoOver over = _childInfo[(int)eChild.upper].gui as CguiWoOver;
 		
-		if(icon != null)
-			icon.SetDisableIdx(idx);
+		if(over != null)
+			over.SetDisableIdx(idx);
 	}
 	public void ResetPos()
 	{
-		CguiWoOver icon = _childInfo[(int)eChild.upper].gui as CguiWoOver;
+		CguiWoOver over = _childInfo[(int)eChild.upper].gui as CguiWoOver;
 		
-		if(icon != null)
-			icon.ResetPos();
+		if(over != null)
+			over.ResetPos();
 	}
 
 	/// <summary>
@@ -225,12 +225,11 @@ public class CguiWoWorkSet : CguiPcPurchasePt {
 	protected override void SetBtnEnabled( bool enabled)
 	{
 		for( int ii=0 ; ii<cPurNum ; ii++){
-			CguiWoWaku	btnWaku = _childInfo[3 + ii].gui as CguiWoWaku;
+			CguiWoWaku	btnWaku = _childInfo[(int)eChild.info + ii].gui as CguiWoWaku;
 			if( _workInfo == null){
 				btnWaku.SetBtnEnabled( enabled);
 			} else {
-				int ofs = GetOfsBtnIdx( Offset);
-				int idx = ofs + ii;
+				int idx = GetOfsBtnIdx( Offset) + ii;
 				if( idx >= _workInfo.Length || idx < 0){
 					btnWaku.SetBtnEnabled( false);
 				} else {
@@ -269,7 +268,7 @@ public class CguiWoWorkSet : CguiPcPurchasePt {
 	{
 		CguiWoWaku	btnWaku;
 
-		btnWaku = _childInfo[3 + ii].gui as CguiWoWaku;
+		btnWaku = _childInfo[(int)eChild.info + ii].gui as CguiWoWaku;
 
 		if (idx >= 0) {
 			btnWaku.SetName( _workInfo[idx].name);

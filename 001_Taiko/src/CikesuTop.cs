@@ -103,8 +103,8 @@ public class CikesuTop : CflowBase
 		if( IsOnlyFirstGate() == true )
 		{
 			// 説明書
-			CguiAe	ae = _stateMgr[(int)eStateType.main].GetGui((int)eGui.schedule) as CguiAe;
-			ae.GetMenuCtrl().SetBtnEnableAll(false);
+			CguiAe	scheduleGui = _stateMgr[(int)eStateType.main].GetGui((int)eGui.schedule) as CguiAe;
+			scheduleGui.GetMenuCtrl().SetBtnEnableAll(false);
 			
 			// 召喚リスト
 			_hideSchedule = true;
@@ -141,26 +141,26 @@ public class CikesuTop : CflowBase
 			{
 				// ガチャはロックする
 				// 無料ガチャの場合はロックしない
-				bool	btnFlg = false;
+				bool	lockFlg = false;
 				
 				// While only the first gate is open, every area whose type is not 1 is shown
 				// locked.
 				if( (master.type != 1) && IsOnlyFirstGate() == true )
 				{
-					btnFlg = true;
+					lockFlg = true;
 				}
 
 				// 精霊からの場合はTopIDでも無効
-				if( listData[i].areaTopId == CmenuStatus.ikesuTopId && !btnFlg )
+				if( listData[i].areaTopId == CmenuStatus.ikesuTopId && !lockFlg )
 				{
 					selectIndex = i;
 				}
-				if (!btnFlg && fullOpenBtn < 0)
+				if (!lockFlg && fullOpenBtn < 0)
 				{
 					fullOpenBtn = i;
 				}
 				
-				gui.SetIcon(i, CresourceManager.Instance.GetAsset((int)master.resourceId[0]) as Sprite, btnFlg, master.type, master.id);
+				gui.SetIcon(i, CresourceManager.Instance.GetAsset((int)master.resourceId[0]) as Sprite, lockFlg, master.type, master.id);
 			}
 		}
 		
@@ -189,12 +189,12 @@ public class CikesuTop : CflowBase
 		
 		
 		// もう一つのGUI
-		CguiCoCont	gui2 = CmainMenu.Instance.GetStateMgr().GetGui((int)CmainMenu.eState.cover) as CguiCoCont;
+		CguiCoCont	cont = CmainMenu.Instance.GetStateMgr().GetGui((int)CmainMenu.eState.cover) as CguiCoCont;
 		
 		// カバー
 		CikesuSchedule	cover = _coverBase[(int)eCover.schedule] as CikesuSchedule;
 		
-		cover.SetCont(gui2);
+		cover.SetCont(cont);
 		
 		gui.HideBanner(true);
 	}
@@ -268,14 +268,13 @@ public class CikesuTop : CflowBase
 		CguiIkMnTop	gui = _stateMgr[(int)eStateType.main].GetGui((int)eGui.top) as CguiIkMnTop;
 		
 		// 精霊召喚についての説明書
-		CguiAe		ae = _stateMgr[(int)eStateType.main].GetGui((int)eGui.schedule) as CguiAe;
+		CguiAe		scheduleGui = _stateMgr[(int)eStateType.main].GetGui((int)eGui.schedule) as CguiAe;
 		
 		// もう一つのGUI
-		CguiCoCont	gui2 = CmainMenu.Instance.GetStateMgr().GetGui((int)CmainMenu.eState.cover) as CguiCoCont;
+		CguiCoCont	cont = CmainMenu.Instance.GetStateMgr().GetGui((int)CmainMenu.eState.cover) as CguiCoCont;
 		
 		// カバー
 		CikesuSchedule	cover = _coverBase[(int)eCover.schedule] as CikesuSchedule;
-		CikesuSchedule	cover2 = _coverBase[(int)eCover.schedule] as CikesuSchedule;
 		
 		switch( _state )
 		{
@@ -374,11 +373,11 @@ public class CikesuTop : CflowBase
 					_start		= false;
 				}
 				
-				int k = gui.GetPushBanner();
+				int pushBanner = gui.GetPushBanner();
 
-				int pushKey = ae.GetMenuCtrl().GetPushBtn();
+				int pushKey = scheduleGui.GetMenuCtrl().GetPushBtn();
 				
-				if( k != -1 )
+				if( pushBanner != -1 )
 				{
 					// Banner taps are ignored until banner master data has arrived and holds at
 					// least one entry.
@@ -391,7 +390,7 @@ public class CikesuTop : CflowBase
 						
 						// Banner 0 opens urlId1 and banner 1 opens urlId2 of the first banner
 						// entry; other indexes only open the view.
-						switch(k) {
+						switch(pushBanner) {
 							case 0:
 								webView.SetUrlId(_bannerMaster[0].urlId1);
 							break;
@@ -415,8 +414,8 @@ public class CikesuTop : CflowBase
 					SetState( eState.schedule );
 					
 					// 座標設定
-					gui2.SetPosition( new Vector3(0,0,-700f) );
-					gui2.SetTexture( CguiCoCont.eTexture.schedule );
+					cont.SetPosition( new Vector3(0,0,-700f) );
+					cont.SetTexture( CguiCoCont.eTexture.schedule );
 				}
 				
 				
@@ -469,7 +468,7 @@ public class CikesuTop : CflowBase
 			break;
 		case eState.schedule:
 			{
-				if( cover2.IsIkesu() == true )
+				if( cover.IsIkesu() == true )
 				{
 					// Forces the move to the summon flow straight from the schedule cover.
 					_forcinFlowNext = true;
@@ -478,9 +477,9 @@ public class CikesuTop : CflowBase
 					SetState(eState.schedule_end);
 					
 					// 座標設定
-					gui2.SetTexture( CguiCoCont.eTexture.ikesu );
+					cont.SetTexture( CguiCoCont.eTexture.ikesu );
 				}
-				else if( cover2.IsPushEnd() == true )
+				else if( cover.IsPushEnd() == true )
 				{
 					// カバー終了
 					_stateMgr[(int)eStateType.main].SetState((int)eGui.top, false);		// メインに戻す
@@ -488,7 +487,7 @@ public class CikesuTop : CflowBase
 					SetState( eState.schedule_end );
 					
 					// 座標設定
-					gui2.SetTexture( CguiCoCont.eTexture.ikesu );
+					cont.SetTexture( CguiCoCont.eTexture.ikesu );
 				}
 			}
 			break;
@@ -499,10 +498,10 @@ public class CikesuTop : CflowBase
 				if( _coverBase[(int)eCover.schedule].IsEnd() == true && _time > 0.21f)		// 0.21f時間というのはでぐちで止まるので待つこと
 				{
 					// 座標元に戻す
-					gui2.SetPosition(new Vector3(0, 0, -400f));
+					cont.SetPosition(new Vector3(0, 0, -400f));
 					
 					//召喚師以下なら選択へ戻る
-					if (cover2.IsIkesu() == true)
+					if (cover.IsIkesu() == true)
 					{
 						SetState(eState.end);
 					}
@@ -655,7 +654,7 @@ public class CikesuTop : CflowBase
 				break;
 				
 			case 1:
-				Cserver.RequestHomeTelopList(3, CmenuStatus.telopVersion);
+				Cserver.RequestHomeTelopList((int)Cserver.eTelopDisplayID.ikesuTop, CmenuStatus.telopVersion);
 				break;
 		}
 	}

@@ -144,22 +144,22 @@ public class CitemBoxFlow : CflowBase
 	{
 		SetInput( _input[(int)eInput.input] );
 		SetScrollInput( _input[(int)eInput.scroll] );
-		_stateMgr[0].SetGuiInput( (int)eGui.box, _input[(int)eInput.input] );
-		_stateMgr[0].SetState( (int)eGui.box, false );
+		_stateMgr[(int)eStateType.main].SetGuiInput( (int)eGui.box, _input[(int)eInput.input] );
+		_stateMgr[(int)eStateType.main].SetState( (int)eGui.box, false );
 
 		// The offering button set shows for the orb category and when coming back from
 		// training_offering, the same test Run uses to pick the orb dialogs.
 		if ( _flowMgr.GetPrev() == eFlowList.training_offering ||
 			 _category == 4 )
 		{
-			_stateMgr[0].SetDraw((int)eGui.offering,
+			_stateMgr[(int)eStateType.main].SetDraw((int)eGui.offering,
 								 true,
 								 0.0f,
 								 false);
 		}
 		else
 		{
-			_stateMgr[0].SetDraw((int)eGui.offering,
+			_stateMgr[(int)eStateType.main].SetDraw((int)eGui.offering,
 								 false,
 								 0.0f,
 								 false);
@@ -168,14 +168,13 @@ public class CitemBoxFlow : CflowBase
 		SetState( eState.start );
 
 		// The scroll pad is bound to the scroll event system while the box takes the main input.
-		CguiItemBox box = _stateMgr[0].GetGui( (int)eGui.box ) as CguiItemBox;
-		box.SetScrollPad( _pad );
+		CguiItemBox itemBox = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.box ) as CguiItemBox;
+		itemBox.SetScrollPad( _pad );
 		_pad.SetEventSystem( _input[(int)eInput.scroll] );
 
 		//-----------------------------
-		CguiItemBox itemBox = _stateMgr[0].GetGui( (int)eGui.box ) as CguiItemBox;
 
-		int num = 0;
+		int itemNum = 0;
 		// Only the material category sets this, so type icons (voice, title, story, pack) appear
 		// only there.
 		bool isUnder16 = false;
@@ -184,12 +183,12 @@ public class CitemBoxFlow : CflowBase
 			case 1:	// consume
 			{
 				SetContainTexture( CguiCoCont.eTexture.item_help );
-				num = CitemBox.Instance.RequestItem( CitemBox.eCategory.consume_battle );
+				itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.consume_battle );
 
 				// RequestItem returns a count and GetItem reads by index from that latest request,
 				// so each loop has to finish before the next RequestItem call. Items with zero
 				// count are skipped.
-				for ( int i = 0; i < num; i++ )
+				for ( int i = 0; i < itemNum; i++ )
 				{
 					sItem item = CitemBox.Instance.GetItem( i );
 					if ( item.count > 0 )
@@ -205,9 +204,9 @@ public class CitemBoxFlow : CflowBase
 
 				isUnder16 = true;
 
-				num = CitemBox.Instance.RequestItem( CitemBox.eCategory.mat_mix );
+				itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.mat_mix );
 
-				for ( int i = 0; i < num; i++ )
+				for ( int i = 0; i < itemNum; i++ )
 				{
 					sItem item = CitemBox.Instance.GetItem( i );
 					if ( item.count > 0 )
@@ -216,9 +215,9 @@ public class CitemBoxFlow : CflowBase
 					}
 				}
 
-				num = CitemBox.Instance.RequestItem( CitemBox.eCategory.mat_limit );
+				itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.mat_limit );
 
-				for ( int i = 0; i < num; i++ )
+				for ( int i = 0; i < itemNum; i++ )
 				{
 					sItem item = CitemBox.Instance.GetItem( i );
 					if ( item.count > 0 )
@@ -227,9 +226,9 @@ public class CitemBoxFlow : CflowBase
 					}
 				}
 
-				num = CitemBox.Instance.RequestItem( CitemBox.eCategory.mat_virtue );
+				itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.mat_virtue );
 
-				for ( int i = 0; i < num; i++ )
+				for ( int i = 0; i < itemNum; i++ )
 				{
 					sItem item = CitemBox.Instance.GetItem( i );
 					if ( item.count > 0 )
@@ -238,9 +237,9 @@ public class CitemBoxFlow : CflowBase
 					}
 				}
 
-				num = CitemBox.Instance.RequestItem( CitemBox.eCategory.mat_release );
+				itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.mat_release );
 
-				for ( int i = 0; i < num; i++ )
+				for ( int i = 0; i < itemNum; i++ )
 				{
 					sItem item = CitemBox.Instance.GetItem( i );
 					if ( item.count > 0 )
@@ -249,9 +248,9 @@ public class CitemBoxFlow : CflowBase
 					}
 				}
 
-				num = CitemBox.Instance.RequestItem( CitemBox.eCategory.evolve_element );
+				itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.evolve_element );
 
-				for ( int i = 0; i < num; i++ )
+				for ( int i = 0; i < itemNum; i++ )
 				{
 					sItem item = CitemBox.Instance.GetItem( i );
 					if ( item.count > 0 )
@@ -260,9 +259,9 @@ public class CitemBoxFlow : CflowBase
 					}
 				}
 
-				num = CitemBox.Instance.RequestItem( CitemBox.eCategory.evolve_fish );
+				itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.evolve_fish );
 
-				for ( int i = 0; i < num; i++ )
+				for ( int i = 0; i < itemNum; i++ )
 				{
 					sItem item = CitemBox.Instance.GetItem( i );
 					if ( item.count > 0 )
@@ -271,8 +270,8 @@ public class CitemBoxFlow : CflowBase
 					}
 				}
 
-				num = CitemBox.Instance.RequestItem( CitemBox.eCategory.mat_skill );
-				for ( int i = 0; i < num; ++i )
+				itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.mat_skill );
+				for ( int i = 0; i < itemNum; ++i )
 				{
 					sItem item = CitemBox.Instance.GetItem( i );
 					if( item.count > 0 )
@@ -316,10 +315,10 @@ public class CitemBoxFlow : CflowBase
 					}
 				}
 
-				CguiTrCmnBtnSet cmn = _stateMgr[0].GetGui( (int)eGui.offering ) as CguiTrCmnBtnSet;
+				CguiTrCmnBtnSet btnSet = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.offering ) as CguiTrCmnBtnSet;
 
 				// Shows held orbs against the user's maximum, for example 12 / 50.
-				cmn.SetBoxNum( orb != null ? orb.Count : 0, CuserStatus.GetUserData().maxOrbCount );
+				btnSet.SetBoxNum( orb != null ? orb.Count : 0, CuserStatus.GetUserData().maxOrbCount );
 				break;
 			}
 		}
@@ -341,10 +340,10 @@ public class CitemBoxFlow : CflowBase
 
 						// Looks up the held gift by id. The quantity is read without a null check,
 						// so it relies on the id having come from this same list.
-						elrinex.entity.GiftData tmp = data.Find( a => a.giftId == _itemID[i] );
+						elrinex.entity.GiftData gift = data.Find( a => a.giftId == _itemID[i] );
 
 						itemBox.SetItemInfo( i,
-											 tmp.quantity,
+											 gift.quantity,
 											 param.name,
 											 param.description,
 											 (int)param.id );
@@ -573,7 +572,7 @@ public class CitemBoxFlow : CflowBase
 	// 実行中  
     protected override void Run()
 	{
-		CguiItemBox itemBox = _stateMgr[0].GetGui( (int)eGui.box ) as CguiItemBox;
+		CguiItemBox itemBox = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.box ) as CguiItemBox;
 		float delta = Ctime.GetUpdate();
 
 		int btn = -1;

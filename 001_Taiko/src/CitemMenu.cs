@@ -98,16 +98,16 @@ public class CitemMenu : CflowBase
 	{
 		SetInput( _input[(int)eInput.input] );
 		SetScrollInput( _input[(int)eInput.scroll] );
-		_stateMgr[0].SetGuiInput( (int)eGui.menu, _input[(int)eInput.input] );
-		_stateMgr[0].SetGuiInput( (int)eGui.dlg, _input[(int)eInput.input] );
+		_stateMgr[(int)eStateType.main].SetGuiInput( (int)eGui.menu, _input[(int)eInput.input] );
+		_stateMgr[(int)eStateType.main].SetGuiInput( (int)eGui.dlg, _input[(int)eInput.input] );
 		_pad.SetEventSystem( _input[(int)eInput.scroll] );
 
-		_stateMgr[0].SetState( (int)eGui.menu, false );
+		_stateMgr[(int)eStateType.main].SetState( (int)eGui.menu, false );
 		FadeIn(0.25f);
 
 		SetState( eState.start );
 
-		CguiHoMnDspAll dspGui = _stateMgr[0].GetGui( (int)eGui.menu ) as CguiHoMnDspAll;
+		CguiHoMnDspAll dspGui = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.menu ) as CguiHoMnDspAll;
         dspGui.InitSetObjectNum( 5 );
 
         dspGui.SetDispInfo( 0, cTitle[0] );
@@ -116,12 +116,12 @@ public class CitemMenu : CflowBase
         dspGui.SetDispInfo( 3, cTitle[3] );
         dspGui.SetDispInfo( 4, cTitle[4] );
 
-        CfadeCtrl fGui = _stateMgr[0].GetGui( (int)eGui.fade ) as CfadeCtrl;
+        CfadeCtrl fadeGui = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.fade ) as CfadeCtrl;
 
-        fGui.SetMaxTime( 0.3f );
-        fGui.SetFadeColor( new Color( 0.0f, 0.0f, 0.0f, 0.5f ) );
+        fadeGui.SetMaxTime( 0.3f );
+        fadeGui.SetFadeColor( new Color( 0.0f, 0.0f, 0.0f, 0.5f ) );
 
-        CguiParent parent = _stateMgr[0].GetGui( (int)eGui.dlg ) as CguiParent;
+        CguiParent parent = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.dlg ) as CguiParent;
 		CguiImDlg dlg = parent.GetChild(0) as CguiImDlg;
 		dlg.SetScrollPad( _pad );
 
@@ -141,69 +141,69 @@ public class CitemMenu : CflowBase
 	/// </summary>
 	private void ItemDlgSetting()
 	{
-		CguiParent parent = _stateMgr[0].GetGui( (int)eGui.dlg ) as CguiParent;
+		CguiParent parent = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.dlg ) as CguiParent;
 		CguiImDlg dlg = parent.GetChild(0) as CguiImDlg;
 
 		_itemID.Clear();
 
-		int num = CitemBox.Instance.RequestItem( CitemBox.eCategory.ticket_god );
+		int itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.ticket_god );
 
-		for( int i = 0; i < num; i++ )
+		for( int i = 0; i < itemNum; i++ )
         {
 			sItem item = CitemBox.Instance.GetItem( i );
 			if( item.count > 0 ) _itemID.Add( item.itemID );
         }
 
-		num = CitemBox.Instance.RequestItem( CitemBox.eCategory.ticket_cos );
+		itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.ticket_cos );
 
-		for( int i = 0; i < num; i++ )
+		for( int i = 0; i < itemNum; i++ )
 		{
 			sItem item = CitemBox.Instance.GetItem( i );
 			if( item.count > 0 ) _itemID.Add( item.itemID );
 		}
 
-		num = CitemBox.Instance.RequestItem( CitemBox.eCategory.play_ikesu );
+		itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.play_ikesu );
 
-    	for( int i = 0; i < num; i++ )
+    	for( int i = 0; i < itemNum; i++ )
     	{
 			sItem item = CitemBox.Instance.GetItem( i );
 			if( item.count > 0 ) _itemID.Add( item.itemID );
 		}
 
-		num = CitemBox.Instance.RequestItem( CitemBox.eCategory.ap );
+		itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.ap );
 
-    	for( int i = 0; i < num; i++ )
+    	for( int i = 0; i < itemNum; i++ )
     	{
 			sItem item = CitemBox.Instance.GetItem( i );
 			if( item.count > 0 ) _itemID.Add( item.itemID );
     	}
 
-		num = CitemBox.Instance.RequestItem( CitemBox.eCategory.bp );
+		itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.bp );
 
-		for( int i = 0; i < num; i++ )
+		for( int i = 0; i < itemNum; i++ )
 		{
 			sItem item = CitemBox.Instance.GetItem( i );
 			if( item.count > 0 ) _itemID.Add( item.itemID );
 		}
 
-		num = CitemBox.Instance.RequestItem( CitemBox.eCategory.npc );
+		itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.npc );
 
-		for( int i = 0; i < num; ++i )
+		for( int i = 0; i < itemNum; ++i )
 		{
 			sItem item = CitemBox.Instance.GetItem( i );
 			if( item.count > 0 ) _itemID.Add( item.itemID );
 		}
 
-		num = CitemBox.Instance.RequestItem( CitemBox.eCategory.point );
+		itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.point );
 
-		for( int i = 0; i < num; ++i )
+		for( int i = 0; i < itemNum; ++i )
 		{
 			sItem item = CitemBox.Instance.GetItem(i);
 			if( item.count > 0 ) _itemID.Add( item.itemID );
         }
 
-		num = CitemBox.Instance.RequestItem( CitemBox.eCategory.sonar );
-		for( int i = 0; i < num; ++i )
+		itemNum = CitemBox.Instance.RequestItem( CitemBox.eCategory.sonar );
+		for( int i = 0; i < itemNum; ++i )
 		{
 			sItem item = CitemBox.Instance.GetItem(i);
 			if( item.count > 0 ) _itemID.Add( item.itemID );
@@ -211,19 +211,19 @@ public class CitemMenu : CflowBase
 
 		// Unlisted items are collected first and removed afterwards, because removing while
 		// looping by index would skip entries. Remove takes only the first match of each id.
-		List<int> tmpList = new List<int>();
+		List<int> unlistedID = new List<int>();
 		for( int i = 0; i < _itemID.Count; i++ )
         {
 			elrinex.entity.ItemMasterData data = Cserver.GetMasterItem(_itemID[i]);
 			if(data != null && data.listupFlag == false)
             {
-				tmpList.Add(_itemID[i]);
+				unlistedID.Add(_itemID[i]);
 			}
         }
 
-		for(int i=0;i<tmpList.Count;i++)
+		for(int i=0;i<unlistedID.Count;i++)
         {
-			_itemID.Remove(tmpList[i]);
+			_itemID.Remove(unlistedID[i]);
         }
 
 
@@ -322,8 +322,8 @@ public class CitemMenu : CflowBase
 	// 実行中  
     protected override void Run()
 	{
-		CguiHoMnDspAll dspGui = _stateMgr[0].GetGui( (int)eGui.menu ) as CguiHoMnDspAll;
-		CguiParent parent = _stateMgr[0].GetGui( (int)eGui.dlg ) as CguiParent;
+		CguiHoMnDspAll dspGui = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.menu ) as CguiHoMnDspAll;
+		CguiParent parent = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.dlg ) as CguiParent;
 		CguiImDlg dlg = parent.GetChild(0) as CguiImDlg;
 		float delta = Ctime.GetUpdate();
 
@@ -338,7 +338,7 @@ public class CitemMenu : CflowBase
 	                {
 		                SetState( eState.dlg );
 		                SetBaseBackLock( true );
-		                _stateMgr[0].SetState( (int)eGui.dlg, false );
+		                _stateMgr[(int)eStateType.main].SetState( (int)eGui.dlg, false );
 		                ItemDlgSetting();
 		                break;
 	                }
@@ -379,8 +379,8 @@ public class CitemMenu : CflowBase
 
 				// Under-menu buttons: 2 opens web view id 23 and 3 closes the dialog. Escape and
 				// the use buttons are checked only when none of these was pushed.
-				int img = dlg.GetImUnder().GetMenuCtrl().GetPushBtn();
-                switch( img )
+				int underBtn = dlg.GetImUnder().GetMenuCtrl().GetPushBtn();
+                switch( underBtn )
                 {
 	                case 2:
 	                {
@@ -394,7 +394,7 @@ public class CitemMenu : CflowBase
 	                {
 	                    SetState( eState.start );
 	                    SetBaseBackLock( false );
-	                    _stateMgr[0].SetState( (int)eGui.menu, false );
+	                    _stateMgr[(int)eStateType.main].SetState( (int)eGui.menu, false );
 
 	                    CloadManager.Instance.Stop();
 	                    CloadManager.Instance.Unload();
@@ -402,20 +402,20 @@ public class CitemMenu : CflowBase
 	                }
                 }
 
-                if( img == -1 )
+                if( underBtn == -1 )
                 {
                     if ( Input.GetKeyDown( KeyCode.Escape ) )
                     {
                         SetState( eState.start );
                         SetBaseBackLock( false );
-                        _stateMgr[0].SetState( (int)eGui.menu, false );
+                        _stateMgr[(int)eStateType.main].SetState( (int)eGui.menu, false );
 
                         CloadManager.Instance.Stop();
                         CloadManager.Instance.Unload();
                     }
                 }
 
-                if ( img == -1 )
+                if ( underBtn == -1 )
                 {
                     _useBtn = dlg.GetPushUseBtn();
 
@@ -506,7 +506,7 @@ public class CitemMenu : CflowBase
 		_time += delta;
 
 		// Keeps the master layer at the top GUI layer, so dialogs stay above the open menus.
-		SetMasterLayer( _stateMgr[0].GetMaxLayer() );
+		SetMasterLayer( _stateMgr[(int)eStateType.main].GetMaxLayer() );
     }
 
     // 計算中  

@@ -173,8 +173,8 @@ public class ClinkManager : CguiPool
 		{
 			// Slots 0 to 3 get type 0 (light) and slots 4 to 7 get type 1 (original), matching the
 			// eLine values passed to ActiveObject.
-			int no = i/4;
-			CreateObject( i, no, no );
+			int lineType = i/4;
+			CreateObject( i, lineType, lineType );
 		}
     }
     // 主に終了処理を担当する
@@ -208,8 +208,8 @@ public class ClinkManager : CguiPool
 
 		// If either end is gone or no longer linkable, the link closes itself here, and the rest
 		// of the update is skipped.
-		Cobject o01 = CobjectManager.Instance.GetObject( _link[guiNo].objectID01 );
-        if( o01 == null || !o01.IsLink() )
+		Cobject object01 = CobjectManager.Instance.GetObject( _link[guiNo].objectID01 );
+        if( object01 == null || !object01.IsLink() )
         {
 			Close( guiNo, false );
 			termLink = true;
@@ -221,21 +221,21 @@ public class ClinkManager : CguiPool
 
         if( _link[guiNo].obj == eObj.god )
         {
-           	Cobject o02 = CobjectManager.Instance.GetObject( _link[guiNo].objectID02 );
-            if( o02 == null || !o02.IsLink() )
+           	Cobject object02 = CobjectManager.Instance.GetObject( _link[guiNo].objectID02 );
+            if( object02 == null || !object02.IsLink() )
             {
 				Close( guiNo, false );
 				termLink = true;
             }
 			else
 			{
-			    pos = o02.GetPosition();
+			    pos = object02.GetPosition();
 			}
         }
-        else if( o01 != null )
+        else if( object01 != null )
         {
         	CguiCoop coop = _gui[guiNo] as CguiCoop;
-        	coop.SetRate( o01.GetDurableRate() );
+        	coop.SetRate( object01.GetDurableRate() );
         }
 
         if( termLink )
@@ -243,7 +243,7 @@ public class ClinkManager : CguiPool
          	return;
         }
 
-        Vector3 pos01 = o01.GetPosition();
+        Vector3 pos01 = object01.GetPosition();
         Vector3 pos02 = pos;
         // Z is flattened so length and angle are measured in the screen plane only.
         pos01.z = pos02.z = 0.0f;

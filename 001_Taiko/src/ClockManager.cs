@@ -64,7 +64,7 @@ public class ClockManager : CguiPool
 			Open( guiNo, false );
 			_gui[guiNo].UpdateTransform();
 
-			((CsoundManager)CsoundManagerCri.Instance).Play( 27, false, 0.0f, 0, 1, 5 );
+			CsoundManagerCri.Instance.Play( 27, false, 0.0f, 0, 1, 5 );
 		}
 	}
 
@@ -117,19 +117,19 @@ public class ClockManager : CguiPool
             return;
         }
 
-        Cobject obj = CobjectManager.Instance.GetObject( _lock[guiNo].objectID );
+        Cobject target = CobjectManager.Instance.GetObject( _lock[guiNo].objectID );
         // When the target is gone the last known position is kept, so the marker stays where the
         // object was seen last.
-        if( obj != null )
+        if( target != null )
         {
-			_lock[guiNo].pos = obj.GetPosition();
+			_lock[guiNo].pos = target.GetPosition();
         }
 
 		Vector3 pos = _lock[guiNo].pos + _lock[guiNo].offs;
 		pos.z = _obj[guiNo].z;
 
-		CguiChangeSprite cgen = _gui[guiNo] as CguiChangeSprite;
-		cgen.SetPosition( pos );
+		CguiChangeSprite marker = _gui[guiNo] as CguiChangeSprite;
+		marker.SetPosition( pos );
     }
 
     /*-----------------------------------------------------------------------------------------*/

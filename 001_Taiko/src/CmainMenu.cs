@@ -55,11 +55,11 @@ public class CmainMenu : MonoBehaviour
 	public static void Initialize( string path )
 	{
 		if( _mainMenu == null ){
-			GameObject obj = Instantiate( Resources.Load( path ) ) as GameObject;
-			if( obj != null ){
-				obj.name = "mainMenu";
-				_mainMenu = obj.GetComponent<CmainMenu>();
-				DontDestroyOnLoad( obj );
+			GameObject menuObject = Instantiate( Resources.Load( path ) ) as GameObject;
+			if( menuObject != null ){
+				menuObject.name = "mainMenu";
+				_mainMenu = menuObject.GetComponent<CmainMenu>();
+				DontDestroyOnLoad( menuObject );
 			}
 		}
 	}

@@ -53,10 +53,10 @@ public class CmarkerManager : CguiPool
 			UpdateGauge( guiNo );
 			_gui[guiNo].UpdateTransform();
 
-			CguiGaWeak g = _gui[guiNo] as CguiGaWeak;
-			if( g != null )
+			CguiGaWeak gauge = _gui[guiNo] as CguiGaWeak;
+			if( gauge != null )
 			{
-				g.ResetRate( 1.0f );
+				gauge.ResetRate( 1.0f );
 			}
 		}
 	}
@@ -67,19 +67,19 @@ public class CmarkerManager : CguiPool
 	{
 		for( int i = 0; i < _gui.Length; ++i )
 		{
-			Cobject obj = CobjectManager.Instance.GetObject( _gauge[i].objectID );
-	        int regno = _gauge[i].regionNo;
+			Cobject target = CobjectManager.Instance.GetObject( _gauge[i].objectID );
+	        int regionNo = _gauge[i].regionNo;
       
 			// Region HP is indexed one above regionNo, so region 0 reads HP slot 1; dead or
 			// finished targets keep their gauge as is.
-			if( obj == null || obj.IsEnd() || obj.GetHp( regno+1 ) == 0 )
+			if( target == null || target.IsEnd() || target.GetHp( regionNo+1 ) == 0 )
 			{
 				continue;
 			}
-			CguiGaWeak g = _gui[i] as CguiGaWeak;
+			CguiGaWeak gauge = _gui[i] as CguiGaWeak;
 			
-			float rate = obj.GetHpRate( regno+1 );
-			g.ResetRate( rate );
+			float rate = target.GetHpRate( regionNo+1 );
+			gauge.ResetRate( rate );
 		}
 	}
 
@@ -96,10 +96,10 @@ public class CmarkerManager : CguiPool
 			{
 				continue;
 			}
-			CguiGaWeak g = _gui[i] as CguiGaWeak;
-		    if( g != null )
+			CguiGaWeak gauge = _gui[i] as CguiGaWeak;
+		    if( gauge != null )
 		    {
-				g.StartAnim( skip );
+				gauge.StartAnim( skip );
 		    }
 		}
 	}
@@ -117,10 +117,10 @@ public class CmarkerManager : CguiPool
 			{
 				continue;
 			}
-			CguiGaWeak g = _gui[i] as CguiGaWeak;
-		    if( g != null )
+			CguiGaWeak gauge = _gui[i] as CguiGaWeak;
+		    if( gauge != null )
 		    {
-				g.SetWeakEnable( weak );
+				gauge.SetWeakEnable( weak );
 		    }
 		}
 	}
@@ -134,11 +134,11 @@ public class CmarkerManager : CguiPool
             return;
         }
 
-        int regno = _gauge[guiNo].regionNo;
-       	Cobject obj = CobjectManager.Instance.GetObject( _gauge[guiNo].objectID );
+        int regionNo = _gauge[guiNo].regionNo;
+       	Cobject target = CobjectManager.Instance.GetObject( _gauge[guiNo].objectID );
 		// A destroyed object or a region with zero HP closes the gauge, and the slot is freed at
 		// once if closing is already finished.
-		if( obj == null || obj.IsEnd() || obj.GetHp( regno+1 ) == 0 )
+		if( target == null || target.IsEnd() || target.GetHp( regionNo+1 ) == 0 )
 		{
 			Close( guiNo, false );
 			if( _gui[guiNo].GetState() == eGuiState.non )
@@ -149,7 +149,7 @@ public class CmarkerManager : CguiPool
 		}
 		// Visibility is re-decided every frame, so SetDraw(false) hides all gauges on the next Run
 		// without freeing them.
-		if( obj.IsActive() && obj.IsDrawWeak( regno ) && _draw )
+		if( target.IsActive() && target.IsDrawWeak( regionNo ) && _draw )
 		{
 			Open( guiNo, false );
 		}
@@ -158,20 +158,20 @@ public class CmarkerManager : CguiPool
 			Close( guiNo, false );
 		}
 
-		CmodelCtrl model = obj.GetModel();
+		CmodelCtrl model = target.GetModel();
 		if( model != null )
 		{
 			// Region positions are in world space and are converted to screen space for the
 			// overlay.
-			Vector3 pos = model.GetRegionPos( regno );
+			Vector3 pos = model.GetRegionPos( regionNo );
 			pos = CwtsCtrl.WorldToScreen( pos, 1 );
 			pos.z = _obj[guiNo].z;
 			_gui[guiNo].SetPosition( pos );
 		}
 
-		CguiGaWeak g = _gui[guiNo] as CguiGaWeak;
-		float rate = obj.GetHpRate( regno+1 );
-		g.SetRate( rate );
+		CguiGaWeak gauge = _gui[guiNo] as CguiGaWeak;
+		float rate = target.GetHpRate( regionNo+1 );
+		gauge.SetRate( rate );
     }
 
     /*-----------------------------------------------------------------------------------------*/

@@ -197,11 +197,11 @@ public class CobjectPool : Ctransform
 		return Place( Object.Instantiate( _resList[ resNo ], transform ), objNo );
 	}
 
-	private GameObject Place( GameObject obj, int objNo )
+	private GameObject Place( GameObject instance, int objNo )
 	{
-		Vector3 pos = obj.transform.localPosition;
+		Vector3 pos = instance.transform.localPosition;
 		pos.z = _obj[ objNo ].z;
-		obj.transform.localPosition = pos;
-		return obj;
+		instance.transform.localPosition = pos;
+		return instance;
 	}
 }

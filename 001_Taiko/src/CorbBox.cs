@@ -53,14 +53,14 @@ public class CorbBox : CsortBox<CorbParam>
         id,
     }
 
-    private static CorbBox _giftBox;
+    private static CorbBox _orbBox;
 
     public CorbBox ()
     {
     }
 
     public static CorbBox Instance {
-        get { return _giftBox; }
+        get { return _orbBox; }
     }
 
     /// <summary>
@@ -69,17 +69,17 @@ public class CorbBox : CsortBox<CorbParam>
     /// </summary>
     public static void Initialize()
     {
-        if (_giftBox == null) {
-            _giftBox = new CorbBox();
-            _giftBox.Create();
+        if (_orbBox == null) {
+            _orbBox = new CorbBox();
+            _orbBox.Create();
         }
     }
 
     public static void Terminate()
     {
-        if (_giftBox != null) {
-            _giftBox.Destroy();
-            _giftBox = null;
+        if (_orbBox != null) {
+            _orbBox.Destroy();
+            _orbBox = null;
         }
     }
 
@@ -102,16 +102,16 @@ public class CorbBox : CsortBox<CorbParam>
     /// </summary>
     protected override int CompareSort(CorbParam param1, CorbParam param2, int sortType)
     {
-        int param = 0;
+        int result = 0;
         
         //比較処理
         switch ( (eSort)sortType ) {
         case eSort.id:
-            param = param1.uniqueID.CompareTo(param2.uniqueID);
+            result = param1.uniqueID.CompareTo(param2.uniqueID);
             break;
         }
 
-        return param;
+        return result;
     }
 
 }

@@ -371,9 +371,9 @@ public class CsequenceBase : MonoBehaviour
 		if( _dlg != null ){
 			return;
 		}
-		int num = _dlgConv != null ? _dlgConv.Length : 0;
-		_dlg = new sDlg[ num ];
-		for( int i=0; i<num; i++ ){
+		int dlgNum = _dlgConv != null ? _dlgConv.Length : 0;
+		_dlg = new sDlg[ dlgNum ];
+		for( int i=0; i<dlgNum; i++ ){
 			_dlg[ i ] = new sDlg();
 		}
 	}

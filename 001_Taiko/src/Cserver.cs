@@ -181,7 +181,7 @@ public class Cserver
 	public static void RequestGetMaintenanceMessage()
 	{
 		Begin();
-		Web.RequestGetMaintenanceMessage( ( r, c ) => { bool m = maintenance; masterDataResponse = r; End( r, c ); maintenance = m; } );
+		Web.RequestGetMaintenanceMessage( ( r, c ) => { bool wasMaintenance = maintenance; masterDataResponse = r; End( r, c ); maintenance = wasMaintenance; } );
 	}
 
 	public static void RequestSnsRegister( string endpointArn )
@@ -862,11 +862,11 @@ public class Cserver
 	{
 		if( response.itemData == null ) return;
 		CitemBox.Instance.Clear();
-		foreach( ItemData i in response.itemData )
+		foreach( ItemData item in response.itemData )
 		{
 			CitemParam param = new CitemParam();
-			param.itemID = i.itemId;
-			param.count = i.quantity;
+			param.itemID = item.itemId;
+			param.count = item.quantity;
 			CitemBox.Instance.AddParam( param );
 		}
 	}

@@ -14,9 +14,9 @@ public abstract class CsoundManager : MonoBehaviour
 	{
 		get {
 			if( _instance == null ){
-				GameObject obj = new GameObject( "soundManager" );
-				DontDestroyOnLoad( obj );
-				_instance = obj.AddComponent<CsoundManagerCri>();
+				GameObject managerObject = new GameObject( "soundManager" );
+				DontDestroyOnLoad( managerObject );
+				_instance = managerObject.AddComponent<CsoundManagerCri>();
 			}
 			return _instance;
 		}

@@ -190,9 +190,9 @@ public class Ctitle : CflowBase
 
 		// Slot 3 is the dialog input. It shares the main event system, so dialogs take pad input
 		// from the same source as the menu.
-		_stateMgr[0].SetGuiInput(0, _inputTable[(int)eInput.main]);
+		_stateMgr[(int)eStateType.main].SetGuiInput((int)eGui.menuTitle, _inputTable[(int)eInput.main]);
 
-		_stateMgr[0].SetGuiInput(3, _inputTable[(int)eInput.main]);					// ダイアログ
+		_stateMgr[(int)eStateType.main].SetGuiInput((int)eGui.dlg, _inputTable[(int)eInput.main]);					// ダイアログ
 
 		SetInput(_inputTable[(int)eInput.main]);
 		SetScrollInput(_inputTable[(int)eInput.scroll]);
@@ -204,9 +204,7 @@ public class Ctitle : CflowBase
 
 			if (bg != null)
 			{
-				CguiAe ae = bg.GetComponent<CguiAe>();
-
-				_flowMgr.SetBgObject(ae);
+				_flowMgr.SetBgObject(bg.GetComponent<CguiAe>());
 			}
 		}
 
@@ -215,7 +213,7 @@ public class Ctitle : CflowBase
 		// maintenance dialog loop runs.
 		if (!Cserver.maintenance)
 		{
-			_stateMgr[0].SetState((int)eGuiState.idle, false);
+			_stateMgr[(int)eStateType.main].SetState((int)eGuiState.idle, false);
 			SetState(eState.start);
 
 			// リストアじゃない時にAgreementが埋まってたら、リストア環境なのでクリアして取り直す
@@ -235,12 +233,12 @@ public class Ctitle : CflowBase
 		}
 		else
 		{
-			_stateMgr[0].SetState((int)eGuiState.maintenance, false);
+			_stateMgr[(int)eStateType.main].SetState((int)eGuiState.maintenance, false);
 			_mainteText = Cserver.masterDataResponse.message;
 
 			// The maintenance dialog's scroll text uses the scroll input, so long messages can be
 			// scrolled.
-			CguiCoDlgConv ui = _stateMgr[0].GetGui((int)eGui.dlg) as CguiCoDlgConv;
+			CguiCoDlgConv ui = _stateMgr[(int)eStateType.main].GetGui((int)eGui.dlg) as CguiCoDlgConv;
 
 			ui.SetTitle(CdataTable.Instance.GetLocalText(eLocalTextList.maintenance));
 			ui.SetPadEventSystem(_inputTable[(int)eInput.scroll]);
@@ -252,22 +250,22 @@ public class Ctitle : CflowBase
 			SetState(eState.maintenance);
 		}
 
-		CguiTitle title = _stateMgr[0].GetGui((int)eGui.menuTitle) as CguiTitle;
+		CguiTitle title = _stateMgr[(int)eStateType.main].GetGui((int)eGui.menuTitle) as CguiTitle;
 
 		// バージョン入れる
 		SetVerText();
 
 		//----------------------------------------------------
 		// 運営情報
-		CguiChangeSprite corpora = _stateMgr[0].GetGui((int)eGui.corporation) as CguiChangeSprite;
-		CfontObject fonDetilOkiba2 = corpora.GetFontObject(0);
+		CguiChangeSprite corporation = _stateMgr[(int)eStateType.main].GetGui((int)eGui.corporation) as CguiChangeSprite;
+		CfontObject corporationFont = corporation.GetFontObject(0);
 
-		fonDetilOkiba2.SetAnchor(eFontAnchor.mr);
-		fonDetilOkiba2.SetFontSize(16.0f);
-		fonDetilOkiba2.SetShadow(true);
-		fonDetilOkiba2.SetShadowColor(Color.black);
+		corporationFont.SetAnchor(eFontAnchor.mr);
+		corporationFont.SetFontSize(16.0f);
+		corporationFont.SetShadow(true);
+		corporationFont.SetShadowColor(Color.black);
 
-		corpora.SetText(0, CdataTable.Instance.GetLocalText(eLocalTextList.corporation));
+		corporation.SetText(0, CdataTable.Instance.GetLocalText(eLocalTextList.corporation));
 		//------------------------------------------------
 
 		title.SetMainte(Cserver.maintenance);
@@ -276,7 +274,7 @@ public class Ctitle : CflowBase
 		// Fades the title in over 0.25 s. The fade GUI is set to a 70%-alpha black for its own
 		// use.
 		FadeIn(0.25f);
-		CfadeCtrl fade = _stateMgr[0].GetGui((int)eGui.fade) as CfadeCtrl;
+		CfadeCtrl fade = _stateMgr[(int)eStateType.main].GetGui((int)eGui.fade) as CfadeCtrl;
 		fade.SetMaxTime(0.3f);
 		fade.SetFadeColor(new Color(0.0f, 0.0f, 0.0f, 0.7f));
 	}
@@ -348,7 +346,7 @@ public class Ctitle : CflowBase
 
 						case (int)CmenuTitle.eMenu.sound_test:
 							_coverBase[(int)eCover.transfer].Open();
-							_stateMgr[0].SetState((int)eGuiState.transfer, false);
+							_stateMgr[(int)eStateType.main].SetState((int)eGuiState.transfer, false);
 							SetState(eState.transfer);
 
 							break;
@@ -374,9 +372,9 @@ public class Ctitle : CflowBase
 				else if (_wait == 1)
 				{
 					// ダイアログのボタン押下をチェック
-					int no = GetDlgPushBtn(GetDispDialogIdx());
+					int pushBtn = GetDlgPushBtn(GetDispDialogIdx());
 
-					if (no != -1)
+					if (pushBtn != -1)
 					{
 						_wait = 0;
 					}
@@ -408,11 +406,11 @@ public class Ctitle : CflowBase
 				else if (_wait == 1)
 				{
 					// ダイアログのボタン押下をチェック
-					int no = GetDlgPushBtn(GetDispDialogIdx());
+					int pushBtn = GetDlgPushBtn(GetDispDialogIdx());
 
-					if (no != -1)
+					if (pushBtn != -1)
 					{
-						if (no == 0)
+						if (pushBtn == 0)
 						{
 							_wait = 2;
 							_dataRecover = true;
@@ -513,9 +511,9 @@ public class Ctitle : CflowBase
 				else if (_wait == 7)
 				{
 					// ダイアログのボタン押下をチェック
-					int no = GetDlgPushBtn(GetDispDialogIdx());
+					int pushBtn = GetDlgPushBtn(GetDispDialogIdx());
 
-					if (no != -1)
+					if (pushBtn != -1)
 					{
 						SetState(eState.start);
 					}
@@ -782,9 +780,9 @@ public class Ctitle : CflowBase
 				else if (_wait == 5)
 				{
 					// ダイアログのボタン押下をチェック
-					int no = GetDlgPushBtn(GetDispDialogIdx());
+					int pushBtn = GetDlgPushBtn(GetDispDialogIdx());
 
-					if (no != -1)
+					if (pushBtn != -1)
 					{
 						// おっけーならセーブしてみる
 						SetState(eState.end);
@@ -813,7 +811,7 @@ public class Ctitle : CflowBase
 				// ジングル 007_01_Op
 				if (_wait == 0)
 				{
-					((CsoundManager)CsoundManagerCri.Instance).Play(153, false);
+					CsoundManagerCri.Instance.Play(153, false);
 
 					// Cv同意チェック
 					elrinex.entity.UrlMasterData url = Cserver.GetMasterURL(4);
@@ -865,9 +863,9 @@ public class Ctitle : CflowBase
 				if (_wait == 1)
 				{
 					// ダイアログのボタン押下をチェック
-					int no = GetDlgPushBtn(GetDispDialogIdx());
+					int pushBtn = GetDlgPushBtn(GetDispDialogIdx());
 
-					if (no != -1)
+					if (pushBtn != -1)
 					{
 						SetState(eState.end);
 					}
@@ -906,7 +904,7 @@ public class Ctitle : CflowBase
 			case eState.transfer:
 				if (_coverBase[(int)eCover.transfer].IsEnd())
 				{
-					_stateMgr[0].SetState((int)eGuiState.idle, false);
+					_stateMgr[(int)eStateType.main].SetState((int)eGuiState.idle, false);
 					SetState(eState.start);
 					// バージョン更新
 					SetVerText();
@@ -925,13 +923,13 @@ public class Ctitle : CflowBase
 				else if (_wait == 1)
 				{
 					// ダイアログのボタン押下をチェック
-					int no = GetDlgPushBtn(GetDispDialogIdx());
+					int pushBtn = GetDlgPushBtn(GetDispDialogIdx());
 
-					if (no != -1)
+					if (pushBtn != -1)
 					{
 						_wait = 0;
 						// ダウンロード選んだら
-						if (no == 0)
+						if (pushBtn == 0)
 						{
 							// ログインやり直しがいるので状態をリセットしておく
 							CloginState.Initialize();
@@ -955,7 +953,7 @@ public class Ctitle : CflowBase
 						}
 
 						// とじたら----
-						if (no == 1)
+						if (pushBtn == 1)
 						{
 							SetState(eState.start);
 						}
@@ -972,7 +970,7 @@ public class Ctitle : CflowBase
 				}
 				else if (_wait == 1)
 				{
-					CguiCoDlgConv ui = _stateMgr[0].GetGui((int)eGui.dlg) as CguiCoDlgConv;
+					CguiCoDlgConv ui = _stateMgr[(int)eStateType.main].GetGui((int)eGui.dlg) as CguiCoDlgConv;
 
 					switch (ui.GetPushBtn())
 					{
@@ -1022,7 +1020,7 @@ public class Ctitle : CflowBase
 								// メンテ状態はまだ続くがメッセージは変わった
 								_mainteText = Cserver.masterDataResponse.message;
 
-								CguiCoDlgConv ui = _stateMgr[0].GetGui((int)eGui.dlg) as CguiCoDlgConv;
+								CguiCoDlgConv ui = _stateMgr[(int)eStateType.main].GetGui((int)eGui.dlg) as CguiCoDlgConv;
 								ui.SetText(_mainteText);
 							}
 						}
@@ -1158,9 +1156,7 @@ public class Ctitle : CflowBase
 	// 初期起動の時のデータ削除
 	void DeleteFile(ePath path)
 	{
-		string folderPath = Cpath.GetPath(path);
-
-		Delete(folderPath);
+		Delete(Cpath.GetPath(path));
 	}
 
 	/// <summary>
@@ -1234,14 +1230,14 @@ public class Ctitle : CflowBase
 	/// Clears the previous dialog info and queues the dialog for the given ID. Button 0 is always
 	/// the first or only button, which is what GetDlgPushBtn reports.
 	/// </summary>
-	void DialogSetting(eDlgID state)
+	void DialogSetting(eDlgID dlgID)
 	{
 		string texts = string.Empty;
 		elrinex.entity.ErrorCodeMasterData errDB = null;
 
 		ClearDialogInfo();
 
-		switch (state)
+		switch (dlgID)
 		{
 			case eDlgID.brokenSave:
 				errDB = Cserver.GetMasterErrorCode(2);
@@ -1386,7 +1382,7 @@ public class Ctitle : CflowBase
 	{
 		//----------------------------------------------------
 		// バージョン情報
-		CguiChangeSprite ver = _stateMgr[0].GetGui((int)eGui.version) as CguiChangeSprite;
+		CguiChangeSprite ver = _stateMgr[(int)eStateType.main].GetGui((int)eGui.version) as CguiChangeSprite;
 		CfontObject fonVer = ver.GetFontObject(0);
 		string texts = string.Empty;
 
@@ -1421,7 +1417,6 @@ public class Ctitle : CflowBase
 		eventValues["fb_content_id"] = "EVENT_NAME_ACTIVATED_APP";
 		eventValues["fb_success"] = "1";
 		string eventName = "fb_mobile_activate_app";
-		Dictionary<string, object> parameters = eventValues;
-		Facebook.Unity.FB.LogAppEvent(eventName, null, parameters);
+		Facebook.Unity.FB.LogAppEvent(eventName, null, eventValues);
 	}
 }

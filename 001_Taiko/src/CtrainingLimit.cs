@@ -71,12 +71,12 @@ public class CtrainingLimit : CflowBase {
     // ステータスの設定.
     private void Setting() {
         // バック以外の入力を無効化.
-        SetInput(_input[0]);
-        SetScrollInput(_input[1]);
+        SetInput(_input[(int)eInput.input]);
+        SetScrollInput(_input[(int)eInput.scroll]);
 
         // GUIステートの設定.
-        _stateMgr[0].SetGuiInput(0, _input[0]);
-        _stateMgr[0].SetState(0); // main
+        _stateMgr[(int)eStateType.main].SetGuiInput((int)eGui.under, _input[(int)eInput.input]);
+        _stateMgr[(int)eStateType.main].SetState(0); // main
 
         FadeIn(0.25f);
 
@@ -94,8 +94,8 @@ public class CtrainingLimit : CflowBase {
         CtrCharaGuiManager.Instance.Open();
 
         // UIの更新.
-        CguiParent base_gui = _stateMgr[0].GetGui((int)eGui.limit) as CguiParent;
-        CguiTrLiMnUnder under_gui = _stateMgr[0].GetGui((int)eGui.under) as CguiTrLiMnUnder;
+        CguiParent base_gui = _stateMgr[(int)eStateType.main].GetGui((int)eGui.limit) as CguiParent;
+        CguiTrLiMnUnder under_gui = _stateMgr[(int)eStateType.main].GetGui((int)eGui.under) as CguiTrLiMnUnder;
 
         // godData is dereferenced here without a check, so this path expects a selected character
         // to exist.
@@ -110,13 +110,13 @@ public class CtrainingLimit : CflowBase {
         _elementNo = elementMaster.elementNo[0];
         if (overMaster != null) {
             ItemMasterData item;
-            int num;
+            int haveCnt;
 
             // アイテム1の設定.
             item = Cserver.GetMasterItem(overMaster.materialId1[0]);
             if (item != null) {
-                num = CitemBox.Instance.GetItemNum((int)item.id);
-                under_gui.SetItemText(0, item.name, num, overMaster.materialNum1[0]);
+                haveCnt = CitemBox.Instance.GetItemNum((int)item.id);
+                under_gui.SetItemText(0, item.name, haveCnt, overMaster.materialNum1[0]);
                 // getOverYen is indexed by the current over count, so the cost is shown only when
                 // that index exists; otherwise a warning is logged and the cost is left unset.
                 if (godData.over < rarityMaster.getOverYen.Length) {
@@ -137,8 +137,8 @@ public class CtrainingLimit : CflowBase {
             if (overMaster.materialId2 != null && overMaster.materialId2.Length > 0) {
                 item = Cserver.GetMasterItem(overMaster.materialId2[0]);
                 if (item != null) {
-                    num = CitemBox.Instance.GetItemNum((int)item.id);
-                    under_gui.SetItemText(1, item.name, num, overMaster.materialNum2[0]);
+                    haveCnt = CitemBox.Instance.GetItemNum((int)item.id);
+                    under_gui.SetItemText(1, item.name, haveCnt, overMaster.materialNum2[0]);
                     if (godData.over < rarityMaster.getOverYen.Length) {
                         under_gui.SetCost(1, rarityMaster.getOverYen[godData.over]);
                     } else {
@@ -208,7 +208,7 @@ public class CtrainingLimit : CflowBase {
 
     // 稼働.
     protected override void Run() {
-        CguiTrLiMnUnder gui = _stateMgr[0].GetGui((int)eGui.under) as CguiTrLiMnUnder;
+        CguiTrLiMnUnder gui = _stateMgr[(int)eStateType.main].GetGui((int)eGui.under) as CguiTrLiMnUnder;
 
         // 前フレームからの経過時間取得.
         float deltaTime = Ctime.GetUpdate();
@@ -234,7 +234,7 @@ public class CtrainingLimit : CflowBase {
                             SetState(eState.confirm);
                         }
 
-                        StartDialog(-900f);
+                        StartDialog(CdefDialog.DEFAULT_TOUCH_LAYER_POS);
 
                         _btn = pushBtn;
                     }
@@ -277,10 +277,10 @@ public class CtrainingLimit : CflowBase {
                 {
                     // _btn is the index of the pushed material button; _useItem/_useNum gain an
                     // entry for each material in button order.
-                    long[] item = new long[] { _useItem[_btn] };
-                    int[] num = new int[] { _useNum[_btn] };
+                    long[] useItem = new long[] { _useItem[_btn] };
+                    int[] useNum = new int[] { _useNum[_btn] };
 
-                    CtrCharaGuiManager.Instance.SetUseItemIcon(item, num);
+                    CtrCharaGuiManager.Instance.SetUseItemIcon(useItem, useNum);
                     CtrCharaGuiManager.Instance.StartProduct((int)CtrCharaGuiManager.eProduceState.over_complete);
                     SetState(eState.eff);
                 }

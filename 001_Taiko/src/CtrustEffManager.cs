@@ -63,7 +63,7 @@ public class CtrustEffManager : CguiPool
 			heartNum = 1;
 		}
 
-		float radRad = c_offset;
+		float radius = c_offset;
 		float delay = 0f;
 
 		//ハートを飛ばしていく位置
@@ -74,18 +74,18 @@ public class CtrustEffManager : CguiPool
 		if( heartNum <= 1 )
 		{
 			// A single heart appears exactly at the start position, with no spread.
-			radRad = 0f;
+			radius = 0f;
 		}
 		else
 		{
-			radRad *= ( 1 + 2 * Clerp.Lerp( heartNum, 100f ) );
+			radius *= ( 1 + 2 * Clerp.Lerp( heartNum, 100f ) );
 		}
 		// Every heart gets the same start position and delay; the spread comes from the random
 		// offset added in CreateHeart.
 		for (i = 0; i < heartNum; i++)
 		{
 			//生成
-			CreateHeart(startPos, radRad, delay);
+			CreateHeart(startPos, radius, delay);
 		}
 	}
 
@@ -135,8 +135,7 @@ public class CtrustEffManager : CguiPool
 			if( heart.IsEnd() )
 			{
 				int soundNo = 97;
-				CsoundManager sound = CsoundManagerCri.Instance;
-				sound.Play( soundNo, false, 0f, 8, 0, 5 );
+				CsoundManagerCri.Instance.Play( soundNo, false, 0f, 8, 0, 5 );
 				// Each heart plays the sound when it arrives and then goes back to the pool.
 				Close(guiNo,false);
 			}

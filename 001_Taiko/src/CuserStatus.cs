@@ -112,9 +112,9 @@ public class CuserStatus
 		else if( _apRecMilliSec != 0)
 		{
 			// 現在の時間
-			TimeSpan e = DateTime.Now - _reqServerApTime;
+			TimeSpan elapsed = DateTime.Now - _reqServerApTime;
 			
-			_allRecRest		= _allRecSec - (int)e.TotalSeconds;
+			_allRecRest		= _allRecSec - (int)elapsed.TotalSeconds;
 			
 			// The time already spent on the current point (interval minus server remaining),
 			// clamped at 0, is added so recovery lines up with the server's countdown.
@@ -124,7 +124,7 @@ public class CuserStatus
 				backupAPTimeSpan = 0;
 			}
 			
-			timespanMs		= (int)(e.TotalSeconds * 1000) + backupAPTimeSpan;			// ミリ秒にして取得
+			timespanMs		= (int)(elapsed.TotalSeconds * 1000) + backupAPTimeSpan;			// ミリ秒にして取得
 			recoverVal		= timespanMs / _apRecMilliSec;								// 回復時間で何回回復しているか
 			
 			// The extra 1000 ms shows the next recovery one second later than computed, so the

@@ -98,13 +98,13 @@ public class Cwork : CcoverBase {
 	public override void Close() {
 		// Switching the state manager to the end index hides every panel before the lists are
 		// dropped.
-		_stateMgr[0].SetState( (int)eType.end, false );
+		_stateMgr[(int)eStateType.main].SetState( (int)eType.end, false );
 		_scrollPad.SetBtnEnable( false );
 		_workData = null;
 		_workMaster = null;
 		_chara = null;
 
-		CguiParent gui = ( _stateMgr[0].GetGui( (int)eGui.work ) as CguiParent );
+		CguiParent gui = ( _stateMgr[(int)eStateType.main].GetGui( (int)eGui.work ) as CguiParent );
 		CguiWoWorkSet set = ( gui.GetChild( 0 ) as CguiWoWorkSet );
 		// Emptying the work list on close keeps old rows from showing on the next open before the
 		// server answers.
@@ -141,10 +141,10 @@ public class Cwork : CcoverBase {
 		CguiParent parent = null;
 		switch( _type ) {
 			case eType.work:
-				parent = _stateMgr[0].GetGui( (int)eGui.work ) as CguiParent;
+				parent = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.work ) as CguiParent;
 				break;
 			case eType.training:
-				parent = _stateMgr[0].GetGui( (int)eGui.training ) as CguiParent;
+				parent = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.training ) as CguiParent;
 				break;
 		}
 		// Only work and training pick a parent, so any other type leaves it null and this line
@@ -153,7 +153,7 @@ public class Cwork : CcoverBase {
 		set.SetType( (int)_type );
 		set.SetScrollPad( _scrollPad );
 
-		CguiWoWorkSet selSet = ( ( _stateMgr[0].GetGui( (int)eGui.training_select ) as CguiParent ).GetChild( 0 ) as CguiWoWorkSet );
+		CguiWoWorkSet selSet = ( ( _stateMgr[(int)eStateType.main].GetGui( (int)eGui.training_select ) as CguiParent ).GetChild( 0 ) as CguiWoWorkSet );
 		// The selection list always uses type 1, the training layout, whatever screen is open.
 		selSet.SetType( 1 );
 		selSet.SetScrollPad( _scrollPad );
@@ -189,14 +189,14 @@ public class Cwork : CcoverBase {
 				break;
 		}
 
-		(_stateMgr[0].GetGui( (int)eGui.fade ) as CfadeCtrl).SetMaxTime( 0.3f );
-		( _stateMgr[0].GetGui( (int)eGui.fade ) as CfadeCtrl ).SetFadeColor( new Color( 0.0f, 0.0f, 0.0f, 0.5f ) );
+		(_stateMgr[(int)eStateType.main].GetGui( (int)eGui.fade ) as CfadeCtrl).SetMaxTime( 0.3f );
+		( _stateMgr[(int)eStateType.main].GetGui( (int)eGui.fade ) as CfadeCtrl ).SetFadeColor( new Color( 0.0f, 0.0f, 0.0f, 0.5f ) );
 	}
 
 	public override void SetGuiInput( CmtUIEventSystem input ) {
-		_stateMgr[0].SetGuiInput( (int)eGui.work, input );
-		_stateMgr[0].SetGuiInput( (int)eGui.training, input );
-		_stateMgr[0].SetGuiInput( (int)eGui.training_select, input );
+		_stateMgr[(int)eStateType.main].SetGuiInput( (int)eGui.work, input );
+		_stateMgr[(int)eStateType.main].SetGuiInput( (int)eGui.training, input );
+		_stateMgr[(int)eStateType.main].SetGuiInput( (int)eGui.training_select, input );
 	}
 
 	public override void SetScrollInput( CmtUIEventSystem input ) {
@@ -204,7 +204,7 @@ public class Cwork : CcoverBase {
 	}
 
 	private void SetTabUpdateIcn() {
-		CguiParent parent = ( _stateMgr[0].GetGui( (int)eGui.work ) as CguiParent );
+		CguiParent parent = ( _stateMgr[(int)eStateType.main].GetGui( (int)eGui.work ) as CguiParent );
 		CguiWoWorkSet set = ( parent.GetChild( 0 ) as CguiWoWorkSet );
 
 		List<int> type = new List<int>();
@@ -237,7 +237,7 @@ public class Cwork : CcoverBase {
 	}
 	
 	private void WorkSetting( int tab ) {
-		CguiParent parent = ( _stateMgr[0].GetGui( (int)eGui.work ) as CguiParent );
+		CguiParent parent = ( _stateMgr[(int)eStateType.main].GetGui( (int)eGui.work ) as CguiParent );
 		CguiWoWorkSet set = ( parent.GetChild( 0 ) as CguiWoWorkSet );
 
 		List<WorkMasterData> workTab = null;
@@ -257,9 +257,9 @@ public class Cwork : CcoverBase {
 			if( _workData[i].workState == 2 ) {
 				int dataIdx = workTab.FindIndex( (WorkMasterData a)=> { return a.id == _workData[i].workId; } );
 				if( dataIdx >= 0 ) {
-					WorkMasterData tmpWork = workTab[dataIdx];
+					WorkMasterData readyWork = workTab[dataIdx];
 					workTab.RemoveAt( dataIdx );
-					workTab.Insert( 0, tmpWork );
+					workTab.Insert( 0, readyWork );
 				}
 			}
 		}
@@ -292,15 +292,15 @@ public class Cwork : CcoverBase {
 	}
 
 	private void TrainingSetting() {
-		CguiParent parent = ( _stateMgr[0].GetGui( (int)eGui.training ) as CguiParent );
+		CguiParent parent = ( _stateMgr[(int)eStateType.main].GetGui( (int)eGui.training ) as CguiParent );
 		CguiWoWorkSet set = ( parent.GetChild( 0 ) as CguiWoWorkSet );
 
 		// One row per owned character, filled first with the placeholder "no training available"
 		// text.
-		int num = _chara.Count;
-		set.InitSetObjectNum( num, CpurchaseView.eType.purchase );
+		int charaNum = _chara.Count;
+		set.InitSetObjectNum( charaNum, CpurchaseView.eType.purchase );
 
-		for( var i = 0; i < num; i++ ) {
+		for( var i = 0; i < charaNum; i++ ) {
 			set.SetWorkInfo( i, 0, string.Empty, string.Empty, "沒有可以進行的特訓", "沒有可以進行的特訓", -1, 0, -1, false );
 			set.SetStudentID( i, _chara[i].charaID );
 		}
@@ -364,17 +364,17 @@ public class Cwork : CcoverBase {
 		CguiParent parent = null;
 		switch( _type ) {
 			case eType.work:
-				parent = _stateMgr[0].GetGui( (int)eGui.work ) as CguiParent;
+				parent = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.work ) as CguiParent;
 				break;
 			case eType.training:
-				parent = _stateMgr[0].GetGui( (int)eGui.training ) as CguiParent;
+				parent = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.training ) as CguiParent;
 				break;
 		}
 		CguiWoWorkSet set = ( parent.GetChild( 0 ) as CguiWoWorkSet );
 
-		CguiWoWorkSet selSet = ( ( _stateMgr[0].GetGui( (int)eGui.training_select ) as CguiParent ).GetChild( 0 ) as CguiWoWorkSet );
+		CguiWoWorkSet selSet = ( ( _stateMgr[(int)eStateType.main].GetGui( (int)eGui.training_select ) as CguiParent ).GetChild( 0 ) as CguiWoWorkSet );
 
-		float buf = Ctime.GetUpdate();
+		float deltaTime = Ctime.GetUpdate();
 
 		switch( _state ) {
 			case eState.server_wait:
@@ -401,9 +401,9 @@ public class Cwork : CcoverBase {
 					}
 
 					if( _type == eType.training ) {
-						int num = CcharaBox.Instance.GetParamCount();
+						int charaNum = CcharaBox.Instance.GetParamCount();
 						_chara = new List<CcharaParam>();
-						for( int i = 0; i < num; i++ ) {
+						for( int i = 0; i < charaNum; i++ ) {
 							CcharaParam chara = CcharaBox.Instance.GetParam( i );
 							CresourceManager.Instance.Load( chara.res_icon, true );
 							_fileID.Add( chara.res_icon );
@@ -416,7 +416,7 @@ public class Cwork : CcoverBase {
 
 					Setting();
 
-					_stateMgr[0].SetState( (int)_type, false );
+					_stateMgr[(int)eStateType.main].SetState( (int)_type, false );
 					set.SetType( (int)_type );
 
 					if( _type == eType.work ) {
@@ -434,9 +434,9 @@ public class Cwork : CcoverBase {
 					SetState( eState.btn );
 					_scrollPad.SetBtnEnable( false );
 				} else if( btn == 2 ) {// 一括受取
-					int num = set.GetInfoNum();
-					if( num > 0 ) {
-						for( int i = 0; i < num; i++ ) {
+					int infoNum = set.GetInfoNum();
+					if( infoNum > 0 ) {
+						for( int i = 0; i < infoNum; i++ ) {
 							// Only rows with button type 2 (ready to collect) that are enabled are
 							// gathered; if none are found no request is sent and the state stays
 							// start.
@@ -481,7 +481,7 @@ public class Cwork : CcoverBase {
 								}
 								selSet.UpdateSet();
 
-								_stateMgr[0].SetState( (int)eType.training_select, false );
+								_stateMgr[(int)eStateType.main].SetState( (int)eType.training_select, false );
 								SetState( eState.training_select );
 								break;
 
@@ -553,14 +553,14 @@ public class Cwork : CcoverBase {
 				break;
 
 			case eState.training_select:
-				int stuNum = selSet.GetLowerBtn();
-				if( ( stuNum == 1 || Input.GetKeyUp( KeyCode.Escape ) ) && IsEndDialog(3) ) {
+				int lowerBtn = selSet.GetLowerBtn();
+				if( ( lowerBtn == 1 || Input.GetKeyUp( KeyCode.Escape ) ) && IsEndDialog(3) ) {
 					SetState( eState.start );
-					_stateMgr[0].SetState( (int)eGui.training, false );
+					_stateMgr[(int)eStateType.main].SetState( (int)eGui.training, false );
 				} else {
-					int selectStu = selSet.GetPushBtn();
-					if( selectStu >= 0 ) {
-						long id = selSet.GetWorkID( selectStu );
+					int selectIdx = selSet.GetPushBtn();
+					if( selectIdx >= 0 ) {
+						long id = selSet.GetWorkID( selectIdx );
 						if( id != 0L ) {
 							// Category 2 is sent here as a fixed value, matching the training type
 							// plus one.
@@ -604,7 +604,7 @@ public class Cwork : CcoverBase {
 
 					// This passes the training panel index to switch back from the selection panel
 					// to the training list.
-					_stateMgr[0].SetState( (int)eGui.training, false );
+					_stateMgr[(int)eStateType.main].SetState( (int)eGui.training, false );
 					Setting();
 					SetState( eState.start );
 				}
@@ -622,8 +622,8 @@ public class Cwork : CcoverBase {
 		}
 
 		if( _workMaster != null ) {
-			int num = set.GetInfoNum();
-			for( int i = 0; i < num; i++ ) {
+			int infoNum = set.GetInfoNum();
+			for( int i = 0; i < infoNum; i++ ) {
 				WorkMasterData work = Cserver.GetMasterWork( set.GetWorkID(i) );
 
 				if( _chara != null ) {
@@ -645,8 +645,8 @@ public class Cwork : CcoverBase {
 		}
 
 		if( _workMaster != null &&  _state == eState.training_select ) {
-			int num = selSet.GetInfoNum();
-			for( int i = 0; i < num; i++ ) {
+			int infoNum = selSet.GetInfoNum();
+			for( int i = 0; i < infoNum; i++ ) {
 				WorkMasterData work = Cserver.GetMasterWork( selSet.GetWorkID(i) );
 
 				if( work != null ) {
@@ -664,6 +664,6 @@ public class Cwork : CcoverBase {
 
 		// Time is added after the state has been handled, so SetState resets it to zero for the
 		// frame it is called in.
-		_time += buf;
+		_time += deltaTime;
 	}
 }
