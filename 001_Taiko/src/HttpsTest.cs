@@ -156,7 +156,7 @@ public class HttpsTest : MonoBehaviour
 
 	public void RequestNewSession ()
 	{
-		LorvariaWebManager.RequestAuthDelegate delegateAuthlogin = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
+		LorvariaWebManager.RequestAuthDelegate delegateNewSession = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
 			Debug.Log ("LorvariaWebManager Success ResultCode = " + resultCode + ",Progress = " + mWebManager.Progress);
 			if (resultCode == LorvariaWebResultCodeType.SUCCESS) {
 				Debug.Log ("Response Success");
@@ -165,12 +165,12 @@ public class HttpsTest : MonoBehaviour
 			} 
 		};
 		// Sends the manager's UUID together with an empty second argument.
-		mWebManager.RequestNewSession (delegateAuthlogin, mWebManager.GetUuId(), string.Empty);
+		mWebManager.RequestNewSession (delegateNewSession, mWebManager.GetUuId(), string.Empty);
 	}
 
 	public void RequestSnsRegister()
 	{
-		LorvariaWebManager.RequestAuthDelegate delegateAuthlogin = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
+		LorvariaWebManager.RequestAuthDelegate delegateSnsRegister = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
 			Debug.Log ("LorvariaWebManager SnsRegister Success ResultCode = " + resultCode + ",Progress = " + mWebManager.Progress);
 			if (resultCode == LorvariaWebResultCodeType.SUCCESS) {
 				Debug.Log ("Response Success");
@@ -179,12 +179,12 @@ public class HttpsTest : MonoBehaviour
 			} 
 		};
 
-		mWebManager.RequestSnsRegister (delegateAuthlogin, "SNS_ENDPOINT_ARN_PLACEHOLDER");
+		mWebManager.RequestSnsRegister (delegateSnsRegister, "SNS_ENDPOINT_ARN_PLACEHOLDER");
 	}
 
 	public void RequestCheckVersion ()
 	{
-		LorvariaWebManager.RequestAuthDelegate delegateAuthlogin = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
+		LorvariaWebManager.RequestAuthDelegate delegateCheckVersion = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
 			Debug.Log ("LorvariaWebManager CheckVersion Success ResultCode = " + resultCode + ",Progress = " + mWebManager.Progress);
 			if (resultCode == LorvariaWebResultCodeType.SUCCESS) {
 				Debug.Log ("Response Success");
@@ -193,7 +193,7 @@ public class HttpsTest : MonoBehaviour
 			} 
 		};
 		
-		mWebManager.RequestCheckVersion (delegateAuthlogin, "1.0.0");
+		mWebManager.RequestCheckVersion (delegateCheckVersion, "1.0.0");
 	}
 
 	/// <summary>
@@ -202,7 +202,7 @@ public class HttpsTest : MonoBehaviour
 	/// </summary>
 	public void RequestInitialize ()
 	{
-		LorvariaWebManager.RequestAuthDelegate delegateAuthlogin = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
+		LorvariaWebManager.RequestAuthDelegate delegateInitialize = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
 
 			Debug.Log ("LorvariaWebManager Success ResultCode = " + resultCode + ",Progress = " + mWebManager.Progress);
 			if (resultCode == LorvariaWebResultCodeType.SUCCESS) {
@@ -211,11 +211,11 @@ public class HttpsTest : MonoBehaviour
 				Debug.Log ("Response Fail ErrorCode = " + response.error.code);
 			} 
 		};
-		mWebManager.RequestInitialize (delegateAuthlogin);
+		mWebManager.RequestInitialize (delegateInitialize);
 	}
 	public void RequestPublicUserId ()
 	{
-		LorvariaWebManager.RequestAuthDelegate delegateAuthlogin = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
+		LorvariaWebManager.RequestAuthDelegate delegatePublicUserId = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
 			
 			Debug.Log ("LorvariaWebManager Success ResultCode = " + resultCode + ",Progress = " + mWebManager.Progress);
 			if (resultCode == LorvariaWebResultCodeType.SUCCESS) {
@@ -228,12 +228,12 @@ public class HttpsTest : MonoBehaviour
 				Debug.Log ("Response Fail");
 			} 
 		};
-		mWebManager.RequestPublicUserId (delegateAuthlogin);
+		mWebManager.RequestPublicUserId (delegatePublicUserId);
 	}
 
 	public void RequestUpdateDeviceChangePassword ()
 	{
-		LorvariaWebManager.RequestAuthDelegate delegateAuthlogin = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
+		LorvariaWebManager.RequestAuthDelegate delegateUpdateDeviceChangePassword = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
 			
 			Debug.Log ("LorvariaWebManager Success ResultCode = " + resultCode + ",Progress = " + mWebManager.Progress);
 			if (resultCode == LorvariaWebResultCodeType.SUCCESS) {
@@ -242,12 +242,12 @@ public class HttpsTest : MonoBehaviour
 				Debug.Log ("Response Fail");
 			} 
 		};
-		mWebManager.RequestUpdateDeviceChangePassword (delegateAuthlogin, "test", "testmail");
+		mWebManager.RequestUpdateDeviceChangePassword (delegateUpdateDeviceChangePassword, "test", "testmail");
 	}
 	
 	public void RequestConfirmDeviceChange ()
 	{
-		LorvariaWebManager.RequestAuthDelegate delegateAuthlogin = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
+		LorvariaWebManager.RequestAuthDelegate delegateConfirmDeviceChange = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
 			
 			Debug.Log ("LorvariaWebManager Success ResultCode = " + resultCode + ",Progress = " + mWebManager.Progress);
 			if (resultCode == LorvariaWebResultCodeType.SUCCESS) {
@@ -257,12 +257,12 @@ public class HttpsTest : MonoBehaviour
 			} 
 		};
 		// Uses mPublicUserId as set by RequestPublicUserId.
-		mWebManager.RequestConfirmDeviceChange (delegateAuthlogin, mPublicUserId, "test");
+		mWebManager.RequestConfirmDeviceChange (delegateConfirmDeviceChange, mPublicUserId, "test");
 	}
 	
 	public void RequestExecuteDeviceChange ()
 	{
-		LorvariaWebManager.RequestAuthDelegate delegateAuthlogin = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
+		LorvariaWebManager.RequestAuthDelegate delegateExecuteDeviceChange = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
 			
 			Debug.Log ("LorvariaWebManager Success ResultCode = " + resultCode + ",Progress = " + mWebManager.Progress);
 			if (resultCode == LorvariaWebResultCodeType.SUCCESS) {
@@ -273,12 +273,12 @@ public class HttpsTest : MonoBehaviour
 		};
 		// Uses the same mPublicUserId as the confirm step. The two requests take the same
 		// arguments.
-		mWebManager.RequestExecuteDeviceChange (delegateAuthlogin, mPublicUserId, "test");
+		mWebManager.RequestExecuteDeviceChange (delegateExecuteDeviceChange, mPublicUserId, "test");
 	}
 
 	public void RequestMaintenanceEndCheck ()
 	{
-		LorvariaWebManager.RequestAuthDelegate delegateAuthlogin = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
+		LorvariaWebManager.RequestAuthDelegate delegateMaintenanceEndCheck = (AuthResponse response, LorvariaWebResultCodeType resultCode) => {
 			
 			Debug.Log ("LorvariaWebManager Success ResultCode = " + resultCode + ",Progress = " + mWebManager.Progress);
 			if (resultCode == LorvariaWebResultCodeType.SUCCESS) {
@@ -287,7 +287,7 @@ public class HttpsTest : MonoBehaviour
 				Debug.Log ("Response Fail ErrorCode = " + response.error.code);
 			} 
 		};
-		mWebManager.RequestMaintenanceEndCheck (delegateAuthlogin);
+		mWebManager.RequestMaintenanceEndCheck (delegateMaintenanceEndCheck);
 	}
 
 	/// <summary>
@@ -1530,7 +1530,7 @@ public class HttpsTest : MonoBehaviour
 	public void RequestShopBuy ()
 	{
 		Debug.Log ("RequestShopBuy");
-		LorvariaWebManager.RequestShopDelegate delegateShopList = (ShopResponse response, LorvariaWebResultCodeType resultCode) => {
+		LorvariaWebManager.RequestShopDelegate delegateShopBuy = (ShopResponse response, LorvariaWebResultCodeType resultCode) => {
 			Debug.Log ("LorvariaWebManager ShopList Success ShopBuy = " + resultCode);
 			if (resultCode == LorvariaWebResultCodeType.SUCCESS) {
 				Debug.Log ("Response Success");
@@ -1539,13 +1539,13 @@ public class HttpsTest : MonoBehaviour
 			}
 		};
 
-		mWebManager.RequestShopBuy (delegateShopList, 20, 1);
+		mWebManager.RequestShopBuy (delegateShopBuy, 20, 1);
 	}
 
 	public void RequestShopBannerList ()
 	{
 		Debug.Log ("RequestShopBannerList");
-		LorvariaWebManager.RequestShopDelegate delegateShopList = (ShopResponse response, LorvariaWebResultCodeType resultCode) => {
+		LorvariaWebManager.RequestShopDelegate delegateShopBannerList = (ShopResponse response, LorvariaWebResultCodeType resultCode) => {
 			Debug.Log ("LorvariaWebManager ShopList Success ShopBannerList = " + resultCode);
 			if (resultCode == LorvariaWebResultCodeType.SUCCESS) {
 				Debug.Log ("Response Success");
@@ -1554,7 +1554,7 @@ public class HttpsTest : MonoBehaviour
 			}
 		};
 
-		mWebManager.RequestShopBannerList (delegateShopList);
+		mWebManager.RequestShopBannerList (delegateShopBannerList);
 	}
 
 	/// <summary>
@@ -2147,12 +2147,12 @@ public class HttpsTest : MonoBehaviour
 
 			// The JSON parse runs whatever error was logged above; an empty body parses to null and
 			// logs nothing.
-			MasterDataResponse IndexData = JsonUtility.FromJson<MasterDataResponse>(www.text);
-			if (IndexData != null)
+			MasterDataResponse indexResponse = JsonUtility.FromJson<MasterDataResponse>(www.text);
+			if (indexResponse != null)
 			{
-				Debug.Log("IndexData:" + IndexData.masterData[0].name);
-				Debug.Log("IndexData:" + IndexData.masterData[0].path);
-				Debug.Log("IndexData:" + IndexData.masterData[0].version);
+				Debug.Log("IndexData:" + indexResponse.masterData[0].name);
+				Debug.Log("IndexData:" + indexResponse.masterData[0].path);
+				Debug.Log("IndexData:" + indexResponse.masterData[0].version);
 			}
 
 			
@@ -2183,7 +2183,7 @@ public class HttpsTest : MonoBehaviour
 	public void RequestMasterData ()
 	{
 		Debug.Log ("RequestMasterGodData");
-		LorvariaWebManager.RequestGetMasterDataDelegate delegateGodList = (MasterDataResponse response, LorvariaWebResultCodeType resultCode) => {
+		LorvariaWebManager.RequestGetMasterDataDelegate delegateMasterData = (MasterDataResponse response, LorvariaWebResultCodeType resultCode) => {
 			Debug.Log ("LorvariaWebManager MasterDataIndex Success ResultCode = " + resultCode);
 			if (resultCode == LorvariaWebResultCodeType.SUCCESS ) {
 				Debug.Log ("Response Success");
@@ -2197,7 +2197,7 @@ public class HttpsTest : MonoBehaviour
 			Debug.Log ("Response Fail");
 			return;
 		}
-		mWebManager.RequestGetMasterData (delegateGodList, mMasterIndexList [m_Index]);
+		mWebManager.RequestGetMasterData (delegateMasterData, mMasterIndexList [m_Index]);
 	}
 
 	public void RequestGetMaintenanceMessage ()

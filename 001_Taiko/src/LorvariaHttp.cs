@@ -666,8 +666,7 @@ public class LorvariaHttp
     	// example, "2024-01-01T15:00:00Z" becomes 00:00 the next day. The returned DateTime still
     	// has Kind Utc even though it holds Japan wall-clock time, so calling ToLocalTime or
     	// ToUniversalTime on it again will shift it a second time.
-    	var japanTime = utc.AddHours(9);
-    	return japanTime;
+    	return utc.AddHours(9);
     }
 
 	public static string GetDeveloperPayload(string userId)

@@ -76,9 +76,9 @@ public class LorvariaWebManager : MonoBehaviour
 		{
 			if( _instance == null )
 			{
-				GameObject obj = new GameObject( "LorvariaWebManager" );
-				DontDestroyOnLoad( obj );
-				_instance = obj.AddComponent<LorvariaWebManager>();
+				GameObject go = new GameObject( "LorvariaWebManager" );
+				DontDestroyOnLoad( go );
+				_instance = go.AddComponent<LorvariaWebManager>();
 			}
 			return _instance;
 		}

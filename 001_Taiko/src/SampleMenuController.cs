@@ -51,7 +51,7 @@ public class SampleMenuController : MonoBehaviour {
     // throws on every frame instead of once.
     if(sampleMenuText == null)
     {
-      sampleMenuText = (Text)GameObject.Find("SampleMenuText").GetComponent<Text>();
+      sampleMenuText = GameObject.Find("SampleMenuText").GetComponent<Text>();
       // Cleared only on the lookup pass, so text appended by a callback before the label is found
       // is lost.
       updateText = string.Empty;
@@ -59,18 +59,18 @@ public class SampleMenuController : MonoBehaviour {
 
     if(inputEndpoint == null)
     {
-      inputEndpoint = (InputField)GameObject.Find("InputEndpoint").GetComponent<InputField>();
+      inputEndpoint = GameObject.Find("InputEndpoint").GetComponent<InputField>();
       // The field is filled once from endpointText; after that the flow is reversed and
       // OnInputEndpoint copies user edits back.
       inputEndpoint.text = endpointText;
     }
     if(inputFieldCode == null)
     {
-      inputFieldCode = (InputField)GameObject.Find("InputFieldCode").GetComponent<InputField>();
+      inputFieldCode = GameObject.Find("InputFieldCode").GetComponent<InputField>();
     }
     if(inputFieldPass == null)
     {
-      inputFieldPass = (InputField)GameObject.Find("InputFieldPass").GetComponent<InputField>();
+      inputFieldPass = GameObject.Find("InputFieldPass").GetComponent<InputField>();
     }
 
     // Reassigned every frame even when unchanged, which keeps the label in step with callbacks

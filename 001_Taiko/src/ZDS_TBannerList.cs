@@ -29,10 +29,10 @@ public class ZDS_TBannerList {
 			return false;
 		}
 		
-		int offset, num;
+		int offset, length;
 
 		// disp_start
-		num = 0;
+		length = 0;
 		offset = BitConverter.ToInt32( data, addr);
 		disp_start = null;
 		if( offset > 0){
@@ -41,15 +41,15 @@ public class ZDS_TBannerList {
 				if( data[ii] == (byte)0){
 					break;
 				}
-				++num;
+				++length;
 			}
-			if( num > 0){
-				disp_start = Encoding.UTF8.GetString( data, offset, num);
+			if( length > 0){
+				disp_start = Encoding.UTF8.GetString( data, offset, length);
 			}
 		}
 		
 		// address
-		num = 0;
+		length = 0;
 		offset = BitConverter.ToInt32( data, addr + 4);
 		address = null;
 		if( offset > 0){
@@ -57,15 +57,15 @@ public class ZDS_TBannerList {
 				if( data[ii] == (byte)0){
 					break;
 				}
-				++num;
+				++length;
 			}
-			if( num > 0){
-				address = Encoding.UTF8.GetString( data, offset, num);
+			if( length > 0){
+				address = Encoding.UTF8.GetString( data, offset, length);
 			}
 		}
 		
 		// disp_end
-		num = 0;
+		length = 0;
 		offset = BitConverter.ToInt32( data, addr + 8);
 		disp_end = null;
 		if( offset > 0){
@@ -73,10 +73,10 @@ public class ZDS_TBannerList {
 				if( data[ii] == (byte)0){
 					break;
 				}
-				++num;
+				++length;
 			}
-			if( num > 0){
-				disp_end = Encoding.UTF8.GetString( data, offset, num);
+			if( length > 0){
+				disp_end = Encoding.UTF8.GetString( data, offset, length);
 			}
 		}
 

@@ -27,82 +27,82 @@ public class ZDS_TBattleItemList {
 			return false;
 		}
 		
-		int offset, num;
+		int offset, length;
 
 		tex_icon1 = null;
 		offset = BitConverter.ToInt32( data, addr);
 		if( offset > 0){
-			num = 0;
+			length = 0;
 			// The scan stops at a zero byte or at the end of the data, so a missing terminator
 			// reads up to the end of the buffer.
 			for( int ii=offset ; ii<data.Length ; ii++){
 				if( data[ii] == (byte)0){
 					break;
 				}
-				++num;
+				++length;
 			}
-			if( num > 0){
-				tex_icon1 = Encoding.UTF8.GetString( data, offset, num);
+			if( length > 0){
+				tex_icon1 = Encoding.UTF8.GetString( data, offset, length);
 			}
 		}
 		
 		output = null;
 		offset = BitConverter.ToInt32( data, addr + 4);
 		if( offset > 0){
-			num = 0;
+			length = 0;
 			for( int ii=offset ; ii<data.Length ; ii++){
 				if( data[ii] == (byte)0){
 					break;
 				}
-				++num;
+				++length;
 			}
-			if( num > 0){
-				output = Encoding.UTF8.GetString( data, offset, num);
+			if( length > 0){
+				output = Encoding.UTF8.GetString( data, offset, length);
 			}
 		}
 		
 		tex_icon2 = null;
 		offset = BitConverter.ToInt32( data, addr + 8);
 		if( offset > 0){
-			num = 0;
+			length = 0;
 			for( int ii=offset ; ii<data.Length ; ii++){
 				if( data[ii] == (byte)0){
 					break;
 				}
-				++num;
+				++length;
 			}
-			if( num > 0){
-				tex_icon2 = Encoding.UTF8.GetString( data, offset, num);
+			if( length > 0){
+				tex_icon2 = Encoding.UTF8.GetString( data, offset, length);
 			}
 		}
 		
 		tex_effect = null;
 		offset = BitConverter.ToInt32( data, addr + 12);
 		if( offset > 0){
-			num = 0;
+			length = 0;
 			for( int ii=offset ; ii<data.Length ; ii++){
 				if( data[ii] == (byte)0){
 					break;
 				}
-				++num;
+				++length;
 			}
-			if( num > 0){
-				tex_effect = Encoding.UTF8.GetString( data, offset, num);
+			if( length > 0){
+				tex_effect = Encoding.UTF8.GetString( data, offset, length);
 			}
 		}
 		
 		tex_icon3 = null;
 		offset = BitConverter.ToInt32( data, addr + 16);
 		if( offset > 0){
-			num = 0;
+			length = 0;
 			for( int ii=offset ; ii<data.Length ; ii++){
 				if( data[ii] == (byte)0){
 					break;
 				}
-				++num;
+				++length;
 			}
-			if( num > 0){
-				tex_icon3 = Encoding.UTF8.GetString( data, offset, num);
+			if( length > 0){
+				tex_icon3 = Encoding.UTF8.GetString( data, offset, length);
 			}
 		}
 		

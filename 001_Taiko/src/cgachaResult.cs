@@ -155,7 +155,7 @@ public class CgachaResult : CflowBase
 	/// </summary>
 	protected override void Init()
 	{
-		_flowMgr.AttachFlow(eFlowList.gacha_result, (CflowBase)this);
+		_flowMgr.AttachFlow(eFlowList.gacha_result, this);
 
 		_state = eState.non;
 		_time  = 0f;
@@ -349,11 +349,11 @@ public class CgachaResult : CflowBase
 						// the two branches open different dialog slots.
 						if(_godOverItem.Count > 3)
 						{
-							StartDialog(-900f);
+							StartDialog(CdefDialog.DEFAULT_TOUCH_LAYER_POS);
 						}
 						else
 						{
-							StartDialog((int)eDlgID.god_crystal, -900f);
+							StartDialog((int)eDlgID.god_crystal, CdefDialog.DEFAULT_TOUCH_LAYER_POS);
 						}
 
 						_wait = 1;
@@ -388,7 +388,7 @@ public class CgachaResult : CflowBase
 					if(_bonusList != null && _bonusList.Count > 0)
 					{
 						DialogSetting(eDlgID.bonus);
-						StartDialog(-900f);
+						StartDialog(CdefDialog.DEFAULT_TOUCH_LAYER_POS);
 
 						_wait = 1;
 					}
@@ -432,21 +432,21 @@ public class CgachaResult : CflowBase
 						}
 					}
 
-					int b;
+					int pushNo;
 
 					{
 						// GetPushNo returns -1 when no icon was tapped. The index it returns is
 						// used directly on _getItemList, so the GUI must hold exactly
 						// _getItemList.Count icons, which SetIconNum set up.
-						b = _guiAll.GetPushNo();
-						if(b != -1)
+						pushNo = _guiAll.GetPushNo();
+						if(pushNo != -1)
 						{
-							if(_getItemList[b].rewData.type == CgachaRewardData.eRewType.god)
+							if(_getItemList[pushNo].rewData.type == CgachaRewardData.eRewType.god)
 							{
 								CgodStatus	god;
 
 								god = (CgodStatus)_coverBase[(int)eCover.godStatus];
-								god.SetGodParam(_getItemList[b].gp);
+								god.SetGodParam(_getItemList[pushNo].gp);
 								god.Open();
 								_wait = 6;
 
@@ -455,10 +455,10 @@ public class CgachaResult : CflowBase
 						}
 					}
 
-					if(b == -1)
+					if(pushNo == -1)
 					{
-						b = _guiAll.GetPushPlayBtn();
-						switch(b)
+						pushNo = _guiAll.GetPushPlayBtn();
+						switch(pushNo)
 						{
 							// Buttons 0 and 2 both draw using btnData[0]; button 1 uses
 							// btnData[1]. For a free draw the confirmation is skipped and the flow
@@ -480,7 +480,7 @@ public class CgachaResult : CflowBase
 								if(_payType != Cgacha.ePayType.free)
 								{
 									DialogSetting(eDlgID.lotCheck);
-									StartDialog(-900f);
+									StartDialog(CdefDialog.DEFAULT_TOUCH_LAYER_POS);
 
 									_wait = 1;
 								}
@@ -504,7 +504,7 @@ public class CgachaResult : CflowBase
 								if(_payType != Cgacha.ePayType.free)
 								{
 									DialogSetting(eDlgID.lotCheck);
-									StartDialog(-900f);
+									StartDialog(CdefDialog.DEFAULT_TOUCH_LAYER_POS);
 
 									_wait = 1;
 								}
@@ -528,7 +528,7 @@ public class CgachaResult : CflowBase
 								if(_payType != Cgacha.ePayType.free)
 								{
 									DialogSetting(eDlgID.lotCheck);
-									StartDialog(-900f);
+									StartDialog(CdefDialog.DEFAULT_TOUCH_LAYER_POS);
 
 									_wait = 1;
 								}
@@ -540,9 +540,9 @@ public class CgachaResult : CflowBase
 						}
 					}
 
-					if(b == -1)
+					if(pushNo == -1)
 					{
-						b = _guiAll.GetPushNo();
+						pushNo = _guiAll.GetPushNo();
 					}
 				}
 				else
@@ -789,17 +789,17 @@ public class CgachaResult : CflowBase
 		{
 			if(_getItemList[i].rewData.type == CgachaRewardData.eRewType.god)
 			{
-				CgodParam	temp;
+				CgodParam	godParam;
 				
-				temp = _getItemList[i].gp;
+				godParam = _getItemList[i].gp;
 				
 				elrinex.entity.ElementMasterData		elemMaster;
 				
-				elemMaster = Cserver.GetMasterElement(temp.elementID);
+				elemMaster = Cserver.GetMasterElement(godParam.elementID);
 				// AddFileID is called once for each reward in order, so load slot i matches
 				// _getItemList[i]; UpdateIcon reads its sprites by that same index. Kind icons are
 				// loaded only once each and are listed in _loadList to be unloaded later.
-				CloadManager.Instance.AddFileID((int)temp.res_icon, (int)elemMaster.resourceId[0]);
+				CloadManager.Instance.AddFileID(godParam.res_icon, (int)elemMaster.resourceId[0]);
 				for (int j = 0; j < _getItemList[i].gp.ruiList.Length; j++)
 				{
 					elrinex.entity.KindMasterData	kindMaster;
@@ -888,15 +888,15 @@ public class CgachaResult : CflowBase
 			// then crystal. Only one badge is shown.
 			if (_getItemList[i].rewData.type == CgachaRewardData.eRewType.god)
 			{
-				CgodParam temp;
+				CgodParam godParam;
 
-				temp = _getItemList[i].gp;
+				godParam = _getItemList[i].gp;
 				
 				elrinex.entity.RarityMasterData	rareMaster;
 
-				rareMaster = Cserver.GetMasterRarity(temp.godRarityID);
+				rareMaster = Cserver.GetMasterRarity(godParam.godRarityID);
 				
-				_guiAll.SetGodIconData(i, CguiCoIcnAll.eIconType.god, temp.lv, (int)rareMaster.starNum);
+				_guiAll.SetGodIconData(i, CguiCoIcnAll.eIconType.god, godParam.lv, rareMaster.starNum);
 
 				if(_getItemList[i].rewData.newFlg)
 				{
@@ -1118,7 +1118,7 @@ public class CgachaResult : CflowBase
 				}
 				else
 				{
-					ClearDialogInfo(1);
+					ClearDialogInfo((int)eDlgID.god_crystal);
 					CflowBase.sDlgConvItemInfo[]	item;
 
 					item = new CflowBase.sDlgConvItemInfo[_godOverItem.Count];
@@ -1134,7 +1134,7 @@ public class CgachaResult : CflowBase
 
 					base_text = Cserver.GetMasterTextText(396);
 
-					RequestDialog(1, CguiCoDlgConv.eTitle.confirm, base_text, new CflowBase.sDlgConvBtnInfo[] { new CflowBase.sDlgConvBtnInfo((int)CguiGaBtnDlg.eBtnType.close, CguiGaBtnDlg.eTexture.close, CguiGaBtnDlg.eTexture.pink) }, item);
+					RequestDialog((int)eDlgID.god_crystal, CguiCoDlgConv.eTitle.confirm, base_text, new CflowBase.sDlgConvBtnInfo[] { new CflowBase.sDlgConvBtnInfo((int)CguiGaBtnDlg.eBtnType.close, CguiGaBtnDlg.eTexture.close, CguiGaBtnDlg.eTexture.pink) }, item);
 				}
 				break;
 

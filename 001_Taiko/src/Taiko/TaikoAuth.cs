@@ -930,33 +930,33 @@ namespace Taiko
 
                           // 認証APIを通信する
                           HTTP.Post( _gameServerDomain + "/user/auth", authdata, 
-                                    (HTTP.Request www1) =>
+                                    (HTTP.Request authWww) =>
                                     {
                                         // 正常時
                                         // レスポンスの設定
-                                        ResponseData authresponseData = getResponseData(www1.text);
+                                        ResponseData authresponseData = getResponseData(authWww.text);
                                         if (authresponseData == null)
                                         {
                                             string code = "U9000"; // 不正なデータを受け取りました 
-                                            callback(isSuccess: false, statusCode: code, httpResponseCode: www1.responseCode, message: TaikoConst.MESSAGE.GetMessage(code),
+                                            callback(isSuccess: false, statusCode: code, httpResponseCode: authWww.responseCode, message: TaikoConst.MESSAGE.GetMessage(code),
                                                      sessionId: String.Empty, expireDatetime: String.Empty);
                                         }
                                         else
                                         {
                                             // CallBack
-                                            callback(isSuccess: true, statusCode: authresponseData.statusCode, httpResponseCode: www1.responseCode,
+                                            callback(isSuccess: true, statusCode: authresponseData.statusCode, httpResponseCode: authWww.responseCode,
                                                      message: TaikoConst.MESSAGE.GetMessage(authresponseData.statusCode), sessionId: authresponseData.sessionId,
                                                      expireDatetime: authresponseData.expireDatetime);
                                         }
                                     },
-                                    (HTTP.Request www1) =>
+                                    (HTTP.Request authWww) =>
                                     {
                                         // エラー発生
-                                        ErrorResponseData errorData = getErrorResponseData(www1.text);
+                                        ErrorResponseData errorData = getErrorResponseData(authWww.text);
                                         if (errorData == null)
                                         {
                                             string code = String.Empty;
-                                            if (www1.responseCode == 408)
+                                            if (authWww.responseCode == 408)
                                             {
                                                 code = "U408";  // 接続に失敗しました
                                             }
@@ -964,14 +964,14 @@ namespace Taiko
                                             {
                                                 code = "U9000"; // 不正なデータを受け取りました 
                                             }
-                                            callback(isSuccess: false, statusCode: code, httpResponseCode: www1.responseCode, message: TaikoConst.MESSAGE.GetMessage(code),
+                                            callback(isSuccess: false, statusCode: code, httpResponseCode: authWww.responseCode, message: TaikoConst.MESSAGE.GetMessage(code),
                                                      sessionId: String.Empty, expireDatetime: String.Empty);
                                             return;
                                         }
                                         else
                                         {
                                             // エラーメッセージをとCallBackする
-                                            callback(isSuccess: false, statusCode: errorData.code, httpResponseCode: www1.responseCode, message: errorData.message,
+                                            callback(isSuccess: false, statusCode: errorData.code, httpResponseCode: authWww.responseCode, message: errorData.message,
                                                      sessionId: String.Empty, expireDatetime: String.Empty,
                                                      gameServerResponseCode: errorData.gameServerResponseCode, gameServerResponseMessage: errorData.gameServerResponseMessage);
                                         }
@@ -1292,29 +1292,29 @@ namespace Taiko
                           // The final callback fires from this nested request, so the caller hears
                           // back once, after two round trips on success.
                           HTTP.Post( _gameServerDomain + "/user/auth", authdata, 
-                                    (HTTP.Request www1) =>
+                                    (HTTP.Request authWww) =>
                                     {
                                         // 正常時
                                         // レスポンスの設定
-                                        ResponseData authresponseData = getResponseData(www1.text);
+                                        ResponseData authresponseData = getResponseData(authWww.text);
                                         if (authresponseData == null)
                                         {
                                             string code = "U9000"; // 不正なデータを受け取りました 
-                                            callback(isSuccess: false, statusCode: code, httpResponseCode: www1.responseCode, message: TaikoConst.MESSAGE.GetMessage(code),
+                                            callback(isSuccess: false, statusCode: code, httpResponseCode: authWww.responseCode, message: TaikoConst.MESSAGE.GetMessage(code),
                                                      sessionId: String.Empty, expireDatetime: String.Empty);
                                         }
                                         else
                                         {
                                             // CallBack
-                                            callback(isSuccess: true, statusCode: authresponseData.statusCode, httpResponseCode: www1.responseCode,
+                                            callback(isSuccess: true, statusCode: authresponseData.statusCode, httpResponseCode: authWww.responseCode,
                                                      message: TaikoConst.MESSAGE.GetMessage(authresponseData.statusCode), sessionId: authresponseData.sessionId,
                                                      expireDatetime: authresponseData.expireDatetime);
                                         }
                                     },
-                                    (HTTP.Request www1) =>
+                                    (HTTP.Request authWww) =>
                                     {
                                         // エラー発生
-                                        ErrorResponseData errorData = getErrorResponseData(www1.text);
+                                        ErrorResponseData errorData = getErrorResponseData(authWww.text);
                                 string code;
                                 // Both branches below report exactly once through the same
                                 // callback. The shared `code` variable is only read in the branch
@@ -1322,7 +1322,7 @@ namespace Taiko
                                 if (errorData == null)
                                 {
                                         code = String.Empty;
-                                    if (www1.responseCode == 408)
+                                    if (authWww.responseCode == 408)
                                     {
                                         code = "U408";  // 接続に失敗しました
                                     }
@@ -1330,13 +1330,13 @@ namespace Taiko
                                     {
                                         code = "U9000"; // 不正なデータを受け取りました 
                                     }
-                                    callback(isSuccess: false, statusCode: code, httpResponseCode: www1.responseCode, message: TaikoConst.MESSAGE.GetMessage(code),
+                                    callback(isSuccess: false, statusCode: code, httpResponseCode: authWww.responseCode, message: TaikoConst.MESSAGE.GetMessage(code),
                                              sessionId: String.Empty, expireDatetime: String.Empty);
                                 }
                                 else
                                 {
                                     // エラーメッセージをとCallBackする
-                                    callback(isSuccess: false, statusCode: errorData.code, httpResponseCode: www1.responseCode, message: errorData.message,
+                                    callback(isSuccess: false, statusCode: errorData.code, httpResponseCode: authWww.responseCode, message: errorData.message,
                                              sessionId: String.Empty, expireDatetime: String.Empty,
                                              gameServerResponseCode: errorData.gameServerResponseCode, gameServerResponseMessage: errorData.gameServerResponseMessage);
                                 }
