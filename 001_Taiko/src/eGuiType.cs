@@ -1,5 +1,5 @@
 /// <summary>
-/// The type of a GUI. No type is named in this fragment.
+/// The type of a GUI.
 /// </summary>
 public enum eGuiType
 {

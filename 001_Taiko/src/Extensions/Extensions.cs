@@ -1,5 +1,5 @@
 // The namespace of the game's extension methods, which CcharaBoxGuiManager names with a using. No
-// file in this fragment uses a type from it, so the namespace is declared without types.
+// file uses a type from it, so the namespace is declared without types.
 namespace Extensions
 {
 }
