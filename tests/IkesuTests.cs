@@ -63,5 +63,33 @@ namespace Tests
 			Assert.DoesNotContain( "CikesuTop: Term", _log.ToString() );
 			Assert.Equal( "Area 2", Text( "ikesu_top/top/list/area1" ) );
 		}
+
+		[Fact]
+		public void TheScheduleOpensItsCoverWhichClosesBackToTheListOrGoesOnToTheSummon()
+		{
+			Run( "flow ikesu_top" );
+			StandInPlayer.Frames( 3 );
+
+			Run( "tap ikesu_top/schedule" );
+			Run( "frames 30" );
+			Run( "tap ikesu_top/ikesu_schedule/boss" );
+			Run( "frames 30" );
+			// No boss in the enemy box: the boss button leaves the cover as it is.
+			Run( "tap ikesu_top/ikesu_schedule/close" );
+			Run( "frames 60" );
+			Assert.Null( GameObject.Find( "ikesu_top/ikesu_schedule/close" ) );
+			Run( "tap ikesu_top/top/list/area1 ikesu_top/pad" );
+			Run( "frames 30" );
+			Assert.Equal( 2, CmenuStatus.ikesuType );
+
+			Run( "flow ikesu_top" );
+			StandInPlayer.Frames( 3 );
+			Log();
+			Run( "tap ikesu_top/schedule" );
+			Run( "frames 30" );
+			Run( "tap ikesu_top/ikesu_schedule/ikesu" );
+			Run( "frames 60" );
+			Assert.Contains( "CflowManager: ikesu is not part of this build", _log.ToString() );
+		}
 	}
 }

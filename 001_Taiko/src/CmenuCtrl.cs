@@ -18,6 +18,23 @@ public class CmenuCtrl : MonoBehaviour
 	private sBtnInfo[]			_btn = new sBtnInfo[ 0 ];
 
 	/// <summary>
+	/// Buttons that the prefab lists for a GUI with no code of its own to register them; each
+	/// reports its index.
+	/// </summary>
+	[SerializeField] private CbuttonCtrl[]	_btnList = new CbuttonCtrl[ 0 ];
+
+	private void Awake()
+	{
+		if( _btnList.Length == 0 ){
+			return;
+		}
+		InitSetBtnNum( _btnList.Length );
+		for( int i=0; i<_btnList.Length; i++ ){
+			SetBtnInfo( i, _btnList[ i ], i );
+		}
+	}
+
+	/// <summary>
 	/// Makes room for the buttons; earlier ones are dropped.
 	/// </summary>
 	public void InitSetBtnNum( int num )
