@@ -19,7 +19,7 @@ public class CmenuCtrl : MonoBehaviour
 
 	/// <summary>
 	/// Buttons that the prefab lists for a GUI with no code of its own to register them; each
-	/// reports its index.
+	/// reports its index. With none listed, Awake leaves what a GUI registers untouched.
 	/// </summary>
 	[SerializeField] private CbuttonCtrl[]	_btnList = new CbuttonCtrl[ 0 ];
 
